@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests : SceneTest
+    {
+        [Fact]
+        public void StartButtonSavesLevelZeroAndLoadsTheGameScene()
+        {
+            PlayerPrefs.SetInt("level", 5);
+            Run("click Canvas/StartGameButton\nframes 2");
+            Assert.Equal("Ceshi", SceneManager.GetActiveScene().name);
+            Assert.Equal(0, PlayerPrefs.GetInt("level", -1));
+        }
+
+        [Fact]
+        public void ReaderHandsOverEveryLineEmptyOnesToo()
+        {
+            var lines = new List<string>();
+            ConfigurationReader.Reader("a=1\n\nb=2", lines.Add);
+            Assert.Equal(new[] { "a=1", "", "b=2" }, lines);
+        }
+    }
+}
