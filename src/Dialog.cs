@@ -19,7 +19,7 @@ public class Dialog : MonoBehaviour
         // load.
         theNameOfSpeaker = name;
         GetDialogTXTList();
-        对话键 = MonoSingletion<DialogBox>.Instance.对话键;
+        对话键 = MonoSingleton<DialogBox>.instance.对话键;
         // Sets stage 1 on every start; the stage picks the dialogue group.
         PlayerPrefs.SetInt("StageOfTheGame", 1);
     }
@@ -80,7 +80,7 @@ public class Dialog : MonoBehaviour
             {
                 this.enabled = false;
                 //NPC对话框关闭
-                MonoSingletion<DialogBox>.Instance.CloseDialogBox();
+                MonoSingleton<DialogBox>.instance.CloseDialogBox();
             }
         }
     }
@@ -90,9 +90,9 @@ public class Dialog : MonoBehaviour
         // Opens a random file of the current stage's group unless the box is already showing.
         if (Input.GetKeyDown(对话键))
         {
-            if (!MonoSingletion<DialogBox>.Instance.IsActive())
+            if (!MonoSingleton<DialogBox>.instance.IsActive())
                 if (DialogTXTListDic.ContainsKey(PlayerPrefs.GetInt("StageOfTheGame").ToString()))
-                    MonoSingletion<DialogBox>.Instance.DialogBoxInit(DialogTXTListDic[PlayerPrefs.GetInt("StageOfTheGame").ToString()][UnityEngine.Random.Range(0, DialogTXTListDic[PlayerPrefs.GetInt("StageOfTheGame").ToString()].Count)]);
+                    MonoSingleton<DialogBox>.instance.DialogBoxInit(DialogTXTListDic[PlayerPrefs.GetInt("StageOfTheGame").ToString()][UnityEngine.Random.Range(0, DialogTXTListDic[PlayerPrefs.GetInt("StageOfTheGame").ToString()].Count)]);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class DialogBox : MonoSingletion<DialogBox>
+public class DialogBox : MonoSingleton<DialogBox>
 {
     int index;
     private bool 是否逐字显示 = true;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Event;
 
 /// <summary>
 /// Event hub for equipment set effects. Handlers are chained in subscription order.

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// ÏûÏ¢¹ÜÀíÕß
 /// </summary>
-public class MesManager : MonoSingletion<MesManager>
+public class MesManager : MonoSingleton<MesManager>
 {
     /// <summary>
     /// ÊÂ¼þ½Óµ¥

@@ -131,7 +131,7 @@ public class Player : EntityStatus
     public override void KillTheEnemy(Transform victim, EntityStatus es)
     {
         MonoSingleton<EventManager>.instance.ReleaseSuitEvent(SuitEventType.KillEnemyEvent, transform, victim);
-        MonoSingletion<MesManager>.Instance.Check(new TaskEventArgs() { id = es.RoleName, amount = 1 });
+        MonoSingleton<MesManager>.instance.Check(new TaskEventArgs() { id = es.RoleName, amount = 1 });
     }
     protected override void 掉落物品()
     {

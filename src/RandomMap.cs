@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using Pathfinding;
-using TMPro;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using System.Linq;
-using Tool;
 
 public class RandomMap : MonoBehaviour
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// ÈÎÎñÖ´ÐÐ
 /// </summary>
-public class TaskAgents : MonoSingletion<TaskAgents>
+public class TaskAgents : MonoSingleton<TaskAgents>
 {
     [Tooltip("ÈÎÎñÃæ°åÄÚÈÝÒ³ÃæÈÝÆ÷")]
     public GameObject content;
@@ -39,9 +39,9 @@ public class TaskAgents : MonoSingletion<TaskAgents>
         itemLocalPos = item.transform.localPosition;
 
         // Taking a task removes its row. Reward and cancel add it back.
-        MonoSingletion<TaskManager>.Instance.getEvent += RemoveItem;
-        MonoSingletion<TaskManager>.Instance.rewardEvent += AddItem;
-        MonoSingletion<TaskManager>.Instance.cancelEvent += AddItem;
+        MonoSingleton<TaskManager>.instance.getEvent += RemoveItem;
+        MonoSingleton<TaskManager>.instance.rewardEvent += AddItem;
+        MonoSingleton<TaskManager>.instance.cancelEvent += AddItem;
 
 
     }
@@ -65,10 +65,10 @@ public class TaskAgents : MonoSingletion<TaskAgents>
         {
             tasks = "TASK" + i;
             //¹ÜÀíÕß×ÖµäÖÐÃ»ÓÐÕâ¸ö¶«Î÷¾Í´´½¨¶«Î÷Ìí¼Ó½øÈ¥
-            if (!MonoSingletion<TaskManager>.Instance.agentsDictionary.ContainsKey(tasks))
+            if (!MonoSingleton<TaskManager>.instance.agentsDictionary.ContainsKey(tasks))
             {
                 Task agent = new Task(tasks);
-                MonoSingletion<TaskManager>.Instance.agentsDictionary.Add(tasks, agent);
+                MonoSingleton<TaskManager>.instance.agentsDictionary.Add(tasks, agent);
             }
             //Ìí¼ÓÄÚÈÝÐÅÏ¢ÃèÊö
             AddItem(this,new TaskEventArgs()
