@@ -10,7 +10,7 @@ public class EqumentSlot : Slot
 {
     private ItemManager itemManager = new ItemManager();
     public Equipment.EquipmentType equipmentType;
-    weaponslot weaponslot;
+    SlotForWep weaponslot;
     //储存物品
     public override void StoreItem(Item item)
     {
@@ -172,7 +172,7 @@ public class EqumentSlot : Slot
             Item i = cur_itemUI.Item;
 
             wupin = (wupin)cur_itemUI.Item;
-            if (wupin.weaponType == Player.WeaponType.空)
+            if (wupin.weaponType == Player.WeaponType.非武器)
             {
                 // When putoff refuses, nothing is destroyed and the stats stay untouched.
                 if (CharaterPanal.Instence.putoff(i))

@@ -30,7 +30,8 @@ public class Inventory : MonoBehaviour
     {
         Equipment equipment = (Equipment)item;
         
-        wupin wupin = new wupin(equipment.ID, equipment.Name, equipment.itemType, equipment.quality, equipment.Description, equipment.Image, equipment.Attack, equipment.Defensive, equipment.Shield, equipment.Hp,equipment.Fire,equipment.Ice,equipment.Electricity,equipment.Light,equipment.Wind,equipment.EquipType,equipment.getcitiao1().CtType, equipment.getcitiao2().CtType, equipment.getcitiao3().CtType, equipment.getcitiao4().CtType,equipment.getcitiao5().CtType,equipment.getcitiao1().Ct, equipment.getcitiao2().Ct, equipment.getcitiao3().Ct, equipment.getcitiao4().Ct, equipment.getcitiao5().Ct,num,equipment.getcitiao1().ctnum,equipment.getcitiao2().ctnum,equipment.getcitiao3().ctnum, equipment.getcitiao4().ctnum,equipment.getcitiao5().ctnum,equipment.hand,equipment.img,equipment.tzname,equipment.tzid,equipment.tzmax,equipment.tznow,equipment.t,equipment.weaponType);
+        Item.ct ct1 = equipment.getcitiao1(), ct2 = equipment.getcitiao2(), ct3 = equipment.getcitiao3(), ct4 = equipment.getcitiao4(), ct5 = equipment.getcitiao5();
+        wupin wupin = new wupin(equipment.ID, equipment.Name, equipment.itemType, equipment.quality, equipment.Description, equipment.Image, equipment.Attack, equipment.Defensive, equipment.Shield, equipment.Hp,equipment.Fire,equipment.Ice,equipment.Electricity,equipment.Light,equipment.Wind,equipment.EquipType,ct1.CtType, ct2.CtType, ct3.CtType, ct4.CtType,ct5.CtType,ct1.Ct, ct2.Ct, ct3.Ct, ct4.Ct, ct5.Ct,num,ct1.ctnum,ct2.ctnum,ct3.ctnum, ct4.ctnum,ct5.ctnum,equipment.hand,equipment.img,equipment.tzname,equipment.tzid,equipment.tzmax,equipment.tznow,equipment.t,equipment.weaponType);
         if (StoreItem(wupin))
         {
             num++;

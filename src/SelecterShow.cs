@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ExtendCollection;
 
 /// <summary>
 /// Aiming marker an enemy shows before a skill lands; it lives as a child of its owner and is

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ExtendCollection;
 
 /// <summary>
 /// Player aiming marker that follows the mouse until the player confirms or cancels a skill.

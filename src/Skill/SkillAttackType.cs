@@ -44,5 +44,15 @@ namespace Skill
         /// 尸体使用
         /// </summary>
         Corps,
+
+        /// <summary>
+        /// 近战
+        /// </summary>
+        Melee,
+
+        /// <summary>
+        /// 多段
+        /// </summary>
+        Ntimes,
     }
 }
