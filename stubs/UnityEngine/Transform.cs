@@ -96,6 +96,7 @@ namespace UnityEngine
             Vector3 s = lossyScale, d = Quaternion.Inverse(rotation) * (p - position);
             return new Vector3(Div(d.x, s.x), Div(d.y, s.y), Div(d.z, s.z));
         }
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         public void Translate(Vector3 t) => localPosition += t;
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
     }
