@@ -178,7 +178,10 @@ namespace UnityEngine
             return new RaycastHit2D();
         }
 
-        static bool Contains(Collider2D c, Vector2 p)
+        /// <summary>The scene's fixed walls: live non-trigger colliders with no Rigidbody2D (A* scans them).</summary>
+        internal static List<Collider2D> Walls() => Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+
+        internal static bool Contains(Collider2D c, Vector2 p)
         {
             if (c.Radius >= 0) return (c.Center(Vector2.zero) - p).magnitude <= c.Radius;
             return c.Boxes(Vector2.zero, p, p).Any(b => p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y);
