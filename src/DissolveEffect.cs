@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DissolveEffect : MonoBehaviour
 {
-    [SerializeField]    private Material material;
+    [SerializeField]    protected Material material;
     private float dissolveAmount;
     private float dissolveSpeed=1f;
     private bool isDissolving;

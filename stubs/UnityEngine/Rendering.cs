@@ -43,15 +43,18 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, float> floats = new Dictionary<string, float>();
+        Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Material(string name) { this.name = name; }
         public Material(Material source)
         {
             name = source.name;
             floats = new Dictionary<string, float>(source.floats);
+            colors = new Dictionary<string, Color>(source.colors);
         }
         public float GetFloat(string property) => floats.TryGetValue(property, out float v) ? v : 0;
         public void SetFloat(string property, float value) => floats[property] = value;
+        public void SetColor(string property, Color value) => colors[property] = value;
         public void SetTexture(string property, Texture value) => textures[property] = value;
     }
 
