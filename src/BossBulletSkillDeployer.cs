@@ -71,7 +71,7 @@ public class BossBulletSkillDeployer : MonoBehaviour
             }
         }
     }
-    private void OnTriggerEnter(Collider other) {
+    private void OnTriggerEnter2D(Collider2D other) {
         foreach (var item in skill.skillAttackTargetTags) {
 
             if (other.tag == item) {

@@ -32,10 +32,24 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { }
+        public int width { get; }
+        public int height { get; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
-    public class Sprite : Object { }
+    public struct Bounds
+    {
+        public Vector3 size;
+    }
+
+    /// <summary>A blank sprite one unit wide, or the size of its rectangle at 100 pixels a unit.</summary>
+    public class Sprite : Object
+    {
+        internal Vector2 size = Vector2.one;
+        public Bounds bounds => new Bounds { size = size };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
+            new Sprite { name = texture.name, size = new Vector2(rect.width, rect.height) / 100 };
+    }
 
     public class Shader : Object { }
 

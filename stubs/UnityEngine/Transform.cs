@@ -101,9 +101,16 @@ namespace UnityEngine
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
     }
 
+    public struct Rect
+    {
+        public float x, y, width, height;
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    }
+
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
+        public Rect rect => new Rect { width = sizeDelta.x, height = sizeDelta.y };
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
 }
