@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -14,6 +13,13 @@ namespace Game.Tests
 
         protected static void Run(string script) => Runner.Run(script);
 
+        /// <summary>The start button, then the game scene's first frames.</summary>
+        protected static void NewGame() => Run("click Canvas/StartGameButton\nframes 10");
+
         protected static GameObject Find(string path) => GameObject.Find(path);
+
+        protected static Player ThePlayer => GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+
+        protected static T Field<T>(object target, string name) => Scenes.Get<T>(target, name);
     }
 }

@@ -1,0 +1,122 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.Tilemaps;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class WorldTests : SceneTest
+    {
+        static Tilemap Map(string name) => GameObject.Find("Grid/" + name).GetComponent<Tilemap>();
+
+        static GameObject[] ActiveRooms() => Enumerable.Range(0, Find("Rooms/草地").transform.childCount)
+            .Select(i => Find("Rooms/草地").transform.GetChild(i).gameObject).Where(r => r.activeSelf).ToArray();
+
+        [Fact]
+        public void GameSceneDrawsTheFirstLevel()
+        {
+            NewGame();
+            Assert.Equal(1, PlayerPrefs.GetInt("LV"));
+            Assert.Equal(Vector3.zero, ThePlayer.transform.position);
+            Assert.Equal(4, ActiveRooms().Length);
+            Assert.Single(ActiveRooms(), r => r.transform.GetChild(5).gameObject.activeSelf);
+            Assert.Contains(Map("tilemap").cells.Values, t => t.name == "上方墙");
+            Assert.Contains(Map("tilemap").cells.Values, t => t.name == "左门" || t.name == "上门");
+            Assert.Contains(Map("notilemap").cells.Values, t => t.name == "草地板");
+            Assert.False(Field<GameObject>(Find("ItemManager").GetComponent<RandomMap>(), "Black").activeSelf);
+        }
+
+        [Fact]
+        public void EveryTenthLevelOpensTheBossRoomInstead()
+        {
+            NewGame();
+            RandomMap map = Find("ItemManager").GetComponent<RandomMap>();
+            map.Lv = 9;
+            map.DrawMap();
+            Run("frames 10");
+            Assert.Equal(10, PlayerPrefs.GetInt("LV"));
+            Assert.True(Find("Rooms/BossRoom").transform.GetChild(0).gameObject.activeSelf);
+            Assert.Empty(ActiveRooms());
+            Assert.Empty(Map("tilemap").cells);
+            map.DrawMap();
+            Run("frames 10");
+            Assert.False(Find("Rooms/BossRoom").transform.GetChild(0).gameObject.activeSelf);
+            Assert.Equal(4, ActiveRooms().Length);
+        }
+
+        [Fact]
+        public void TeleporterDrawsTheNextLevel()
+        {
+            NewGame();
+            GameObject door = ActiveRooms().Select(r => r.transform.GetChild(5).gameObject).Single(d => d.activeSelf);
+            var before = Map("notilemap").cells.Keys.ToList();
+            ThePlayer.transform.position = door.transform.position;
+            Run("seconds 1");
+            Assert.Equal(2, PlayerPrefs.GetInt("LV"));
+            Assert.Equal(Vector3.zero, ThePlayer.transform.position);
+            Assert.False(ThePlayer.传送中);
+        }
+
+        [Fact]
+        public void TeleportPointMovesThePlayer()
+        {
+            NewGame();
+            var point = new GameObject("传送点", typeof(BoxCollider2D), typeof(ChangePosition)) { tag = "传送点" };
+            point.GetComponent<BoxCollider2D>().isTrigger = true;
+            point.transform.position = new Vector3(1, 1, 0);
+            point.GetComponent<ChangePosition>().x = 3;
+            point.GetComponent<ChangePosition>().y = -2;
+            ThePlayer.gameObject.AddComponent<CollisionDetection>();
+            Run("frames 1");
+            ThePlayer.transform.position = new Vector3(1, 1.1f, 0);
+            Run("frames 2");
+            Assert.Equal(new Vector3(3, -2, 0), ThePlayer.transform.position);
+        }
+
+        [Fact]
+        public void CameraFollowsThePlayer()
+        {
+            NewGame();
+            ThePlayer.transform.position = new Vector3(2, 1, 0);
+            Run("seconds 1");
+            Vector3 cam = Find("Main Camera").transform.position;
+            Assert.Equal(2, cam.x, 1);
+            Assert.Equal(1, cam.y, 1);
+            Assert.Equal(-10, cam.z);
+        }
+
+        [Fact]
+        public void ShieldTakesTheHitBeforeHpAndGrowsBack()
+        {
+            NewGame();
+            Player p = ThePlayer;
+            p.OnDamage(30);
+            Assert.Equal(20, p.Shield);
+            Assert.Equal(100, p.HP);
+            p.OnDamage(40);
+            Assert.Equal(0, p.Shield);
+            Assert.Equal(80, p.HP);
+            Assert.True(Find("Player/BruiseShow/MinorWound").activeSelf);
+            Run("seconds 1.2");
+            Assert.False(p.transform.Find("BruiseShow/MinorWound").gameObject.activeSelf);
+            Run("seconds 4");
+            Assert.Equal(0, p.Shield);
+            Run("seconds 2.1");
+            Assert.True(p.Shield >= 10);
+            Run("seconds 5");
+            Assert.Equal(50, p.Shield);
+        }
+
+        [Fact]
+        public void DeathLoadsAnim2dAtTheNinthLevel()
+        {
+            NewGame();
+            ThePlayer.OnDamage(500);
+            Run("frames 10");
+            Assert.Equal("Anim2d", SceneManager.GetActiveScene().name);
+            Assert.Equal(9, PlayerPrefs.GetInt("LV"));
+            Assert.Equal(100, ThePlayer.HP);
+        }
+    }
+}
