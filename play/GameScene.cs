@@ -23,6 +23,7 @@ namespace Play
         static void BuildGame(int firstLevel)
         {
             World w = BuildWorld(firstLevel);
+            BuildPlayerControls(w);
         }
 
         static World BuildWorld(int firstLevel)

@@ -8,6 +8,9 @@ namespace Play
     {
         static bool registered;
 
+        /// <summary>The look of one item in a slot (Image, ItemUI, count Text).</summary>
+        public static GameObject ItemUI;
+
         public static void Register()
         {
             if (registered) return;
@@ -15,6 +18,10 @@ namespace Play
             using (Engine.Assets())
             {
                 Resources.registry["Prefabs/UI/HurmNumberUI"] = new GameObject("HurmNumberUI", typeof(RectTransform), typeof(Text), typeof(EntityHurmNumber));
+                ItemUI = Scenes.ItemUIObject(new GameObject("ItemUI", typeof(RectTransform), typeof(Image)));
+                GameObject move = new GameObject("move", typeof(SpriteRenderer), typeof(Animator), typeof(playerMove));
+                Clips.Add(move.GetComponent<Animator>(), "MoveType", 2, 0.3f, (0.3f, "BeDestroy", null));
+                Resources.registry["Prefabs/Effect/move"] = move;
             }
         }
     }

@@ -116,8 +116,19 @@ namespace UnityEngine
                 var own = all.Where(c => !c.isTrigger && c.attachedRigidbody == rb).ToList();
                 var solid = all.Where(c => !c.isTrigger && c.attachedRigidbody != rb && !own.Any(o => Overlap(o, Vector2.zero, c))).ToList();
                 bool Free(Vector2 p) => !own.Any(o => solid.Any(s => Overlap(o, p - from, s)));
-                Vector2 target = Free(to) ? to : Free(new Vector2(to.x, from.y)) ? new Vector2(to.x, from.y) : Free(new Vector2(from.x, to.y)) ? new Vector2(from.x, to.y) : from;
-                rb.position = target;
+                // Swept in small steps; a blocked step slides along one axis or stops there.
+                Vector2 at = from;
+                int steps = Mathf.CeilToInt((to - from).magnitude / 0.02f);
+                Vector2 step = (to - from) / steps;
+                for (int i = 0; i < steps; i++)
+                {
+                    Vector2 next = at + step;
+                    if (Free(next)) at = next;
+                    else if (step.x != 0 && Free(new Vector2(next.x, at.y))) at = new Vector2(next.x, at.y);
+                    else if (step.y != 0 && Free(new Vector2(at.x, next.y))) at = new Vector2(at.x, next.y);
+                    else break;
+                }
+                rb.position = at;
             }
 
             all = Colliders();

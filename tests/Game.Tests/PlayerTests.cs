@@ -1,0 +1,95 @@
+using UnityEngine;
+using UnityEngine.Tilemaps;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PlayerTests : SceneTest
+    {
+        static Animator Anim => ThePlayer.GetComponent<Animator>();
+
+        [Fact]
+        public void KeysMoveThePlayerAtRunSpeedAndMouseTurnsIt()
+        {
+            NewGame();
+            Run("mouse 3 0\ndown D\nframes 25");
+            Assert.True(Anim.GetBool("run"));
+            Assert.Equal(180, ThePlayer.transform.eulerAngles.y, 1);
+            Run("up D\nframes 2\nmouse -3 0\nframes 1");
+            Assert.Equal(1.0f, ThePlayer.transform.position.x, 1);
+            Assert.False(Anim.GetBool("run"));
+            Assert.Equal(0, ThePlayer.transform.eulerAngles.y, 1);
+        }
+
+        [Fact]
+        public void WallStopsThePlayer()
+        {
+            NewGame();
+            Run("down W\nseconds 3\nup W\nframes 1");
+            float y = ThePlayer.transform.position.y;
+            Assert.InRange(y, 1.5f, 7 * 0.32f + 0.01f);
+        }
+
+        [Fact]
+        public void SpaceDashesOneUnitWithItsEffectAndCooldown()
+        {
+            NewGame();
+            Run("down D\nframes 5\nup D\nframes 2");
+            float x = ThePlayer.transform.position.x;
+            Run("press Space\nframes 2");
+            Assert.Equal(x + 1, ThePlayer.transform.position.x, 1);
+            Assert.NotNull(GameObject.Find("move(Clone)"));
+            Run("frames 10");
+            Assert.True(Find("Canvas/冲刺缓冲").GetComponent<Image>().fillAmount < 1);
+            x = ThePlayer.transform.position.x;
+            Run("press Space\nframes 2");
+            Assert.Equal(x, ThePlayer.transform.position.x, 2);
+        }
+
+        [Fact]
+        public void DashStopsAtAWall()
+        {
+            NewGame();
+            Run("down D\nseconds 1.5\nup D\nframes 2");
+            float x = ThePlayer.transform.position.x;
+            Run("press Space\nframes 2");
+            Assert.True(ThePlayer.transform.position.x < 7 * 0.32f);
+            Assert.True(ThePlayer.transform.position.x - x < 0.5f);
+        }
+
+        [Fact]
+        public void MenuKeysOpenAndCloseTheBagTaskPanelAndSkillBars()
+        {
+            NewGame();
+            GameObject bag = Find("Canvas/KnaspickPanal");
+            Assert.False(bag.transform.GetChild(0).gameObject.activeSelf);
+            Run("press Q\nframes 1");
+            Assert.True(bag.transform.GetChild(0).gameObject.activeSelf);
+            Assert.Equal(1, bag.GetComponent<CanvasGroup>().alpha);
+            Run("press Escape\nframes 1");
+            Assert.False(bag.transform.GetChild(0).gameObject.activeSelf);
+
+            Run("press R\nframes 1");
+            Assert.Equal(0, Time.timeScale);
+            Assert.NotNull(Find("Canvas/任务面板"));
+            Run("press Escape\nframes 1");
+            Assert.Equal(1, Time.timeScale);
+            Assert.Null(Find("Canvas/任务面板"));
+
+            Run("press Tab\nframes 1");
+            Assert.Null(Find("Canvas/SkillPanal/技能栏1"));
+            Assert.NotNull(Find("Canvas/SkillPanal/技能栏2"));
+        }
+
+        [Fact]
+        public void PauseBlocksMovementAndEscapeQuitsWithNothingOpen()
+        {
+            NewGame();
+            Run("press R\nframes 1\ndown D\nframes 20");
+            Assert.Equal(0, ThePlayer.transform.position.x, 3);
+            Run("up D\npress R\nframes 1\npress Escape\nframes 1");
+            Assert.True(Application.quit);
+        }
+    }
+}
