@@ -24,7 +24,23 @@ namespace Play
         {
             World w = BuildWorld(firstLevel);
             BuildPlayerControls(w);
+            BuildEnemies(w);
+            BuildItems(w);
+            BuildSkills(w);
+            BuildBosses(w);
+            BuildSuits(w);
+            BuildTasks(w);
+            BuildScenery(w);
         }
+
+        // Each part of the game scene is written in its own file.
+        static partial void BuildEnemies(World w);
+        static partial void BuildItems(World w);
+        static partial void BuildSkills(World w);
+        static partial void BuildBosses(World w);
+        static partial void BuildSuits(World w);
+        static partial void BuildTasks(World w);
+        static partial void BuildScenery(World w);
 
         static World BuildWorld(int firstLevel)
         {
