@@ -75,6 +75,8 @@ namespace Game.Tests
             Run("frames 3");
             Assert.True(near.enabled && far.enabled);
             Assert.Equal(new AbstractTrigger[] { near }, Object.FindObjectOfType<SoundSensor>().perceivedTriggers);
+            Run("seconds 3");
+            Assert.Empty(Object.FindObjectOfType<SoundSensor>().perceivedTriggers);
         }
 
         /// <summary>Two bones of length 1 along x from the origin, the second a child of the first.</summary>

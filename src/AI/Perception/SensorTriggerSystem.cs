@@ -21,7 +21,8 @@ namespace AI.Perception
         }
 
         /// <summary>
-        /// Sensors and triggers flagged isRemove are dropped before the test round.
+        /// Sensors and triggers flagged isRemove are dropped before the test round; a disabled
+        /// trigger is not sensed.
         /// </summary>
         private void Update()
         {
@@ -29,7 +30,7 @@ namespace AI.Perception
             triggers.RemoveAll(t => t.isRemove);
             for (int i = 0; i < sensors.Count; i++)
             {
-                sensors[i].OnTestTrigger(triggers);
+                sensors[i].OnTestTrigger(triggers.FindAll(t => t.enabled));
             }
         }
     }
