@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;
@@ -90,6 +91,25 @@ namespace Game.Tests
             Assert.Equal(0, ThePlayer.transform.position.x, 3);
             Run("up D\npress R\nframes 1\npress Escape\nframes 1");
             Assert.True(Application.quit);
+        }
+    
+
+        [Fact]
+        public void WeaponAimsAtTheMouseAndPillarsSortByFootHeight()
+        {
+            NewGame();
+            GameObject room = GameObject.Find("Rooms/草地").GetComponentsInChildren<动态层级>()
+                .First(p => p.transform.parent.position == Vector3.zero).gameObject;
+            Run("mouse 0 3\nframes 20");
+            Transform hand = ThePlayer.transform.Find("手");
+            Assert.Equal(0, hand.GetChild(0).localEulerAngles.y, 1);
+            Assert.Equal(270, hand.Find("剑").localEulerAngles.z, 0);
+            ThePlayer.transform.position = new Vector3(-0.96f, 1.5f, 0);
+            Run("frames 2");
+            Assert.Equal(9, room.GetComponent<SpriteRenderer>().sortingOrder);
+            ThePlayer.transform.position = new Vector3(-0.96f, 0, 0);
+            Run("frames 2");
+            Assert.Equal(0, room.GetComponent<SpriteRenderer>().sortingOrder);
         }
     }
 }
