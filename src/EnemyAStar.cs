@@ -50,6 +50,10 @@ public class EnemyAStar : MonoBehaviour
     /// </summary>
     private void UpdataPath()
     {
+        if (seeker.IsDone())
+        {
+            seeker.StartPath(transform.position, GameObject.FindGameObjectWithTag("Player").transform.position, OnPathComplete);
+        }
     }
 
 	// Update is called once per frame

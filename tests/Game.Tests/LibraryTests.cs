@@ -159,6 +159,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EnemyAStarRepathsTowardThePlayer()
+        {
+            Tilemap map = At("walls", 0, 0, typeof(Tilemap), typeof(TilemapCollider2D)).GetComponent<Tilemap>();
+            for (int i = -3; i <= 3; i++)
+                foreach (var c in new[] { new Vector3Int(i, -3, 0), new Vector3Int(i, 3, 0), new Vector3Int(-3, i, 0), new Vector3Int(3, i, 0) })
+                    map.SetTile(c, new PlainTile("wall"));
+            for (int y = -2; y <= 1; y++) map.SetTile(new Vector3Int(0, y, 0), new PlainTile("wall"));
+            Add<AstarPath>("astar").Scan();
+            GameObject player = At("player", 1.5f, 0.5f);
+            player.tag = "Player";
+            EnemyAStar enemy = At("enemy", -1.5f, 0.5f, typeof(Seeker), typeof(EnemyAStar)).GetComponent<EnemyAStar>();
+            Run("frames 2");
+            Assert.Equal(player.transform.position, Field<Path>(enemy, "path").vectorPath.Last());
+            Assert.Contains(Field<Path>(enemy, "path").vectorPath, p => p.y > 2);
+            player.transform.position = new Vector3(-1.5f, -1.5f);
+            Run("seconds 0.6");
+            Assert.Equal(player.transform.position, Field<Path>(enemy, "path").vectorPath.Last());
+        }
+
+        [Fact]
         public void BuffShowerTakesTurnsWhenSpritesOutnumberItsSlots()
         {
             BuffShower shower = Add<BuffShower>("buffs");
