@@ -79,6 +79,19 @@ public class Task
     }
 
     /// <summary>
+    /// 任务进度，如 "TASK1 已接受 Enemy-1 1/3"
+    /// </summary>
+    public override string ToString()
+    {
+        string text = isGet ? taskID + " 已接受" : taskID;
+        foreach (TaskCondition condition in taskConditions)
+        {
+            text += " " + condition.id + " " + condition.nowAmount + "/" + condition.targetAmount;
+        }
+        return text;
+    }
+
+    /// <summary>
     /// 重置进度：完成领奖或放弃后，任务回到未接受状态
     /// </summary>
     public void Reset()

@@ -25,8 +25,9 @@ public class TaskItem : MonoBehaviour
         Task task = MonoSingleton<TaskManager>.instance.agentsDictionary[taskID];
 
         // The prefab carries a fixed number of process and reward children. Each condition or
-        // reward fills the one at its index; children left over are hidden.
-        processes = GetComponentsInChildren<TaskItemProcess>();
+        // reward fills the one at its index; children left over are hidden. Inactive ones count
+        // too: a row given back by a reward is made while the panel is closed.
+        processes = GetComponentsInChildren<TaskItemProcess>(true);
         for (int i = 0; i < processes.Length; i++)
         {
             if (i < task.taskConditions.Count)
@@ -40,7 +41,7 @@ public class TaskItem : MonoBehaviour
                 processes[i].gameObject.SetActive(false);
             }
         }
-        rewards = GetComponentsInChildren<TaskItemReward>();
+        rewards = GetComponentsInChildren<TaskItemReward>(true);
         for (int i = 0; i < rewards.Length; i++)
         {
             if (i < task.taskRewards.Count)

@@ -42,10 +42,15 @@ public class TaskManager : MonoSingleton<TaskManager>
 
     IEnumerator StartInitPanel()
     {
-        // Delayed one frame so that TaskAgents has found its content and loaded the TaskItem
-        // prefab in its own Start first.
-        yield return null;
-        MonoSingleton<TaskAgents>.instance.InitPanel(rootElement);
+        // TaskAgents sits on the task panel, which starts hidden: wait until R has shown it and
+        // its own Start has found its content and loaded the TaskItem prefab.
+        TaskAgents agents = null;
+        while (agents == null || agents.item == null)
+        {
+            yield return null;
+            agents = FindObjectOfType<TaskAgents>();
+        }
+        agents.InitPanel(rootElement);
     }
 
     /// <summary>

@@ -174,10 +174,10 @@ namespace UnityEngine
             return Placeholder(path, type);
         }
 
-        /// <summary>Missing art: a blank Sprite or Texture2D named after the path.</summary>
+        /// <summary>Missing art: a blank Sprite or Texture2D named after the path (untyped: the Texture2D, an image's main asset).</summary>
         static Object Placeholder(string path, Type type)
         {
-            Type t = type == typeof(Object) || type == typeof(Sprite) ? typeof(Sprite) : type == typeof(Texture2D) || type == typeof(Texture) ? typeof(Texture2D) : null;
+            Type t = type == typeof(Sprite) ? typeof(Sprite) : type == typeof(Object) || type == typeof(Texture2D) || type == typeof(Texture) ? typeof(Texture2D) : null;
             if (t == null) return null;
             string key = t.Name + ":" + path;
             if (!placeholders.TryGetValue(key, out Object o))
