@@ -45,7 +45,7 @@ namespace Play
             switch (v)
             {
                 case null: return "null";
-                case UnityEngine.Object o: return o == null ? "null" : o.name;
+                case UnityEngine.Object o: return o == null || o is Component { gameObject: null } ? "null" : o.name;
                 case string s: return "\"" + s + "\"";
                 case float f: return f.ToString(CultureInfo.InvariantCulture);
                 case IDictionary d: return "{" + string.Join(", ", d.Keys.Cast<object>().Take(20).Select(k => Value(k) + ": " + Value(d[k]))) + "}";

@@ -78,7 +78,7 @@ namespace Play
             GameObject itemUI = Prefabs.ItemUI;
             GameObject outer = Make("外置技能栏", canvas, typeof(RectTransform));
             foreach (SkillSlot.weizhi cell in Enum.GetValues(typeof(SkillSlot.weizhi)))
-                ItemUIObject(Make(cell.ToString(), outer, typeof(RectTransform), typeof(Image)));
+                ItemUIObject(Make("ItemUI", Make(cell.ToString(), outer, typeof(RectTransform), typeof(Image)), typeof(RectTransform), typeof(Image)));
             GameObject skills = Make("SkillPanal", canvas, typeof(RectTransform), typeof(SkilPanal));
             for (int bar = 0; bar < 2; bar++)
             {

@@ -372,7 +372,8 @@ public class ItemManager : MonoBehaviour
     }
     /// <summary>
     /// Runs when a piece is removed. tzid 0 means no set. Other equipped pieces in the set lose one
-    /// from tznow, and the set bonus closes. Example: three pieces at tznow 3 leave two at 2.
+    /// from tznow, and the set bonus closes if the set was complete. Example: three pieces at tznow 3
+    /// leave two at 2.
     /// </summary>
     public void tzoff(wupin wupin)
     {
@@ -420,7 +421,8 @@ public class ItemManager : MonoBehaviour
                 {
                     item.tznow -= 1;
                 }
-                MonoSingleton<SuitEquipment>.instance.CloseSuitEquipment(wupin.tzname);
+                if (wupin.tznow == wupin.tzmax)
+                    MonoSingleton<SuitEquipment>.instance.CloseSuitEquipment(wupin.tzname);
             }
             // The removed piece counts only itself.
             wupin.tznow = 1;

@@ -37,7 +37,7 @@ public class ItemUI : MonoBehaviour
             if (numtext == null)
             {
                 //拿到组件身上以及子物体上上的Text组件
-                numtext = GetComponentInChildren<Text>();
+                numtext = GetComponentInChildren<Text>(true);
             }
             return numtext;
         }

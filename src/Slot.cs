@@ -79,19 +79,17 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                     if (itemChild.Item is wupin)
                     {
                         
-                        itemManager.tz((wupin)itemChild.Item);
-                        Item add = itemChild.Item;
                         Equipment temp = (Equipment)itemChild.Item;
-                        item1 = (wupin)CharaterPanal.Instence.puton(add);
                         GameObject shieldtemp = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备/shieldSlot");
-                        // The item UI is removed before the shield check, so in that branch the
-                        // item leaves the slot without being equipped.
-                        DestroyImmediate(itemChild.gameObject);
                         if (!shieldtemp.activeSelf && temp.EquipType == Equipment.EquipmentType.shield)
                         {
                             Debug.Log("...");
                             return;
                         }
+                        itemManager.tz((wupin)itemChild.Item);
+                        Item add = itemChild.Item;
+                        item1 = (wupin)CharaterPanal.Instence.puton(add);
+                        DestroyImmediate(itemChild.gameObject);
                         // A non-null return is the item taken off; its bonuses are subtracted
                         // first.
                         if (item1 != null)

@@ -368,6 +368,7 @@ namespace UnityEngine
             foreach (Transform child in source.transform.children)
             {
                 GameObject cc = Copy(child.gameObject, map);
+                roots.Remove(cc);
                 cc.transform.SetParentQuiet(go.transform);
             }
             roots.Add(go);
