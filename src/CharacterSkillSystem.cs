@@ -90,6 +90,7 @@ public class CharacterSkillSystem : MonoBehaviour
         // Melee-like skills start at the caster; Remote and Scope start at the mouse point in the
         // world.
         if (skillData.attackType == SkillAttackType.Attack||
+            skillData.attackType == SkillAttackType.Bullet || skillData.attackType == SkillAttackType.Melee ||
 			skillData.attackType == SkillAttackType.Corps||
             skillData.attackType == SkillAttackType.Ntimes||
             skillData.attackType == SkillAttackType.RBullet ||

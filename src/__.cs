@@ -9,8 +9,8 @@ public class 流血 : MonoBehaviour
     [SerializeField] private int DamageVal = 10;
     private EntityStatus player;
     private Coroutine _coroutine;
-    // Start is called before the first frame update
-    void Start()
+    // Awake is called before the first OnEnable
+    void Awake()
     {
         刷新间隔 = new WaitForSeconds(刷新时间);
     }

@@ -128,7 +128,7 @@ namespace Skill {
 
         public override void Execute(SkillDeployer deployer)
         {
-            deployer.StartCoroutine(RepeatAddBuff(deployer, MakeBuffName("Vertigo")));
+            deployer.StartCoroutine(RepeatAddBuff(deployer, MakeBuffName("Lightning")));
         }
     }
 

@@ -26,10 +26,10 @@ namespace Skill {
 
         private void OnceDamage(SkillData skillData)
         {
-            // The damage is truncated, so 12.9 becomes 12.
-            int damage = (int)skillData.skillDamage;
             foreach (GameObject target in skillData.skillAttackTarget)
             {
+                // The damage is truncated, so 12.9 becomes 12.
+                int damage = (int)skillData.skillDamage;
                 //造成伤害
                 EntityStatus status = target.GetComponent<EntityStatus>();
 

@@ -123,7 +123,7 @@ namespace Skill
 
 
                     #region 判断是否是需要自身产生效果
-                    if (skillData.attackType != SkillAttackType.Melee || skillData.attackType != SkillAttackType.RBullet)
+                    if (skillData.attackType != SkillAttackType.Melee && skillData.attackType != SkillAttackType.RBullet)
                     {
                         // Scope and Remote objects deploy at spawn; the others deploy through
                         // their own triggers.

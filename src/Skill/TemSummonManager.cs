@@ -53,7 +53,7 @@ namespace Skill
         /// </summary>
         public void BeganSummon(SkillData skillData)
         {
-            if (skillData.skillID <= Summonerses.Count)
+            if (skillData.skillID < Summonerses.Count)
             {
                 targetPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 targetPoint.z = 0;

@@ -52,7 +52,7 @@ namespace Game.Tests
         public void CatalogueLoadsEveryEntryAndFindsEachKind()
         {
             NewGame();
-            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Items.ScrollList);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, Items.ScrollList);
             Assert.Equal(15, Items.EquipmentList.Count);
             Assert.Equal(new[] { 1000, 1004, 1005, 1006 }, Items.CommonEquipment);
             Assert.Equal(new[] { 1009 }, Items.UniqueEquipment);
