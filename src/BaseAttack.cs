@@ -132,17 +132,17 @@ public class BaseAttack : MonoBehaviour
     /// </summary>
     public void 重置攻击段数()
     {
-        // Sets up the rotation so that [2,3,...,n,1]; after one shift the first entry is 1, so the
+        // Sets up the rotation so that [n,1,2,...,n-1]; after one shift the first entry is 1, so the
         // first attack is step 1.
         for (int i = 0; i < 攻击段数.Count; i++)
         {
-            if (i == 攻击段数.Count - 1)
+            if (i == 0)
             {
-                攻击段数[i] = 1;
+                攻击段数[i] = 攻击段数.Count;
             }
             else
             {
-                攻击段数[i] = i + 2;
+                攻击段数[i] = i;
             }
         }
     }

@@ -4,10 +4,6 @@ using UnityEngine;
 /// </summary>
 public class 枪攻击 : BaseAttack
 {
-    void Start()
-    {
-    }
-
     /// <summary>
     /// The bullet always starts at the first attack point, but is set up with the point for the
     /// current combo step.
@@ -16,7 +12,7 @@ public class 枪攻击 : BaseAttack
     {
         // Damage is 0 here, so the 10 fallback is always used.
         int damage = 0;
-        GameObject tem = Instantiate(ResourceManager.Load<GameObject>(""));
+        GameObject tem = Instantiate(ResourceManager.Load<GameObject>(攻击预制体名称[攻击段数[0] - 1]));
         tem.transform.position = 攻击位点[0].position;
         //子弹在角色右侧时翻转图像
         if (transform.position.x < tem.transform.position.x)

@@ -14,25 +14,26 @@ public class 召唤蝙蝠 : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        检测间隔 = new WaitForSeconds(检测间隔时间);
-        召唤间隔 = new WaitForSeconds(召唤间隔时间);
     }
 
     private void OnEnable()
     {
+        检测间隔 = new WaitForSeconds(检测间隔时间);
+        召唤间隔 = new WaitForSeconds(召唤间隔时间);
+        StartCoroutine(BeSummon());
     }
 
     IEnumerator BeSummon()
     {
         yield return 检测间隔;
-        // Uses <=, so it summons one more than summonNum; with 3, four bats appear, 0.5 s apart,
-        // after a 5 s delay.
-        while (蝙蝠列表.Count <= summonNum)
+        // With summonNum 3, three bats appear, 0.5 s apart, after a 5 s delay.
+        while (蝙蝠列表.Count < summonNum)
         {
             Vector3 ran = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
             // Objects come from a pool but are removed with Destroy, so they do not return to it.
             蝙蝠列表.Add(MonoSingleton<GameObjectPool>.instance.CreateObject("召唤_小蝙蝠", ResourceManager.Load<GameObject>("召唤_小蝙蝠"),
                 transform.position + ran, transform.rotation));
+            蝙蝠列表[蝙蝠列表.Count - 1].GetComponent<召唤之蝙蝠>().InitThis(this, transform);
             yield return 召唤间隔;
         }
     }

@@ -5,11 +5,7 @@ public class 召唤之蝙蝠 : MonoBehaviour
 {
     private 召唤蝙蝠 manager;
     private EntityStatus target;
-    /// <summary>
-    /// "Elit" does not match the "Elite" tag used by the auras, so those enemies are not targeted
-    /// by tag here.
-    /// </summary>
-    [SerializeField] private List<string> targetTaps = new List<string>() {"Enemy", "Elit", "Boss" };
+    [SerializeField] private List<string> targetTaps = new List<string>() {"Enemy", "Elite", "Boss" };
     [SerializeField] private float FollowDistance = 1;
     [SerializeField] private int attackDamage = 10;
     [SerializeField] private float Speed = 10;
@@ -74,8 +70,8 @@ public class 召唤之蝙蝠 : MonoBehaviour
     {
         if(IsAttack)
         {
-            // The target transform is cached once; a later target found while still attacking
-            // keeps the old transform.
+            // The target transform is set when a target is found; it is cached here only if none
+            // was set.
             if (targetTran == null)
             {
                 targetTran = target.transform;
@@ -152,6 +148,7 @@ public class 召唤之蝙蝠 : MonoBehaviour
             {
                 IsAttack = true;
                 target = collision.GetComponent<EntityStatus>();
+                targetTran = collision.transform;
             }
         }
     }

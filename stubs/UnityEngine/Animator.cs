@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's Animator: parameters, and the clips that play registers per animator
 // (the engine's animation assets are not in this repository). A clip starts when its parameter takes its
-// starting value (or by Play(name)), stops when the parameter leaves it, and at each event's time calls that
+// starting value (or by Play(name); a clip with no parameter is the entry state, started when the object
+// becomes active), stops when the parameter leaves it, and at each event's time calls that
 // method, with its argument, on every component of the Animator's object.
 using System.Collections.Generic;
 using System.Linq;
@@ -49,6 +50,12 @@ namespace UnityEngine
                 if (Equals(c.value, value) && !Equals(before, value)) Begin(c);
                 else if (!Equals(c.value, value)) playing.Remove(c);
             }
+        }
+
+        /// <summary>The entry state: a clip with no parameter starts when the Animator's object becomes active.</summary>
+        internal void Enter()
+        {
+            foreach (AnimationClip c in clips.Where(c => c.parameter == null)) Begin(c);
         }
 
         void Begin(AnimationClip c)

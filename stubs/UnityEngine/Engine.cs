@@ -85,6 +85,7 @@ namespace UnityEngine
                 }
                 if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
             }
+            else if (c is Animator an && an.enabled) an.Enter();
         }
 
         internal static void ActiveChanged(GameObject go, bool active)
