@@ -25,9 +25,10 @@ namespace Play
             Player player = p.GetComponent<Player>();
             Make("Move", p, new Vector2(0.2f, -0.2f));
             Make("Selector", p, typeof(SpriteRenderer), typeof(SelecterMovement)).SetActive(false);
-            GameObject 刺位置 = Make("刺位置", p, new Vector2(0.5f, 0));
-            GameObject 拳位置 = Make("拳位置", p, new Vector2(0.35f, 0));
-            GameObject 挥位置 = Make("挥位置", p, new Vector2(0.4f, 0.1f));
+            // In front of the player, whose art faces left (local -x; a mouse on the right turns it 180° about y).
+            GameObject 刺位置 = Make("刺位置", p, new Vector2(-0.5f, 0));
+            GameObject 拳位置 = Make("拳位置", p, new Vector2(-0.35f, 0));
+            GameObject 挥位置 = Make("挥位置", p, new Vector2(-0.4f, 0.1f));
             GameObject 轮位置 = Make("轮位置", p, new Vector2(0, 0));
 
             GameObject hand = Make("手", p, typeof(人物翻转一下));
