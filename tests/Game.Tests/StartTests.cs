@@ -23,5 +23,15 @@ namespace Game.Tests
             ConfigurationReader.Reader("a=1\n\nb=2", lines.Add);
             Assert.Equal(new[] { "a=1", "", "b=2" }, lines);
         }
+    
+
+        [Fact]
+        public void ResourceManagerLoadsListedPrefabsOnly()
+        {
+            Assert.Null(ResourceManager.Load<GameObject>("NotInConfigMap"));
+            GameObject move = ResourceManager.Load<GameObject>("move");
+            Assert.Same(Resources.Load<GameObject>("Prefabs/Effect/move"), move);
+            Assert.NotNull(move.GetComponent<playerMove>());
+        }
     }
 }
