@@ -42,11 +42,22 @@ namespace Play
             foreach (string effect in new[] { "AddAttack", "Lightning", "Retard", "Vertigo" })
                 Resources.registry["Prefabs/Buff/" + effect] = new GameObject(effect, typeof(SpriteRenderer));
 
-            // The enemies' warning marker: shown by EnemyUseSkill, it hides itself when its warning has played.
             foreach (GameObject enemy in Resources.registry.Values.OfType<GameObject>().Where(g => g.CompareTag("Enemy")))
             {
-                Transform marker = enemy.transform.Find("SkillSelector");
-                if (marker != null) Clips.Add(marker.GetComponent<Animator>(), null, null, 0.3f, (0.3f, "OverWarn", null));
+                // The warning marker: shown by EnemyUseSkill, it hides itself when its warning has played.
+                Clips.Add(enemy.transform.Find("SkillSelector").GetComponent<Animator>(), null, null, 0.3f, (0.3f, "OverWarn", null));
+                // The race skill that Enemy.InitEnemy puts in the third slot: a blow around the enemy that slows the player.
+                EnemyRaceSkill race = enemy.AddComponent<EnemyRaceSkill>();
+                race.DamageMode = "Damage+RetardT+";
+                race.TheRaceSkill = Scenes.NewSkillData();
+                race.TheRaceSkill.skillAnimationName = "瞬发技能";
+                race.TheRaceSkill.skillPrefabName = "重击";
+                race.TheRaceSkill.attackType = SkillAttackType.Melee;
+                race.TheRaceSkill.skillDamage = 15;
+                race.TheRaceSkill.skillDamageInterval = race.TheRaceSkill.skillDurationTime = 0.5f;
+                race.TheRaceSkill.skillAttackTargetTags = new[] { "Player" };
+                race.TheRaceSkill.SummonType = 2;
+                race.TheRaceSkill.Attribute = "Physics";
             }
         }
 

@@ -16,6 +16,8 @@ namespace Game.Tests
         /// <summary>A copy of the enemy prefab at that point, as LevelManager makes one.</summary>
         static Enemy Spawn(float x, float y)
         {
+            // Its random scroll is the shield, which the enemy casts on itself (skills: SkillTests).
+            ItemManager.Instance.ScrollList.RemoveAll(id => id != 2);
             GameObject go = Object.Instantiate(ResourceManager.Load<GameObject>("Enemy-1-1"));
             go.transform.position = new Vector3(x, y, 0);
             return go.GetComponent<Enemy>();

@@ -21,6 +21,20 @@ namespace Game.Tests
 
         static GameObject Live(string prefab) => GameObject.Find(prefab + "(Clone)");
 
+        /// <summary>An enemy at that point whose random scroll is scroll id.</summary>
+        static Enemy Spawn(float x, float y, int scroll = 2)
+        {
+            ItemManager.Instance.ScrollList.RemoveAll(id => id != scroll);
+            GameObject go = Object.Instantiate(ResourceManager.Load<GameObject>("Enemy-1-1"));
+            go.transform.position = new Vector3(x, y);
+            return go.GetComponent<Enemy>();
+        }
+
+        static void Until(System.Func<bool> done, float seconds)
+        {
+            for (int i = 0; i < seconds / 0.02f && !done(); i++) Run("frames 1");
+        }
+
         [Fact]
         public void ScrollPutInASkillSlotShowsOnTheOuterBarAndEachCastUsesOne()
         {
@@ -33,28 +47,17 @@ namespace Game.Tests
             Assert.Equal(2, cell.num);
             Assert.Equal("Img/Scroll/护盾卷轴", cell.GetComponent<Image>().sprite.name);
 
+            ThePlayer.Shield = 10;
             Run("press Alpha1\nframes 1");
             Assert.Equal(1, cell.num);
+            Assert.True(ThePlayer.GetComponent<Animator>().GetBool("瞬发技能"));
+            Run("seconds 0.3");
+            Assert.Equal(30, ThePlayer.Shield);
+            Assert.False(ThePlayer.GetComponent<Animator>().GetBool("瞬发技能"));
             Run("seconds 1\npress Alpha1\nframes 1");
             Assert.Equal(0, cell.num);
             Assert.Null(cell.GetComponent<Image>().sprite);
             Assert.Equal(1, Find("Canvas/SkillPanal/技能栏1/技能格1").transform.childCount);
-        }
-
-        [Fact]
-        public void BuffScrollRaisesTheCastersShieldAtItsAnimationEvent()
-        {
-            NewGame();
-            Put(2);
-            ThePlayer.Shield = 10;
-            Run("press Alpha1\nframes 3");
-            Assert.True(ThePlayer.GetComponent<Animator>().GetBool("瞬发技能"));
-            Assert.Equal(10, ThePlayer.Shield);
-            Run("frames 10");
-            Assert.Equal(30, ThePlayer.Shield);
-            Assert.False(ThePlayer.GetComponent<Animator>().GetBool("瞬发技能"));
-            Run("seconds 1");
-            Assert.Null(Live("护盾"));
         }
 
         [Fact]
@@ -69,10 +72,83 @@ namespace Game.Tests
             Assert.False(selector.gameObject.activeSelf);
             Assert.Null(Live("雷暴"));
 
+            // Each of two enemies in the storm takes the suit-doubled damage once, and is shocked.
+            Enemy[] enemies = { Spawn(1, -0.9f), Spawn(1.2f, -0.7f) };
+            MonoSingleton<EventManager>.instance.SubscribeToSuitEvent(SuitEventType.SkillDamageEvent, (o, t, v, e, s) => (v * 2, true));
             Run("press Alpha1\nframes 1\nmouse 1 -1\nframes 2\npress Mouse0\nframes 30");
             Assert.False(selector.gameObject.activeSelf);
             Assert.Equal(new Vector3(1, -1 + 0.265f), Live("雷暴").transform.position);
+            Until(() => enemies[0].HP < 50, 1);
+            Run("frames 1");
+            Assert.All(enemies, e => Assert.Equal(20, e.HP));
+            Assert.All(enemies, e => Assert.True(e.IsLightning));
+            Assert.All(enemies, e => Assert.Equal("Lightning(Clone)", e.transform.Find("Buffs").GetChild(0).name));
             Assert.Equal(100, ThePlayer.HP);
+        }
+
+        [Fact]
+        public void BulletScrollHitsAnEnemyBurstsReturnsToThePoolAndBurnsIt10ASecondUntilTheBuffExpires()
+        {
+            NewGame();
+            Enemy e = Spawn(1.2f, 0.25f);
+            e.HP = 200;
+            Put(1);
+            Run("mouse 1.2 0.25\npress Alpha1\nframes 11");
+            GameObject ball = Live("火球");
+            Until(() => ball.GetComponent<Animator>().GetBool("boom"), 1);
+            float x = ball.transform.position.x;
+            Run("frames 6");
+            Assert.Equal(x, ball.transform.position.x);
+            Assert.Equal(170, e.HP);
+            Run("frames 10");
+            Assert.False(ball.activeSelf);
+            Run("seconds 5");
+            Assert.Equal(120, e.HP);
+            Assert.Empty(e.GetComponent<BuffManager>().buffBase);
+            Run("seconds 2");
+            Assert.Equal(120, e.HP);
+        }
+
+        [Fact]
+        public void AttackScrollHitsTheEnemyInReachWhichFrozenCannotAttackAndSlowedRunsSlower()
+        {
+            NewGame();
+            Enemy e = Spawn(0.45f, 0);
+            Put(4);
+            Run("mouse 1 0\npress Alpha1");
+            Until(() => e.HP < 50, 1);
+            Assert.Equal(25, e.HP);
+            Assert.True(e.IsFrozen);
+            Assert.Equal(0.7f, e.runSpeed, 3);
+            Assert.Equal("Retard(Clone)", e.transform.Find("Buffs").GetChild(0).name);
+            Animator anim = e.GetComponent<Animator>();
+            System.Func<bool> acting = () => anim.GetBool("attack") || anim.GetBool("瞬发技能");
+            Until(acting, 4.5f);
+            Assert.True(e.IsFrozen);
+            Until(acting, 3);
+            Assert.False(e.IsFrozen);
+            Assert.Equal(1, e.runSpeed, 3);
+            Assert.True(acting());
+        }
+
+        [Fact]
+        public void EnemyCastsItsScrollOnThePlayerAfterItsWarningMarkerAndItsStunStopsIt()
+        {
+            NewGame();
+            Enemy e = Spawn(1, 0, 5);
+            Transform marker = e.transform.Find("SkillSelector");
+            Until(() => marker.parent == null, 5);
+            Vector3 at = ThePlayer.transform.position;
+            Assert.Equal(at, marker.position);
+            Assert.Null(Live("震地"));
+            int shield = ThePlayer.Shield;
+            Until(() => !marker.gameObject.activeSelf, 1);
+            Assert.Same(e.transform, marker.parent);
+            Assert.Equal(at + new Vector3(0, 0.265f), Live("震地").transform.position);
+            Until(() => ThePlayer.Shield < shield, 1);
+            Assert.Equal(shield - 30, ThePlayer.Shield);
+            Assert.True(e.IsVertigo);
+            Assert.False(e.IsCanAction);
         }
 
         [Fact]
@@ -86,6 +162,18 @@ namespace Game.Tests
             Put(7);
             Run("seconds 1\npress Alpha1\nframes 8");
             Assert.Equal(start, Live("重击").transform.position);
+        }
+
+        [Fact]
+        public void EnemyRaceSkillInItsThirdSlotIsABlowThatSlowsThePlayer()
+        {
+            NewGame();
+            Enemy e = Spawn(0.45f, 0);
+            Run("seconds 1.1");
+            e.SkillTwo();
+            Until(() => ThePlayer.Shield < 50, 1);
+            Assert.Equal(35, ThePlayer.Shield);
+            Assert.Equal(1.7f, ThePlayer.runSpeed, 3);
         }
 
         [Fact]
