@@ -110,7 +110,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AttackScrollHitsTheEnemyInReachWhichFrozenCannotAttackAndSlowedRunsSlower()
+        public void AttackScrollHitsTheEnemyInReachWhichFrozenDoesNotActAndSlowedRunsSlower()
         {
             NewGame();
             Enemy e = Spawn(0.45f, 0);
