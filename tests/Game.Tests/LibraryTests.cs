@@ -5,6 +5,7 @@ using AI.Steering;
 using Anima2D;
 using Pathfinding;
 using Play;
+using Skill;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using UnityEngine.UI;
@@ -114,6 +115,38 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(lower.endPosition, ik.target.position) < 0.001f);
             Assert.Equal(lower.transform.position, control.transform.position);
             Assert.Equal(lower.transform.rotation, control.transform.rotation);
+        }
+
+        [Fact]
+        public void CameraControllerAndFollowTrackTheirTarget()
+        {
+            GameObject character = At("Character", 3, 2);
+            CameraController controller = Add<CameraController>("cam1");
+            Follow follow = Add<Follow>("cam2");
+            follow.target = character.transform;
+            follow.offset = new Vector3(0, 0, -10);
+            Run("seconds 4");
+            Assert.True(Vector3.Distance(new Vector3(4, 2, -15), controller.transform.position) < 0.01f);
+            Assert.Equal(new Vector3(3, 2, -10), follow.transform.position);
+        }
+
+        [Fact]
+        public void EnemySummonManagerSummonsItsSkillAtItsPoint()
+        {
+            NewGame();
+            EnemySSManager manager = At("caster", 0, 0, typeof(Animator), typeof(EnemySSManager)).GetComponent<EnemySSManager>();
+            Run("frames 1");
+            SkillData skill = Scenes.NewSkillData();
+            skill.skillPrefabName = "冰斩";
+            skill.skillPrefab = ResourceManager.Load<GameObject>("冰斩");
+            skill.skillLevel = 3;
+            skill.SummonType = 2;
+            skill.skillDurationTime = skill.skillDamageInterval = 1;
+            manager.InitSummonManager(skill, new Vector3(1, 1), new Vector3(2, 1));
+            Assert.Equal(3, manager.GetComponent<Animator>().GetInteger("Lv"));
+            manager.BeganSummon();
+            Run("frames 2");
+            Assert.Equal(new Vector3(1, 1), GameObject.Find("冰斩(Clone)").transform.position);
         }
 
         [Fact]
