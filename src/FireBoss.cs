@@ -13,12 +13,9 @@ public class FireBoss : BossData
     {
     }
 
-    /// <summary>
-    /// Hides the base Start, so base initialisation, including path setup, does not run for this
-    /// boss.
-    /// </summary>
-    void Start()
+    protected override void Start()
     {
+        base.Start();
         footPoint = transform.Find("FootPoint");
         targetObject = GameObject.FindGameObjectWithTag("Player");
         thisAnim = GetComponent<Animator>();

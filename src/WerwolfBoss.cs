@@ -24,10 +24,8 @@ public class WerwolfBoss : BossData
         {
             skillDistance.Add((int)skill.skillAttackDistance);
         }
-        // Runs before attackDistance is set to 0.8, so skill two takes the value attackDistance
-        // held before that.
-        SkillDistanceInit(skillDistance);
         attackDistance = 0.8f;
+        SkillDistanceInit(skillDistance);
     }
 
     /// <summary>
@@ -178,8 +176,8 @@ public class WerwolfBoss : BossData
         int i = 0;
         while (i <3)
         {
-            // Rolls rarity three times from this tag and the saved "lv", which is 0 when unset.
-            GameProbabilityHelper.GetProbability(transform.tag,PlayerPrefs.GetInt("lv"));
+            // Rolls rarity three times from this tag and the saved "LV".
+            GameProbabilityHelper.GetProbability(transform.tag,PlayerPrefs.GetInt("LV"));
             
             ++i;
         }
