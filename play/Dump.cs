@@ -37,7 +37,7 @@ namespace Play
         {
             if (!t.gameObject.activeSelf) return;
             Console.WriteLine(new string(' ', depth * 2) + t.name + " " + t.position);
-            foreach (Transform child in t) Tree(child, depth + 1);
+            foreach (Transform child in t.children.ToList()) Tree(child, depth + 1);
         }
 
         static string Value(object v)

@@ -20,7 +20,7 @@ namespace Anima2D
         }
 
         public Bone2D rootBone;
-        public int numBones = 2;
+        [SerializeField] internal int numBones = 2;
         public List<SolverPose> solverPoses = new List<SolverPose>();
         public Vector3 targetPosition;
 
@@ -50,7 +50,7 @@ namespace Anima2D
 
         static Bone2D ChildBone(Bone2D bone)
         {
-            foreach (Transform child in bone.transform)
+            foreach (Transform child in bone.transform.children)
             {
                 Bone2D b = child.GetComponent<Bone2D>();
                 if (b) return b;

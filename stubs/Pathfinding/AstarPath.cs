@@ -12,7 +12,7 @@ public class AstarPath : MonoBehaviour
     static AstarPath found;
 
     /// <summary>The side of one grid cell in world units.</summary>
-    public float nodeSize = 0.16f;
+    [SerializeField] internal float nodeSize = 0.16f;
 
     Vector2 origin;
     float size;
@@ -107,7 +107,7 @@ public class AstarPath : MonoBehaviour
                     if (cost[n] <= c) continue;
                     cost[n] = c;
                     back[n] = at;
-                    int hx = Mathf.Abs(ex - nx), hy = Mathf.Abs(ey - ny);
+                    int hx = System.Math.Abs(ex - nx), hy = System.Math.Abs(ey - ny);
                     open.Enqueue(n, c + Mathf.Max(hx, hy) + 0.41421356f * Mathf.Min(hx, hy));
                 }
         }

@@ -25,7 +25,7 @@ namespace UnityEngine
         public float speed = 1;
 
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
+        internal int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
         public void SetBool(string name, bool value) => Set(name, value);
         public void SetInteger(string name, int value) => Set(name, value);

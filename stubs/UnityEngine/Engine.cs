@@ -313,8 +313,7 @@ namespace UnityEngine
         /// <summary>Unloads the scene (all but DontDestroyOnLoad objects) and builds the next one.</summary>
         internal static void LoadScene(Action build)
         {
-            foreach (GameObject go in roots.ToList())
-                if (!go.keepOnLoad) DestroyNow(go);
+            foreach (GameObject go in roots.ToList()) DestroyNow(go);
             timers.Clear();
             using (Loading()) build();
         }

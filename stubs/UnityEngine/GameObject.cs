@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool asset;
-        internal bool keepOnLoad;
         bool active = true;
         public string tag = "Untagged";
         public int layer;
@@ -35,7 +34,7 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public bool activeSelf => active;
-        public bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool InScene => !asset && !destroyed;
 
         internal void SetActiveQuiet(bool value) => active = value;
@@ -152,7 +151,6 @@ namespace UnityEngine
             }
         }
         internal void SetEnabledQuiet(bool value) => on = value;
-        public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -181,11 +179,6 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.owner == this);
-        public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.owner == this && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

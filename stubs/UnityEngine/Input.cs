@@ -55,10 +55,7 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-        public static bool GetMouseButton(int button) => held.Contains(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
         public static bool GetMouseButtonDown(int button) => down.Contains(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
-        public static bool GetMouseButtonUp(int button) => up.Contains(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1);
 
         /// <summary>Horizontal: A/D and the left/right arrows; Vertical: S/W and down/up; -1..1.</summary>
         public static float GetAxis(string axisName)
@@ -69,6 +66,5 @@ namespace UnityEngine
             if (GetKey(h ? KeyCode.A : KeyCode.S) || GetKey(h ? KeyCode.LeftArrow : KeyCode.DownArrow)) v -= 1;
             return v;
         }
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
     }
 }

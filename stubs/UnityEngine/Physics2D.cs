@@ -18,8 +18,7 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static int GetMask(params string[] layerNames) => layerNames.Select(NameToLayer).Where(i => i >= 0).Aggregate(0, (m, i) => m | (1 << i));
+        internal static int NameToLayer(string name) => Array.IndexOf(names, name);
     }
 
     public struct RaycastHit2D
@@ -46,7 +45,7 @@ namespace UnityEngine
     {
         public bool isTrigger;
         public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        internal Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
         internal Vector2 Center(Vector2 shift) => (Vector2)transform.TransformPoint(offset) + shift;
         /// <summary>The world boxes (or one circle) that make up this collider.</summary>
@@ -67,7 +66,7 @@ namespace UnityEngine
 
     public class CircleCollider2D : Collider2D
     {
-        public float radius = 0.5f;
+        [SerializeField] internal float radius = 0.5f;
         internal override float Radius => radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y));
         internal override IEnumerable<(Vector2 min, Vector2 max)> Boxes(Vector2 shift, Vector2 areaMin, Vector2 areaMax)
         {

@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
+        [SerializeField] internal float orthographicSize = 5;
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
         float PixelsPerUnit => Screen.height / (2 * orthographicSize);
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -21,7 +21,7 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x - Screen.width / 2f) / PixelsPerUnit, c.y + (p.y - Screen.height / 2f) / PixelsPerUnit, c.z + p.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
+        internal Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 c = transform.position;
             return new Vector3((p.x - c.x) * PixelsPerUnit + Screen.width / 2f, (p.y - c.y) * PixelsPerUnit + Screen.height / 2f, p.z - c.z);
@@ -98,6 +98,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
+        public bool flipX;
     }
 }

@@ -100,19 +100,19 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 0.02f;
-        public static float unscaledDeltaTime { get; internal set; } = 0.02f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        internal static float unscaledDeltaTime { get; set; } = 0.02f;
+        internal static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogException(Exception e) => Console.WriteLine(e);
+        internal static void LogError(object message) => Console.WriteLine("Error: " + message);
+        internal static void LogException(Exception e) => Console.WriteLine(e);
     }
 
     public static class PlayerPrefs
@@ -122,9 +122,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static void SetFloat(string key, float value) => values[key] = value;
         public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => values.ContainsKey(key);
     }
 
     public static class Application
@@ -186,7 +183,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         public string text { get; }
         public bool isDone => true;
@@ -197,15 +194,14 @@ namespace UnityEngine
             if (File.Exists(path)) text = File.ReadAllText(path);
             else { text = ""; error = "Cannot open " + url; }
         }
-        public void Dispose() { }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
+    internal struct Scene
     {
-        public string name { get; internal set; }
+        internal string name { get; set; }
     }
 
     public static class SceneManager
@@ -214,7 +210,7 @@ namespace UnityEngine.SceneManagement
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static string pending;
         static Scene active;
-        public static Scene GetActiveScene() => active;
+        internal static Scene GetActiveScene() => active;
         public static void LoadScene(string sceneName) { pending = sceneName; }
         public static void LoadScene(int index) { pending = builders.Keys.ElementAt(index); }
 

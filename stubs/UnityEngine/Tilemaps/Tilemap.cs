@@ -14,15 +14,14 @@ namespace UnityEngine.Tilemaps
             if (tile == null) cells.Remove(position);
             else cells[position] = tile;
         }
-        public TileBase GetTile(Vector3Int position) => cells.TryGetValue(position, out TileBase t) ? t : null;
-        public bool HasTile(Vector3Int position) => cells.ContainsKey(position);
+        internal bool HasTile(Vector3Int position) => cells.ContainsKey(position);
         public void ClearAllTiles() => cells.Clear();
-        public Vector3Int WorldToCell(Vector3 world)
+        internal Vector3Int WorldToCell(Vector3 world)
         {
             Vector3 p = transform.InverseTransformPoint(world);
             return new Vector3Int(Mathf.FloorToInt(p.x), Mathf.FloorToInt(p.y), 0);
         }
-        public Vector3 CellToWorld(Vector3Int cell) => transform.TransformPoint(cell);
+        internal Vector3 CellToWorld(Vector3Int cell) => transform.TransformPoint(cell);
     }
 
     public class TilemapCollider2D : Collider2D

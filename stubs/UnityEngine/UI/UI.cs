@@ -10,7 +10,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action> listeners = new List<Action>();
         public void AddListener(Action call) => listeners.Add(call);
-        public void RemoveListener(Action call) => listeners.Remove(call);
         public void Invoke() { foreach (Action a in listeners.ToArray()) Engine.Guard(a); }
     }
 
@@ -18,7 +17,6 @@ namespace UnityEngine.Events
     {
         readonly List<Action<T>> listeners = new List<Action<T>>();
         public void AddListener(Action<T> call) => listeners.Add(call);
-        public void RemoveListener(Action<T> call) => listeners.Remove(call);
         public void Invoke(T arg) { foreach (Action<T> a in listeners.ToArray()) Engine.Guard(() => a(arg)); }
     }
 }
@@ -48,7 +46,6 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class Text : Graphic
@@ -72,6 +69,6 @@ namespace UnityEngine.UI
     {
         public class SubmitEvent : UnityEvent<string> { }
         public string text = "";
-        public SubmitEvent onEndEdit { get; } = new SubmitEvent();
+        internal SubmitEvent onEndEdit { get; } = new SubmitEvent();
     }
 }
