@@ -153,7 +153,7 @@ public class Player : EntityStatus
 
         // Suit effects may raise or lower the damage after Defence; the shown number is taken
         // after them.
-        damageVal = MonoSingleton<EventManager>.instance.ReleaseSuitEvent(SuitEventType.OnDamageEvent, this.transform, aggressor, damageVal).Item1;
+        damageVal = MonoSingleton<EventManager>.instance.ReleaseSuitEvent(SuitEventType.OnDamageEvent, this.transform, aggressor, damageVal, Attributes).Item1;
        
         CreateHurmNumber(damageVal);
 
