@@ -28,7 +28,6 @@ namespace Play
             BuildItems(w);
             BuildSkills(w);
             BuildBosses(w);
-            BuildSuits(w);
             BuildTasks(w);
             BuildScenery(w);
         }
@@ -38,7 +37,6 @@ namespace Play
         static partial void BuildItems(World w);
         static partial void BuildSkills(World w);
         static partial void BuildBosses(World w);
-        static partial void BuildSuits(World w);
         static partial void BuildTasks(World w);
         static partial void BuildScenery(World w);
 

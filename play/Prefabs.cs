@@ -13,7 +13,6 @@ namespace Play
 
         // Each part's prefabs are written in its own file.
         static partial void RegisterEnemies();
-        static partial void RegisterItems();
         static partial void RegisterSkills();
         static partial void RegisterBosses();
         static partial void RegisterTasks();
@@ -33,7 +32,6 @@ namespace Play
                 drop.tag = "JOJO";
                 Resources.registry["Prefabs/UI/Item"] = drop;
                 RegisterEnemies();
-                RegisterItems();
                 RegisterSkills();
                 RegisterBosses();
                 RegisterTasks();
