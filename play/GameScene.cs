@@ -58,6 +58,12 @@ namespace Play
             Make("伤害数字", null, typeof(RectTransform), typeof(Canvas));
 
             w.player = BuildPlayerBody(black);
+            GameObject bars = Make("状态栏", w.canvas, typeof(RectTransform), typeof(HPBarManager));
+            ShiledBar shieldBar = Make("护盾", bars, typeof(RectTransform), typeof(Animator), typeof(ShiledBar)).GetComponent<ShiledBar>();
+            Make("ShiledBar", shieldBar.gameObject, typeof(RectTransform), typeof(Image));
+            shieldBar.ShiledNum = Make("护盾值", shieldBar.gameObject, typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+            shieldBar.PlayerStatus = w.player.GetComponent<Player>();
+            shieldBar.ShieldImage = shieldBar.GetComponent<Animator>();
 
             w.grid = Make("Grid", null);
             w.grid.transform.localScale = new Vector3(Cell, Cell, 1);

@@ -86,6 +86,10 @@ namespace Game.Tests
             var kills = new List<string>();
             MonoSingleton<MesManager>.instance.checkEvent += (s, a) => kills.Add(a.id);
             Run("seconds 1.1\nmouse 1 0.1");
+            e.OnDamage(0);
+            Assert.Equal(0.5f, e.GetComponent<SpriteRenderer>().material.GetFloat("_FlashAmount"));
+            Run("seconds 0.15");
+            Assert.Equal(0f, e.GetComponent<SpriteRenderer>().material.GetFloat("_FlashAmount"));
             GameObject sword = Find("Player/手/剑");
             Run("press Mouse0\nframes 1");
             Assert.Equal(1, sword.GetComponent<Animator>().GetInteger("attack"));

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -94,10 +95,15 @@ namespace Game.Tests
             p.OnDamage(30);
             Assert.Equal(20, p.Shield);
             Assert.Equal(100, p.HP);
+            Run("frames 30");
+            Assert.Equal("20/50", Find("Canvas/状态栏/护盾/护盾值").GetComponent<Text>().text);
+            Assert.InRange(Find("Canvas/状态栏/护盾/ShiledBar").GetComponent<Image>().fillAmount, 0.4f, 0.6f);
             p.OnDamage(40);
             Assert.Equal(0, p.Shield);
             Assert.Equal(80, p.HP);
             Assert.True(Find("Player/BruiseShow/MinorWound").activeSelf);
+            Run("frames 1");
+            Assert.True(Find("Canvas/状态栏/护盾").GetComponent<Animator>().GetBool("destroy"));
             Run("seconds 1.2");
             Assert.False(p.transform.Find("BruiseShow/MinorWound").gameObject.activeSelf);
             Run("seconds 4");
