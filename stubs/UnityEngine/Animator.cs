@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         internal int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
+        internal float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
         public void SetBool(string name, bool value) => Set(name, value);
         public void SetInteger(string name, int value) => Set(name, value);
         public void SetFloat(string name, float value) => Set(name, value);

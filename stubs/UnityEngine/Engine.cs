@@ -182,12 +182,6 @@ namespace UnityEngine
             return true;
         }
 
-        internal static object Invoke(MonoBehaviour mb, string name, object arg)
-        {
-            MethodInfo m = Find(mb.GetType(), name);
-            return m == null ? null : Run(mb, m, arg);
-        }
-
         static object Run(object target, MethodInfo m, object arg)
         {
             ParameterInfo[] ps = m.GetParameters();

@@ -171,10 +171,7 @@ namespace UnityEngine
             co.Step();
             return co;
         }
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Invoke(this, methodName, null));
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines.ToList()) if (c.root == routine) c.Stop(); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in coroutines.ToList()) if (c.method == methodName) c.Stop(); }
         public void StopAllCoroutines() { foreach (Coroutine c in coroutines.ToList()) c.Stop(); }
 
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);

@@ -23,8 +23,6 @@ namespace UnityEngine
     {
         internal enum Phase { Update, Fixed }
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
-        internal readonly string method;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         object waiting;
@@ -34,8 +32,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
-            method = routine?.GetType().Name.Split('>')[0].TrimStart('<');
             if (routine != null) stack.Push(routine);
             else done = true;
         }
