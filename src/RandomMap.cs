@@ -161,7 +161,7 @@ public class RandomMap : MonoBehaviour
 
         if (Men!=null)
         {
-            Destroy(Men);
+            Men.SetActive(false);
         }
 
         ClearRoad();
@@ -283,7 +283,8 @@ public class RandomMap : MonoBehaviour
 
     private void DrawDoor()
     {
-        froom.transform.GetChild(5).gameObject.SetActive(true);//打开对应的场景
+        Men = froom.transform.GetChild(5).gameObject;
+        Men.SetActive(true);//打开对应的场景
     }
     /// <summary>
     /// 传送方法

@@ -46,17 +46,23 @@ namespace Game.Tests
             Assert.Equal(4, ActiveRooms().Length);
         }
 
+        static GameObject[] OpenDoors() => Enumerable.Range(0, Find("Rooms/草地").transform.childCount)
+            .Select(i => Find("Rooms/草地").transform.GetChild(i).GetChild(5).gameObject).Where(d => d.activeSelf).ToArray();
+
         [Fact]
-        public void TeleporterDrawsTheNextLevel()
+        public void TeleporterDrawsTheNextLevelWithOnlyItsOwnTeleporterOpen()
         {
             NewGame();
-            GameObject door = ActiveRooms().Select(r => r.transform.GetChild(5).gameObject).Single(d => d.activeSelf);
-            var before = Map("notilemap").cells.Keys.ToList();
-            ThePlayer.transform.position = door.transform.position;
-            Run("seconds 1");
-            Assert.Equal(2, PlayerPrefs.GetInt("LV"));
-            Assert.Equal(Vector3.zero, ThePlayer.transform.position);
-            Assert.False(ThePlayer.传送中);
+            for (int lv = 2; lv <= 3; lv++)
+            {
+                GameObject door = Assert.Single(OpenDoors());
+                ThePlayer.transform.position = door.transform.position;
+                Run("seconds 1");
+                Assert.Equal(lv, PlayerPrefs.GetInt("LV"));
+                Assert.Equal(Vector3.zero, ThePlayer.transform.position);
+                Assert.False(ThePlayer.传送中);
+                Assert.True(Assert.Single(OpenDoors()).transform.parent.gameObject.activeSelf);
+            }
         }
 
         [Fact]
