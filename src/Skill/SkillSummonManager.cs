@@ -52,7 +52,7 @@ namespace Skill
                 return;
             }
             //攻击选定距离和贝儿距离近距离攻击式直接使用技能人位置
-            if (skillData.attackType == SkillAttackType.Corps || skillData.attackType == SkillAttackType.Melee || skillData.attackType == SkillAttackType.RBullet || skillData.attackType == SkillAttackType.Buff || skillData.attackType == SkillAttackType.Attack)
+            if (skillData.attackType == SkillAttackType.Corps || skillData.attackType == SkillAttackType.Melee || skillData.attackType == SkillAttackType.RBullet || skillData.attackType == SkillAttackType.Buff || skillData.attackType == SkillAttackType.Attack || skillData.attackType == SkillAttackType.Bullet || skillData.attackType == SkillAttackType.Ntimes)
             {
                 targetPoint = transform.position;
             }

@@ -165,6 +165,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EnemyBulletScrollStartsAtTheEnemy()
+        {
+            NewGame();
+            Enemy e = Spawn(1.2f, 0.6f, 1);
+            Until(() => Live("火球") != null, 8);
+            Assert.True(Vector2.Distance(e.transform.position, Live("火球").transform.position) < 0.1f);
+        }
+
+        [Fact]
         public void EnemyRaceSkillInItsThirdSlotIsABlowThatSlowsThePlayer()
         {
             NewGame();
