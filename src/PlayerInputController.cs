@@ -335,7 +335,8 @@ public class PlayerInputController : MonoBehaviour
                         foreach (var NEIRONG in NEIRONGS)
                         {
                             Item Itetm = IME.GetItemByID(NEIRONG);
-                            Box.Instence.StoreItem(Itetm);
+                            if (Itetm.itemType == Item.ItemType.Equipment) Box.Instence.Wupinchuangjian(Itetm);
+                            else Box.Instence.StoreItem(Itetm);
                         }
                         NEIRONGS.Clear();
                         BagOpen(true);

@@ -53,7 +53,7 @@ namespace Game.Tests
         {
             NewGame();
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, Items.ScrollList);
-            Assert.Equal(15, Items.EquipmentList.Count);
+            Assert.Equal(17, Items.EquipmentList.Count);
             Assert.Equal(new[] { 1000, 1004, 1005, 1006 }, Items.CommonEquipment);
             Assert.Equal(new[] { 1009 }, Items.UniqueEquipment);
             Assert.IsType<Scroll>(Items.GetItemByID(3));
@@ -87,21 +87,25 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EAtTheChestFillsTheBoxAndClosingTheBagWritesTheRestBack()
+        public void EAtTheChestFillsTheBoxWithRolledPiecesAndClosingTheBagWritesTheRestBack()
         {
             NewGame();
             Run("down A\nseconds 0.48\nup A\ndown W\nseconds 0.53\nup W\nframes 2");
             neirong chest = ThePlayer.GetComponent<CollisionDetection>().GetBox().GetComponent<neirong>();
             int k = chest.NR[0];
-            Assert.Equal(new[] { k, k, 1003 + k }, chest.NR);
+            Assert.Equal(new[] { k, k, 1003 + k, 1013, 1014, 1015, 1016 }, chest.NR);
             Run("press E\nframes 2");
             Assert.Empty(chest.NR);
             Assert.Equal(1, Find("Canvas/BoxPanal").GetComponent<CanvasGroup>().alpha);
             Assert.Equal((k, 2), (In("Canvas/BoxPanal/箱格1").Item.ID, In("Canvas/BoxPanal/箱格1").num));
             Run("click Canvas/BoxPanal/箱格2\nframes 2\nclick " + Bag + "格1\nframes 2\npress Q\nframes 2");
-            Assert.Equal(new[] { k, k }, chest.NR);
+            Assert.Equal(new[] { k, k, 1013, 1014, 1015, 1016 }, chest.NR);
             Assert.Equal(0, Find("Canvas/BoxPanal").GetComponent<CanvasGroup>().alpha);
-            Assert.Equal(1003 + k, In(Bag + "格1").Item.ID);
+            var piece = (wupin)In(Bag + "格1").Item;
+            Assert.Equal(1003 + k, piece.ID);
+            OpenBag();
+            Run("rclick " + Bag + "格1\nframes 2");
+            Assert.Same(piece, In(Equip + "其余装备/" + piece.EquipType + "Slot").Item);
         }
 
         [Fact]

@@ -70,6 +70,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheThirdTierSetFromTheChestSwitchesTheLightningAuraOnAndAPieceOffSwitchesItOff()
+        {
+            NewGame();
+            Run("down A\nseconds 0.48\nup A\ndown W\nseconds 0.53\nup W\nframes 2\npress E\nframes 2");
+            Run($"click Canvas/BoxPanal/箱格5\nframes 2\nclick {Bag}格1\nframes 2\nclick Canvas/BoxPanal/箱格6\nframes 2\nclick {Bag}格2\nframes 2");
+            Run($"press Q\nframes 2\npress Q\nframes 30\nrclick {Bag}格1\nframes 2");
+            Assert.False(Aura<落雷光环>().enabled);
+            Run($"rclick {Bag}格2\nframes 2");
+            Assert.True(Aura<落雷光环>().enabled);
+            Run($"rclick {Worn}helmetSlot\nframes 2");
+            Assert.False(Aura<落雷光环>().enabled);
+        }
+
+        [Fact]
         public void DamageTakenPassesEachOpenSetInTurnByTheHitsAttribute()
         {
             NewGame();
@@ -120,16 +134,14 @@ namespace Game.Tests
             Player p = ThePlayer;
             float[] Stats() => new[] { p.ShieldPower, p.MaxHP, p.runSpeed };
             float[] before = Stats();
-            string[] all = Suits.GetSuitType().Keys.Append("三级").ToArray();
+            string[] all = Suits.GetSuitType().Keys.ToArray();
 
             foreach (string suit in all) Suits.OpenSuitEquipment(suit);
             Assert.Equal((1.5f, 50), (p.ShieldPower, p.MaxHP));
             Assert.Equal(2.1f, p.runSpeed, 4);
-            Assert.True(Aura<落雷光环>().enabled);
 
             foreach (string suit in all) Suits.CloseSuitEquipment(suit);
             Assert.All(before.Zip(Stats()), s => Assert.Equal(s.First, s.Second, 4));
-            Assert.False(Aura<落雷光环>().enabled);
             Assert.Equal((25, false), p.OnDamage(25, null, "Fire"));
         }
 
