@@ -31,7 +31,7 @@ namespace Play
             GameObject 挥位置 = Make("挥位置", p, new Vector2(-0.4f, 0.1f));
             GameObject 轮位置 = Make("轮位置", p, new Vector2(0, 0));
 
-            GameObject hand = Make("手", p, typeof(人物翻转一下));
+            GameObject hand = Make("手", p);
             var attacks = new List<GameObject>();
             var aspects = new List<PlayerAspect>();
             foreach (Player.WeaponType type in Weapons)

@@ -95,15 +95,27 @@ namespace Game.Tests
     
 
         [Fact]
+        public void RenWuFanZhuanTurnsItsFirstChildTowardTheMouse()
+        {
+            NewGame();
+            var body = new GameObject("body", typeof(人物翻转一下));
+            var model = new GameObject("model");
+            model.transform.SetParent(body.transform, false);
+            body.transform.position = new Vector3(2, 0, 0);
+            Run("mouse 3 0\nframes 2");
+            Assert.Equal(180, model.transform.localEulerAngles.y, 1);
+            Run("mouse 1 0\nframes 1");
+            Assert.Equal(0, model.transform.localEulerAngles.y, 1);
+        }
+
+        [Fact]
         public void WeaponAimsAtTheMouseAndPillarsSortByFootHeight()
         {
             NewGame();
             GameObject room = GameObject.Find("Rooms/草地").GetComponentsInChildren<动态层级>()
                 .First(p => p.transform.parent.position == Vector3.zero).gameObject;
             Run("mouse 0 3\nframes 20");
-            Transform hand = ThePlayer.transform.Find("手");
-            Assert.Equal(0, hand.GetChild(0).localEulerAngles.y, 1);
-            Assert.Equal(270, hand.Find("剑").localEulerAngles.z, 0);
+            Assert.Equal(270, ThePlayer.transform.Find("手/剑").localEulerAngles.z, 0);
             ThePlayer.transform.position = new Vector3(-0.96f, 1.5f, 0);
             Run("frames 2");
             Assert.Equal(9, room.GetComponent<SpriteRenderer>().sortingOrder);
