@@ -50,8 +50,9 @@ public class ItemUI : MonoBehaviour
     public void SetItem(Item item, int num = 1)
     {
         id = item.ID;
-        // Scale resets on every call, so a reused UI loses the larger weapon scale.
+        // Scale and rotation reset on every call, so a reused UI loses the larger weapon scale and turn.
         image.transform.localScale=new Vector2(0.57f, 0.57f);
+        this.gameObject.GetComponent<RectTransform>().localEulerAngles = Vector3.zero;
 
         Item = item;
         this.num = num;

@@ -80,7 +80,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                     {
                         
                         Equipment temp = (Equipment)itemChild.Item;
-                        GameObject shieldtemp = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备/shieldSlot");
+                        GameObject shieldtemp = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备").transform.Find("shieldSlot").gameObject;
                         if (!shieldtemp.activeSelf && temp.EquipType == Equipment.EquipmentType.shield)
                         {
                             Debug.Log("...");
@@ -173,6 +173,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                     ItemUI ItemTemp = ItemManager.Instance.PickedItem;
                     StoreItem(ItemManager.Instance.PickedItem.Item);
                     ItemTemp.num = ItemTemp.num - 1;
+                    ItemTemp.SetItemUI(ItemTemp);
                     if (ItemTemp.num == 0)
                     {
                         ItemManager.Instance.RemoveItem();
@@ -209,6 +210,10 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
         if (tempnum > temp.num)
         {
             tempnum =temp.num;
+        }
+        if (tempnum < 0)
+        {
+            return;
         }
         ItemManager.Instance.PickedUpItem(temp.Item, tempnum, this.gameObject,1);
         temp.num = temp.num-tempnum;

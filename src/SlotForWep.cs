@@ -122,7 +122,7 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                 else
                 {
                     //·ñÔò£¬¾ÍÌæ»»
-                    if (((Equipment)GameObject.Find("Canvas/PickedItem").GetComponent<ItemUI>().Item).EquipType == Equipment.EquipmentType.weapon)
+                    if (GameObject.Find("Canvas/PickedItem").GetComponent<ItemUI>().Item is Equipment held && held.EquipType == Equipment.EquipmentType.weapon)
                     {
                         // Save the slot's contents before overwriting them, then hand them to the
                         // held item.
@@ -141,11 +141,11 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                 {
                     return;
                 }
-                Equipment equipt = (Equipment)g.GetComponent<ItemUI>().Item;
+                Equipment equipt = g.GetComponent<ItemUI>().Item as Equipment;
                 //Ð¯´øÎïÆ·²»Îª¿Õ ²¢ÇÒÈ«²¿´æ´¢»òÙ
                 if (ItemManager.Instance.IsPickedItem )
                 {
-                    if (equipt.EquipType == Equipment.EquipmentType.weapon)
+                    if (equipt != null && equipt.EquipType == Equipment.EquipmentType.weapon)
                     {
                         // One StoreItem per unit: a held stack of 3 makes one ItemUI, then adds 1
                         // twice, giving 3.
@@ -173,6 +173,8 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
         // destroyed.
         if (t > _itemUI.num)
             t = _itemUI.num;
+        if (t < 0)
+            return;
         ItemManager.Instance.PickedUpItem(_itemUI.Item, t, this.gameObject, 4);
         _itemUI.num -= t;
         _itemUI.SetItemUI(_itemUI) ;

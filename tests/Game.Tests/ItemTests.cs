@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Experimental.U2D.Animation;
 using UnityEngine.UI;
 using Xunit;
@@ -188,6 +189,27 @@ namespace Game.Tests
             Run("rclick " + Bag + "格1\nframes 2");
             Assert.Same(shield, In(Bag + "格1").Item);
             Assert.Equal(before, Stats(ThePlayer));
+            wupin helmet = Roll(1004);
+            Run("rclick " + Bag + "格2\nframes 2");
+            Assert.Same(helmet, In(Equip + "其余装备/helmetSlot").Item);
+        }
+
+        [Fact]
+        public void WeaponSlotsLeaveAHeldScrollHeldAndItShowsUpright()
+        {
+            NewGame();
+            OpenBag();
+            knapsack.Instence.StoreItem(Items.GetItemByID(1));
+            wupin gun = Roll(1001);
+            Run("click " + Bag + "武器格1\nframes 2\nclick " + Bag + "武器格2\nframes 2\nclick " + Bag + "格1\nframes 2");
+            Assert.Equal(0, Items.PickedItem.GetComponent<RectTransform>().localEulerAngles.z, 3);
+
+            var down = new PointerEventData { button = PointerEventData.InputButton.Left };
+            Find(Bag + "武器格1").GetComponent<SlotForWep>().OnPointerDown(down);
+            Find(Bag + "武器格2").GetComponent<SlotForWep>().OnPointerDown(down);
+            Assert.Equal(1, Items.PickedItem.Item.ID);
+            Assert.Null(In(Bag + "武器格1"));
+            Assert.Same(gun, In(Bag + "武器格2").Item);
         }
 
         [Fact]
