@@ -75,9 +75,9 @@ public static class GameProbabilityHelper
     /// </summary>
     public static void MinusProbability(int uncommonProbability, int epicProbability, int legendProbability)
     {
-        稀有概率 += uncommonProbability;
-        史诗概率 += epicProbability;
-        传奇概率 += legendProbability;
+        稀有概率 -= uncommonProbability;
+        史诗概率 -= epicProbability;
+        传奇概率 -= legendProbability;
 
         通常概率 = 1 - 稀有概率 - 史诗概率 - 传奇概率;
     }
@@ -124,20 +124,20 @@ public static class GameProbabilityHelper
 
         AddProbability(lv / 10 * 3, lv / 10 * 2, lv / 10);
 
-        // Range(1, 101) gives 1 to 100. Boss at lv 25: legend 5+3+2 = 10, so rolls 1 to 9 win, 9%.
-        if (UnityEngine.Random.Range(1, 101) < (传奇概率+buff传奇概率))
+        // Range(1, 101) gives 1 to 100. Boss at lv 25: legend 5+3+2 = 10, so rolls 1 to 10 win, 10%.
+        if (UnityEngine.Random.Range(1, 101) <= (传奇概率+buff传奇概率))
         {
             return Probability.Legend;
         }
 
         // Each tier is a new roll, reached only when the tiers above missed. Boss lv 25: epic 19 /
         // 0.9 ≈ 21.1, so rolls 1 to 21 win.
-        if ((UnityEngine.Random.Range(1, 101) < (史诗概率+buff史诗概率) / (1 - (传奇概率 + buff传奇概率) / 100)))
+        if ((UnityEngine.Random.Range(1, 101) <= (史诗概率+buff史诗概率) / (1 - (传奇概率 + buff传奇概率) / 100)))
         {
             return Probability.Epic;
         }
 
-        if (UnityEngine.Random.Range(1, 101) < (((稀有概率 + buff稀有概率) / 1) - (1 - (史诗概率 + buff史诗概率) / (1 - (传奇概率 + buff传奇概率) / 100) / 100 *
+        if (UnityEngine.Random.Range(1, 101) <= (((稀有概率 + buff稀有概率) / 1) / ((1 - (史诗概率 + buff史诗概率) / (1 - (传奇概率 + buff传奇概率) / 100) / 100) *
            (1 - (传奇概率 + buff传奇概率) / 100))))
         {
             return Probability.Uncommon;

@@ -123,15 +123,15 @@ public class GameTest : MonoBehaviour
     private void 概率生成()
     {
         // Same tier order as GetProbability, but driven by the inspector fields.
-        if (Random.Range(1, 101) < 传奇概率)
+        if (Random.Range(1, 101) <= 传奇概率)
         {
             概率集合["传奇概率"].Add(0);
         }
-        else if (Random.Range(1, 101) < 史诗概率 / (1 - (传奇概率 / 100)))
+        else if (Random.Range(1, 101) <= 史诗概率 / (1 - (传奇概率 / 100)))
         {
             概率集合["史诗概率"].Add(0);
         }
-        else if (Random.Range(1, 101) < (((稀有概率) / 1) - (1 - 史诗概率 / (1 - (传奇概率 / 100)) / 100 * (1 - (传奇概率 / 100)))))
+        else if (Random.Range(1, 101) <= (((稀有概率) / 1) / ((1 - 史诗概率 / (1 - (传奇概率 / 100)) / 100) * (1 - (传奇概率 / 100)))))
         {
             概率集合["稀有概率"].Add(0);
         }

@@ -302,9 +302,15 @@ namespace Game.Tests
         public void LootRarityRollsEveryTierAndMoreRareOnesHigherUp()
         {
             NewGame();
-            var low = Enumerable.Range(0, 3000).Select(i => GameProbabilityHelper.GetProbability("Enemy", 1)).ToList();
-            var high = Enumerable.Range(0, 3000).Select(i => GameProbabilityHelper.GetProbability("Boss", 30)).ToList();
+            var low = Enumerable.Range(0, 20000).Select(i => GameProbabilityHelper.GetProbability("Enemy", 1)).ToList();
+            var high = Enumerable.Range(0, 20000).Select(i => GameProbabilityHelper.GetProbability("Boss", 30)).ToList();
             foreach (Probability tier in Enum.GetValues(typeof(Probability))) Assert.Contains(tier, low);
+            double Share(List<Probability> rolls, Probability tier) => 100.0 * rolls.Count(t => t == tier) / rolls.Count;
+            // Legend and rare pay out their configured shares: 5 and 25 for an enemy, 5+3+3 and 25+10+9 for a boss at lv 30.
+            Assert.InRange(Share(low, Probability.Legend), 4.5, 5.5);
+            Assert.InRange(Share(high, Probability.Legend), 10.5, 11.5);
+            Assert.InRange(Share(low, Probability.Uncommon), 23.5, 26.5);
+            Assert.InRange(Share(high, Probability.Uncommon), 42.5, 45.5);
             Assert.True(high.Count(t => t == Probability.Legend) > 2 * low.Count(t => t == Probability.Legend));
             Assert.True(high.Count(t => t == Probability.Normal) < low.Count(t => t == Probability.Normal));
 
