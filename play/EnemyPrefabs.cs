@@ -85,8 +85,8 @@ namespace Play
             CircleCollider2D sense = go.GetComponent<CircleCollider2D>();
             sense.isTrigger = true;
             sense.radius = 1.5f;
-            // CheatTarget scales velocity by the frame time: 100 gives 2 units a second, the player's run.
-            Scenes.Set(go.GetComponent<召唤之蝙蝠>(), "Speed", 100f);
+            // 2 units a second on each axis, the player's run.
+            Scenes.Set(go.GetComponent<召唤之蝙蝠>(), "Speed", 2f);
             return go;
         }
     }

@@ -121,11 +121,8 @@ public class 召唤之蝙蝠 : MonoBehaviour
         {
             y = 0;
         }
-        // The sprite faces the summoner even when chasing an enemy.
-        LookAtPlayer(Summoner);
-        // Velocity is scaled by frame time, so with Speed 10 and a 0.02 s step the bat moves at
-        // 0.2 units per second on each axis.
-        RB.velocity = new Vector2(x * Speed * Time.deltaTime, y * Speed * Time.deltaTime);
+        LookAtPlayer(targ);
+        RB.velocity = new Vector2(x * Speed, y * Speed);
     }
 
     private void LookAtPlayer(Transform targ)
