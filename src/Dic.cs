@@ -16,7 +16,7 @@ public class Dic : MonoBehaviour
         // Rich-text tags colour and enlarge the element name.
         CommonDictionary.Add(4, "<color=blue><size=20>冰</size></color>属性增加" + n);
         CommonDictionary.Add(5, "<color=red><size=20>火</size></color>属性增加" + n);
-        CommonDictionary.Add(6, "<color=1FFBFF><size=20>风</size></color>属性增加" + n);
+        CommonDictionary.Add(6, "<color=#1FFBFF><size=20>风</size></color>属性增加" + n);
         CommonDictionary.Add(7, "<color=yellow><size=20>电</size></color>属性增加" + n);
         CommonDictionary.Add(8, "血量增加" + n);
         CommonDictionary.Add(9, "护盾增加" + n);

@@ -321,6 +321,10 @@ public class ItemManager : MonoBehaviour
     {
         List<Transform> child3 = new List<Transform>();
         List<wupin> wList = new List<wupin>();
+        if (wupin.tzid == 0)
+        {
+            return;
+        }
         for (int i = 0; i < 5; i++)
         {
             // These paths and child indexes are fixed. If an object is inactive or renamed, Find

@@ -142,7 +142,7 @@ public class SuitEquipment : MonoSingleton<SuitEquipment>
     }
     private (int, bool) 攻击减少一秒翻滚冷却(Transform owner, Transform target, int val = 0, string effect = "", bool SubOrUns = true)
     {
-        transform.GetComponent<PlayerInputController>().冲刺缓冲时间--;
+        transform.GetComponent<PlayerInputController>().冲刺缓冲倒计时--;
         return (0, false);
 
     }
@@ -462,11 +462,11 @@ public class SuitEquipment : MonoSingleton<SuitEquipment>
         PlayerInputController player = owner.GetComponent<PlayerInputController>();
         if (SubOrUns)
         {
-            player.冲刺缓冲时间 += 1;
+            player.冲刺缓冲时间 -= 1;
         }
         else
         {
-            player.冲刺缓冲时间 -= 1;
+            player.冲刺缓冲时间 += 1;
         }
         return (val, false);
     }

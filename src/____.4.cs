@@ -24,11 +24,10 @@ public class 盾满回血 : SuitActionedScript
     }
     IEnumerator 开始回血()
     {
-        // Stops for good the first time the shield is below full; it restarts only on re-enable.
-        while (player.Shield >= player.realShield)
+        while (true)
         {
             // Uses <=, so full health still receives RepValue and can exceed MaxHP.
-            if(player.HP <= player.MaxHP)
+            if(player.Shield >= player.realShield && player.HP <= player.MaxHP)
             {
                 player.HP += RepValue;
             }

@@ -218,6 +218,8 @@ namespace Game.Tests
             Assert.Equal(20, p.Shield);
             refill.更新数据(50);
             Assert.Equal(50, p.Shield);
+            Run("seconds 3");
+            Assert.Equal(80, p.HP);
             p.Shield = 20;
             refill.更新数据(99);
             Assert.Equal(20, p.Shield);
