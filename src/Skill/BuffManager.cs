@@ -120,6 +120,8 @@ namespace Skill
             while (buff.NowTime > 0)
             {
                 yield return new WaitForSeconds(1);
+                // RemoveBuff sets NowTime to -1, so a buff taken off early ticks no more.
+                if (buff.NowTime < 0) yield break;
                 buff.NowTime -= 1;
                 if (buff.BuffCalculate == BuffCalculateType.Loop)
                 {
@@ -139,6 +141,7 @@ namespace Skill
             int buffKey = buff.BuffContinuous == BuffContinuousType.Common ? buff.BuffID : buff.BuffID + 100;
             // Unlike the int overload, this stops the buff even if it is not stored.
             buff.StopBuff();
+            buff.NowTime = -1;
             buffBase.Remove(buffKey);
             if (当前显示效态下标 >= 个人效态列表.Count)//当前显示效态异常
             {
@@ -162,6 +165,7 @@ namespace Skill
             if (buffBase.ContainsKey(buffKey))
             {
                 buffBase[buffKey].StopBuff();
+                buffBase[buffKey].NowTime = -1;
                 buffBase.Remove(buffKey);
             }
             if(当前显示效态下标 >= 个人效态列表.Count)//当前显示效态异常

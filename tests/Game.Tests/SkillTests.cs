@@ -235,6 +235,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BleedBuffTakenOffBeforeItsTimeTicksNoMore()
+        {
+            NewGame();
+            var bleed = new BleedBuff();
+            Buffs.AddBuff(bleed);
+            Run("seconds 1.1");
+            Assert.Equal(90, ThePlayer.HP);
+            Buffs.RemoveBuff(bleed);
+            Run("seconds 3");
+            Assert.Equal(90, ThePlayer.HP);
+        }
+
+        [Fact]
         public void BleedingHurtsItsParentAtOnceThenEveryTwoSeconds()
         {
             NewGame();
