@@ -49,10 +49,10 @@ public class BuffShower : MonoBehaviour
     {
         for (int i = 0; i < 显示器数; i++)
         {
-            // Slot i shows sprite i*(round+1); in round 1 the slots show sprites 0, 2 and 4.
-            if (图像池.Count > i * (显示轮次计数 + 1) && 图像池 [i * (显示轮次计数+1)]!=null)
+            // Slot i shows sprite round*slots+i; in round 1 three slots show sprites 3, 4 and 5.
+            if (图像池.Count > 显示轮次计数 * 显示器数 + i && 图像池 [显示轮次计数 * 显示器数 + i]!=null)
             {
-                显示器池[i].sprite = 图像池[i * (显示轮次计数 + 1)];
+                显示器池[i].sprite = 图像池[显示轮次计数 * 显示器数 + i];
                 显示器池[i].color = 非透明;
             }
             else

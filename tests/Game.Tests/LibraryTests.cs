@@ -218,7 +218,7 @@ namespace Game.Tests
             Image[] slots = Enumerable.Range(0, 3).Select(i => Add<Image>("slot" + i)).ToArray();
             foreach (Image s in slots) s.transform.SetParent(shower.transform);
             Run("frames 1");
-            Sprite[] sprites = Enumerable.Range(0, 5).Select(i => new Sprite { name = "buff" + i }).ToArray();
+            Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite { name = "buff" + i }).ToArray();
             shower.装填图像(sprites[0]);
             shower.装填图像(sprites[1]);
             Run("frames 1");
@@ -232,7 +232,7 @@ namespace Game.Tests
             }
             Assert.Equal(sprites.ToHashSet(), shown);
             foreach (Sprite sp in sprites.Skip(2)) shower.弹出图像(sp);
-            Run("frames 1");
+            Run("frames 2");
             Assert.Equal(new[] { 1f, 1f, 0f }, slots.Select(s => s.color.a));
         }
 
