@@ -32,11 +32,11 @@ public class SelecterShower : MonoBehaviour
 	
     private void Update()
     {
-        // Hiding takes effect only after this frame; the rest of Update still runs with a null
-        // skillSystem.
+        // With no skillSystem the marker hides and does nothing more this frame.
         if (skillSystem == null)
         {
             gameObject.SetActive(false);
+            return;
         }
        
 		//转换屏幕到游戏世界的坐标，并平滑移动到目标 

@@ -48,6 +48,7 @@ namespace Skill
 
         private void FixedUpdate()
         {
+            m_fireAngle = Vector2.Angle(m_mousePosition - transform.position, Vector2.up);
             // skill.skillOwner must exist on every physics step.
             if (m_mousePosition.x > skill.skillOwner.transform.position.x)
             {

@@ -50,6 +50,7 @@ namespace Skill
         private void FixedUpdate()
         {
 
+            m_fireAngle = Vector2.Angle(m_targetPosition - transform.position, Vector2.up);
             if (m_targetPosition.x>GameObject.FindWithTag("Player").transform.position.x)
             {
                 m_fireAngle = -m_fireAngle;
