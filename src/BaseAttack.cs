@@ -84,6 +84,13 @@ public class BaseAttack : MonoBehaviour
     {
         是否处于攻击间隔 = false;
     }
+
+    private void OnDisable()
+    {
+        // An attack cut short by a weapon switch gives back the speed it took.
+        玩家信息.runSpeed += 临时速度备份;
+        临时速度备份 = 0;
+    }
     /// <summary>
     /// 判断列表项是否为空
     /// </summary>
@@ -172,12 +179,12 @@ public class BaseAttack : MonoBehaviour
         //进行条件判断，只要玩家不确定当前是在攻击，允许玩家进行攻击操作
         if (!是否处于攻击间隔)
         {
-            StartCoroutine(开始攻击冷却());
             // With a single step the list never changes and the same step repeats.
             if (攻击段数.Count > 1)
             {
                 切换攻击段数();
             }
+            StartCoroutine(开始攻击冷却());
             anim.SetInteger("attack", 攻击段数[0]);
         }
     }
@@ -187,9 +194,10 @@ public class BaseAttack : MonoBehaviour
     public virtual void 开始攻击(float time = 0)
     {
 		// Slows the player by 60% while attacking; the same amount is added back once the attack
-		// ends.
-		临时速度备份 = 玩家信息.runSpeed * 0.6f;
-		玩家信息.runSpeed -= 临时速度备份;
+		// ends. 临时速度备份 holds what the attacks still running have taken.
+		float 减速 = 玩家信息.runSpeed * 0.6f;
+		临时速度备份 += 减速;
+		玩家信息.runSpeed -= 减速;
         int damage = 玩家信息.Damage;
         GameObject tem = Instantiate(ResourceManager.Load<GameObject>(攻击预制体名称[攻击段数[0] - 1]));
         tem.transform.position = 攻击位点[攻击段数[0] - 1].position;
@@ -197,7 +205,7 @@ public class BaseAttack : MonoBehaviour
         tem.GetComponent<Skill.TemJustSkillDeployer>().InitTemJust(玩家信息.transform, 攻击位点[攻击段数[0] - 1], this, damage > 0 ? damage : 10, 攻击权重[攻击段数[0]-1]);
         tem.SetActive(true);
 
-        StartCoroutine(攻击终止计时(time));
+        StartCoroutine(攻击终止计时(time, 减速));
     }
     /// <summary>
     /// 摄像机左右震动
@@ -217,14 +225,15 @@ public class BaseAttack : MonoBehaviour
         // Alternates the direction each call, so calls in pairs leave the camera where it started.
         初闪 = !初闪;
     }
-    private IEnumerator 攻击终止计时(float time)
+    private IEnumerator 攻击终止计时(float time, float 减速)
     {
         yield return new WaitForSeconds(time);
         停止攻击();
         yield return new WaitForSeconds(0.2f);
         // The speed is restored 0.2 s after the animation stops, so movement stays slowed slightly
         // past the attack.
-        玩家信息.runSpeed += 临时速度备份;
+        玩家信息.runSpeed += 减速;
+        临时速度备份 -= 减速;
     }
     /// <summary>
     /// 停止攻击动画

@@ -60,6 +60,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AttacksGiveBackTheSpeedTheyTookWhenTheyOverlapOrTheWeaponSwitches()
+        {
+            NewGame();
+            Run("frames 10");
+            BaseAttack sword = Find("Player/手/剑").GetComponent<BaseAttack>();
+            // The clip's hit event twice, the second before the first attack has given its speed back.
+            sword.开始攻击(0.3f);
+            Run("frames 5");
+            sword.开始攻击(0.3f);
+            Run("seconds 1");
+            Assert.Equal(2, ThePlayer.runSpeed, 3);
+            Run("press Mouse0\nframes 8");
+            Assert.Equal(0.8f, ThePlayer.runSpeed, 3);
+            ThePlayer.GetComponent<AttackManager>().切换武器(Player.WeaponType.拳);
+            Run("seconds 1");
+            Assert.Equal(2, ThePlayer.runSpeed, 3);
+        }
+
+        [Fact]
         public void MenuKeysOpenAndCloseTheBagTaskPanelAndSkillBars()
         {
             NewGame();
