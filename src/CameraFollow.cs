@@ -31,7 +31,7 @@ public class CameraFollow : MonoBehaviour
 
         Debug.Log("JOJOS");
 
-        // At 60 fps it moves about 2/60 of the remaining gap each frame.
-        mRoot.position = Vector2.Lerp(mRoot.position, (Vector2)target.position + offsetPos, Time.deltaTime * speed);
+        // At 60 fps it moves about 2/60 of the remaining gap each frame; the camera keeps its depth.
+        mRoot.position = (Vector3)Vector2.Lerp(mRoot.position, (Vector2)target.position + offsetPos, Time.deltaTime * speed) + Vector3.forward * mRoot.position.z;
     }
 }

@@ -17,22 +17,25 @@ public class Move : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-    }
-    private void FixedUpdate() {
+        // Key presses are read each frame and their impulses given on the next physics step.
         // Opposite keys pressed together cancel out, since both impulses are applied.
         if (Input.GetKeyDown(KeyCode.D)) {
-            rb.AddForce(new Vector2(speed, 0), ForceMode2D.Impulse);
+            force += new Vector2(speed, 0);
 
         }
         if (Input.GetKeyDown(KeyCode.A)) {
-            rb.AddForce(new Vector2(-speed, 0), ForceMode2D.Impulse);
+            force += new Vector2(-speed, 0);
         }
         if (Input.GetKeyDown(KeyCode.W)) {
-            rb.AddForce(new Vector2(0, speed), ForceMode2D.Impulse);
+            force += new Vector2(0, speed);
 
         }
         if (Input.GetKeyDown(KeyCode.S)) {
-            rb.AddForce(new Vector2(0, -speed), ForceMode2D.Impulse);
+            force += new Vector2(0, -speed);
         }
+    }
+    private void FixedUpdate() {
+        rb.AddForce(force, ForceMode2D.Impulse);
+        force = Vector2.zero;
     }
 }

@@ -52,9 +52,26 @@ namespace Game.Tests
             rb.mass = 2;
             Run("frames 1\ndown D\nframes 5");
             Assert.Equal(new Vector2(2.5f, 0), rb.velocity);
-            Run("press W\nframes 1\npress A\nframes 1");
+            Run("press W\nframes 1\npress A\nframes 2");
             Assert.Equal(new Vector2(0, 2.5f), rb.velocity);
             Assert.True(rb.position.x > 0 && rb.position.y > 0);
+            // At double speed a frame holds two physics steps, and the press still gives one impulse.
+            Time.timeScale = 2;
+            Run("press S\nframes 2");
+            Assert.Equal(Vector2.zero, rb.velocity);
+        }
+
+        [Fact]
+        public void CameraFollowKeepsItsDepth()
+        {
+            var cam = new GameObject("cam", typeof(CameraFollow));
+            cam.transform.position = new Vector3(0, 0, -10);
+            var target = new GameObject("target").transform;
+            cam.GetComponent<CameraFollow>().InitCamera(target);
+            target.position = new Vector3(3, 1, 0);
+            Run("seconds 1");
+            Assert.Equal(-10, cam.transform.position.z);
+            Assert.InRange(cam.transform.position.x, 2, 3);
         }
 
         [Fact]
