@@ -26,7 +26,7 @@ public class GameManager
     //加载资源
     public T LoadResources<T>(string path) where T : Object
     {
-        Object obj = Resources.Load(path);
+        Object obj = Resources.Load<T>(path);
         if (obj==null)
         {
             return null;

@@ -13,8 +13,7 @@ public abstract class ObjectSingleton<T> : ScriptableObject where T : ObjectSing
 				m_Instance = FindObjectOfType(typeof(T)) as T;
 				if (m_Instance == null)
 				{
-					GameObject obj = new GameObject("Singleton of" + typeof(T), typeof(T));
-					m_Instance = obj.GetComponent<T>();
+					m_Instance = CreateInstance<T>();
 					m_Instance.Init();
 				}
 			}

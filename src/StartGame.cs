@@ -31,7 +31,7 @@ public class StartGame : MonoBehaviour
     /// </summary>
     public T LoadResources<T>(string path) where T: Object
     {
-        Object source = Resources.Load(path);
+        Object source = Resources.Load<T>(path);
         if (source == null)
             return default;
         return (T)source;

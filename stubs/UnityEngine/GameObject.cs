@@ -180,5 +180,12 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
+        /// <summary>A new instance, woken (Awake) as the engine does.</summary>
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            T so = (T)Activator.CreateInstance(typeof(T), true);
+            Engine.Find(typeof(T), "Awake")?.Invoke(so, null);
+            return so;
+        }
     }
 }

@@ -33,5 +33,21 @@ namespace Game.Tests
             Assert.Same(Resources.Load<GameObject>("Prefabs/Effect/move"), move);
             Assert.NotNull(move.GetComponent<playerMove>());
         }
+
+        [Fact]
+        public void LoadResourcesGivesTheAskedTypeFromAnImagePathOrAPrefab()
+        {
+            StartGame start = UnityEngine.Object.FindObjectOfType<StartGame>();
+            Assert.Equal("Img/FaceImg/村长", start.LoadResources<Sprite>("Img/FaceImg/村长").name);
+            Assert.NotNull(GameManager.Instance.LoadResources<playerMove>("Prefabs/Effect/move"));
+        }
+
+        [Fact]
+        public void DataMemoryIsMadeOnFirstUseAndKept()
+        {
+            DataMemory memory = DataMemory.instance;
+            Assert.NotNull(memory);
+            Assert.Same(memory, DataMemory.instance);
+        }
     }
 }
