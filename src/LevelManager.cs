@@ -72,14 +72,15 @@ public class LevelManager : MonoBehaviour
         allEnemySummonPositions = transform.Find("guai");
 
         //每次召唤怪物个数随机
-        summonEnemyNum = UnityEngine.Random.Range(10, allEnemySummonPositions.childCount);
+        summonEnemyNum = UnityEngine.Random.Range(Mathf.Min(10, allEnemySummonPositions.childCount), allEnemySummonPositions.childCount);
 
         maxSummonNum = allEnemySummonPositions.childCount;
 
         if (allEnemySummonPositions.childCount <= 0)
         {
-            StopCoroutine(summonCoroutine);
+            yield break;
         }
+        enemySummonPositions.Clear();
         for (int i = 0; i < maxSummonNum; i++)
         {
             enemySummonPositions.Add(allEnemySummonPositions.GetChild(i));

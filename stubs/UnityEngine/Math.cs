@@ -225,7 +225,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         internal static float Min(float a, float b) => a < b ? a : b;
         internal static float Max(float a, float b) => a > b ? a : b;
-        internal static int Min(int a, int b) => a < b ? a : b;
+        public static int Min(int a, int b) => a < b ? a : b;
         internal static int Max(int a, int b) => a > b ? a : b;
         internal static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         internal static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;

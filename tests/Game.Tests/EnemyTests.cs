@@ -232,5 +232,32 @@ namespace Game.Tests
             Assert.Equal((7, false), p.OnDamage(12));
             Assert.Equal(43, p.Shield);
         }
+
+        [Fact]
+        public void LevelManagerTakesEachPointOnceWhateverItHasAndAfterAReEnable()
+        {
+            NewGame();
+            Run("seconds 0.6");
+            GameObject room = ActiveRooms()[0];
+            room.SetActive(false);
+            room.SetActive(true);
+            var few = new GameObject("few");
+            var none = new GameObject("none");
+            foreach (GameObject level in new[] { few, none }) new GameObject("guai").transform.SetParent(level.transform, false);
+            for (int i = 0; i < 5; i++)
+            {
+                Transform point = new GameObject("点").transform;
+                point.SetParent(few.transform.GetChild(0), false);
+                point.localPosition = new Vector3(i, 5, 0);
+            }
+            foreach (GameObject level in new[] { few, none }) Play.Scenes.Set(level.AddComponent<LevelManager>(), "enemySummonPositions", new List<Transform>());
+            Run("seconds 0.6");
+            List<GameObject> Spawned(GameObject level) => Field<List<GameObject>>(level.GetComponent<LevelManager>(), "SummonedMonsters");
+            Assert.Equal(5, Spawned(few).Select(e => e.transform.position).Distinct().Count());
+            Assert.Equal(5, Spawned(few).Count);
+            Assert.Empty(Spawned(none));
+            Assert.InRange(Spawned(room).Count, 10, 11);
+            Assert.Equal(Spawned(room).Count, Spawned(room).Select(e => e.transform.position).Distinct().Count());
+        }
     }
 }
