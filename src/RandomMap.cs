@@ -107,6 +107,7 @@ public class RandomMap : MonoBehaviour
     private GameObject Men;
 
     private List<int > Caoroomnums=new List<int>();
+    private List<int> Sharoomnums = new List<int>();
     private int[,] _roomMap;
 
     private bool isBossRoom;
@@ -170,6 +171,7 @@ public class RandomMap : MonoBehaviour
         tilemap.ClearAllTiles();
         
         Caoroomnums.Clear();
+        Sharoomnums.Clear();
 
         roadtilemap.ClearAllTiles();
 
@@ -395,7 +397,12 @@ public class RandomMap : MonoBehaviour
                 break;
             case 地图类型.沙漠:
                 //生成沙地房间板
-                var ns = Random.Range(caoroomnum+1, sharoomnum+1);
+                int ns;
+                do
+                {
+                    ns = Random.Range(caoroomnum+1, sharoomnum+1);
+                } while (Sharoomnums.Contains(ns));
+                Sharoomnums.Add(ns);
                 string paths = $"room/Grid{ns}";
                 room = GameObject.Find(paths);
                 room.SetActive(true);

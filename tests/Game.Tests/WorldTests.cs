@@ -82,6 +82,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DesertMapPutsEachRoomOnceAtMost()
+        {
+            NewGame();
+            RandomMap map = Find("ItemManager").GetComponent<RandomMap>();
+            Transform desert = Find("Rooms/room").transform;
+            for (int n = map.caoroomnum + 1; n <= map.caoroomnum + map.mapCount; n++)
+            {
+                var grid = new GameObject("Grid" + n).transform;
+                grid.SetParent(desert, false);
+                for (int i = 0; i < 6; i++) new GameObject("part").transform.SetParent(grid, false);
+            }
+            map.sharoomnum = map.caoroomnum + map.mapCount;
+            map.type = RandomMap.地图类型.沙漠;
+            map.DrawMap();
+            Assert.Equal(map.mapCount, desert.Cast<Transform>().Select(g => g.position).Distinct().Count());
+        }
+
+        [Fact]
         public void CameraFollowsThePlayer()
         {
             NewGame();
