@@ -35,4 +35,10 @@ public class BruiseShow : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        // Hidden before its timer ran out, it starts a new one when shown again.
+        isShow = false;
+    }
+
 }

@@ -111,6 +111,13 @@ public class DialogBox : MonoSingleton<DialogBox>
             Debug.Log(tempImg);
             faceImg.sprite = Sprite.Create(tempImg, new Rect(0, 0, tempImg.width, tempImg.height), new Vector2(0.5f, 0.5f));
             index++;
+            // A face line at the end has no line to type: the dialogue ends.
+            if (index >= textList.Count)
+            {
+                是否对话中 = false;
+                NextParagraph();
+                yield break;
+            }
         }
         textLable.text = "";
         // Each character waits checkTime, so a 30-character line takes 3 s at 0.1 s unless

@@ -73,11 +73,11 @@ public abstract class EntityStatus : Entity, IOnDamager
     /// <summary>所有有攻击接口的物体都应遵循的行为</summary>
     public virtual (int,bool) OnDamage(int damageVal, Transform aggressor = null, string Attributes = "Physics", int dynamics = 1)
     {
-        // Defence is subtracted before the number is shown, so blocked hits show a negative or
-        // zero amount. HP only drops when the result is positive.
+        // Defence is subtracted before the number is shown, so a blocked hit shows 0. HP only
+        // drops when the result is positive.
         damageVal -= Defence;//在一开始减去防御才可以，应当跟战斗计算一样
         
-        CreateHurmNumber(damageVal);
+        CreateHurmNumber(damageVal > 0 ? damageVal : 0);
         //个人注释：对伤害数值进行创建
         Aggressor = aggressor;
 

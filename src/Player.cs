@@ -94,6 +94,7 @@ public class Player : EntityStatus
         if (shieldReplyCountDown != null)
         {
             StopCoroutine(shieldReplyCountDown);
+            shieldReplyCountDown = null;
 
         }
     }

@@ -386,17 +386,8 @@ public class PlayerInputController : MonoBehaviour
         // 避免4向下對角移動速度比較快
         if (moveDir != Vector2.zero)
         {
-            // lastMoveDir only takes a new direction once it is already non-zero. The first
-            // movement sets it to left, and later movement tracks moveDir. The dash uses this
-            // value.
-            if (lastMoveDir != Vector2.zero)
-            {
-                lastMoveDir = moveDir;
-            }
-            else
-            {
-                lastMoveDir = Vector2.left;
-            }
+            // lastMoveDir keeps the last movement direction. The dash uses this value.
+            lastMoveDir = moveDir;
         }
 
 
@@ -644,7 +635,7 @@ public class PlayerInputController : MonoBehaviour
     /// </summary>
     public void 刺(int damage)
     {
-        justAttack("拳", damage, 刺位置);
+        justAttack("刺", damage, 刺位置);
     }
     public void 挥(int damage)
     {
