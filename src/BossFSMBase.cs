@@ -31,12 +31,11 @@ public class BossFSMBase : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        boss = GetComponent<BossData>();
         // The map must exist before the default state can be found and entered.
         ConfigFSM();
         InitDefaultState();
         SearchTarget();
-        // boss is fetched last, so the default state's EnterState runs while it is still unset.
-        boss = GetComponent<BossData>();
     }
 
     // Update is called once per frame

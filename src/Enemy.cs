@@ -311,13 +311,13 @@ public class Enemy : EntityStatus
     }
     private void SkillDistanceInit(List<float> skillDistance)
     {
-        if (skillDistance.Count > 0)
-        {
-            skillOneDistance = skillDistance[0];
-        }
         if (skillDistance.Count > 1)
         {
-            skillTwoDistance = skillDistance[1];
+            skillOneDistance = skillDistance[1];
+        }
+        if (skillDistance.Count > 2)
+        {
+            skillTwoDistance = skillDistance[2];
         }
         if (skillDistance.Count > 2)
         {

@@ -7,9 +7,8 @@ public class IdleState : BossFSMState
 
     public override void EnterState(BossFSMBase fsm)
     {
-        // Entry runs the base action handler, not the base entry handler, and the idle flag is
-        // never set here, only cleared on exit.
-        base.ActionState(fsm);
+        base.EnterState(fsm);
+        fsm.boss.thisAnim.SetBool("idle", true);
     }
     public override void ExitState(BossFSMBase fsm)
     {

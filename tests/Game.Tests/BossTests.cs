@@ -63,6 +63,7 @@ namespace Game.Tests
 
             Run("seconds 4");
             Assert.Equal(BossStateID.Idle, State(boss));
+            Assert.True(boss.thisAnim.GetBool("idle"));
             Assert.True(boss.IsVertigo);
             Until(() => p.Aggressor != null && p.Aggressor.name == "FireBall(Clone)", 15);
             Assert.Equal("FireBall(Clone)", p.Aggressor.name);

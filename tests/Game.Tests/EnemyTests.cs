@@ -14,10 +14,10 @@ namespace Game.Tests
     public class EnemyTests : SceneTest
     {
         /// <summary>A copy of the enemy prefab at that point, as LevelManager makes one.</summary>
-        static Enemy Spawn(float x, float y)
+        static Enemy Spawn(float x, float y, int scroll = 2)
         {
-            // Its random scroll is the shield, which the enemy casts on itself (skills: SkillTests).
-            ItemManager.Instance.ScrollList.RemoveAll(id => id != 2);
+            // Its random scroll is by default the shield, which the enemy casts on itself (skills: SkillTests).
+            ItemManager.Instance.ScrollList.RemoveAll(id => id != scroll);
             GameObject go = Object.Instantiate(ResourceManager.Load<GameObject>("Enemy-1-1"));
             go.transform.position = new Vector3(x, y, 0);
             return go.GetComponent<Enemy>();
@@ -182,6 +182,26 @@ namespace Game.Tests
             Assert.True(e.HP < 50);
             Assert.Equal(50 - e.HP, p.HP - 50);
             Assert.Equal(left - (50 - e.HP) / 10, Object.FindObjectsOfType<召唤之蝙蝠>().Length);
+        }
+
+        [Fact]
+        public void EnemyStartsIdleAndCastsItsRaceSkillAsSkillTwoBeyondItsScrollsReach()
+        {
+            NewGame();
+            // Out of sight, within hatred; its scroll 冰斩 reaches as far as its attack only.
+            Enemy e = Spawn(1.3f, 0, 4);
+            Run("frames 2");
+            Assert.Equal(StateID.Idle, State(e));
+            Assert.True(e.animator.GetBool("idle"));
+            var states = new HashSet<StateID>();
+            Until(() =>
+            {
+                states.Add(State(e));
+                return GameObject.Find("重击(Clone)") != null;
+            }, 2);
+            Assert.Contains(StateID.SkillTwo, states);
+            Assert.False(e.animator.GetBool("idle"));
+            Assert.Equal(e.transform.position, GameObject.Find("重击(Clone)").transform.position);
         }
 
         [Fact]

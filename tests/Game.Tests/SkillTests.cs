@@ -161,7 +161,8 @@ namespace Game.Tests
             Assert.InRange(Live("火球").transform.position.x, start.x, start.x + 0.25f);
             Put(7);
             Run("seconds 1\npress Alpha1\nframes 8");
-            Assert.Equal(start, Live("重击").transform.position);
+            // An enemy near by may cast its race skill, a 重击 too.
+            Assert.Contains(Object.FindObjectsOfType<MeleeSkillDeployer>(), d => d.transform.position == start);
         }
 
         [Fact]

@@ -11,7 +11,8 @@ namespace AI.FSM
 
         public override void EnterState(BaseFSM fsm)
         {
-            base.ActionState(fsm);
+            base.EnterState(fsm);
+            fsm.enemy.animator.SetBool("idle", true);
         }
 
         public override void ExitState(BaseFSM fsm)
@@ -145,7 +146,7 @@ namespace AI.FSM
         {
             base.EnterState(fsm);
             fsm.enemy.isAttacking = true;
-            fsm.enemy.SkillOne();
+            fsm.enemy.SkillTwo();
         }
     }
 }

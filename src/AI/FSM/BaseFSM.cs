@@ -39,12 +39,12 @@ namespace AI.FSM
         //初始化变量
         private void Start()
         {
+            enemy = GetComponent<Enemy>();
             // Must come before InitDefaultState, which looks up defaultStateID among the states
             // built here.
             ConfigFSM();
             InitDefaultState();
             SearchTarget();
-            enemy = GetComponent<Enemy>();
         }
         //状态切换
         private void FixedUpdate()
