@@ -7,8 +7,7 @@ public class SawTargetBossTrigger : BossFSMTrigger
 {
     public override bool HandleTrigger(BossFSMBase fsm)
     {
-        // The distance is computed before the null test on targetTF, so a missing target throws
-        // before that check.
+        if (fsm.targetTF == null) return false;
         float distance=Vector2.Distance(fsm.targetTF.Find("FootPoint").position, fsm.transform.Find("FootPoint").position);
         // Chases once farther than the smallest range minus a 0.2 margin, leaving overlap with
         // SoLazy.

@@ -192,6 +192,12 @@ namespace Game.Tests
             Run("frames 2");
             Assert.Equal(BossStateID.Pursuit, State(boss));
             Assert.False(boss.thisAnim.GetBool("happy"));
+
+            // With no target the chase triggers do not fire.
+            fsm.targetTF = null;
+            Assert.False(new SawTargetBossTrigger().HandleTrigger(fsm));
+            boss.isAngry = true;
+            Assert.False(new WorwolfPursuitBossTrigger().HandleTrigger(fsm));
         }
     }
 }

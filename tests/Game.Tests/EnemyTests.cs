@@ -219,6 +219,9 @@ namespace Game.Tests
             e.HP = 0;
             pursuit.Reason(e.GetComponent<BaseFSM>());
             Assert.Equal(StateID.Tetanic, State(e));
+            // With no target, SawTarget does not fire.
+            e.GetComponent<BaseFSM>().targetTF = null;
+            Assert.False(new SawTargetTrigger().HandleTrigger(e.GetComponent<BaseFSM>()));
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace AI.FSM
 
         public override bool HandleTrigger(BaseFSM fsm)
         {
+            if (fsm.targetTF == null) return false;
             // Distance is taken between the two "FootPoint" children, not the transform origins,
             // so both objects need that child.
             float dis = Vector2.Distance(fsm.targetTF.Find("FootPoint").position, fsm.transform.Find("FootPoint").position);
