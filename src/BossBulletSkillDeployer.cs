@@ -47,9 +47,10 @@ public class BossBulletSkillDeployer : MonoBehaviour
         dirLength = dirLength + transform.position;
         foreach(var targets in Targets) {
             foreach(var target in targets) {
-                // With BulletDistance 1, a target within 0.8 stops the bullet and starts the boom
-                // animation.
-                if (Vector2.Distance(target.transform.position,transform.position) <= BulletDistance - 0.2) {
+                // With BulletDistance 1, a living target within 0.8 stops the bullet and starts the
+                // boom animation.
+                if (target != null && target.GetComponent<EntityStatus>().HP > 0
+                    && Vector2.Distance(target.transform.position,transform.position) <= BulletDistance - 0.2) {
                    
                     transform.GetComponent<Rigidbody2D>().velocity = (dirLength - transform.position).normalized * 0;
                     anim.SetBool("boom", true);

@@ -199,5 +199,22 @@ namespace Game.Tests
             boss.isAngry = true;
             Assert.False(new WorwolfPursuitBossTrigger().HandleTrigger(fsm));
         }
+
+        [Fact]
+        public void FireBallFliesPastATargetDestroyedOnItsWayToThePlayer()
+        {
+            NewGame();
+            GameObject enemy = Object.Instantiate(ResourceManager.Load<GameObject>("Enemy-1-1"));
+            enemy.transform.position = new Vector3(-1, 0);
+            SkillData skill = Play.Scenes.NewSkillData();
+            skill.skillAttackTargetTags = new[] { "Player", "Enemy" };
+            skill.skillAttackDistance = 2;
+            skill.skillDamage = 10;
+            Object.Instantiate(ResourceManager.Load<GameObject>("FireBall")).GetComponent<BossBulletSkillDeployer>().Init(Vector2.zero, new Vector2(-2, 0), skill);
+            Run("frames 1");
+            Object.Destroy(enemy);
+            Until(() => ThePlayer.Aggressor != null, 3);
+            Assert.Equal("FireBall(Clone)", ThePlayer.Aggressor.name);
+        }
     }
 }
