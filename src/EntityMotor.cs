@@ -17,7 +17,8 @@ internal class EntityMotor : MonoBehaviour
     }
 
     /// <summary>
-    /// forward uses x and z, the 3D ground plane. The move only runs when some input is non-zero.
+    /// forward uses x and y, the 2D plane that LookAtTarget turns it in. The move only runs when
+    /// some input is non-zero.
     /// </summary>
     public void Move(float x, float y)
     {
@@ -25,7 +26,7 @@ internal class EntityMotor : MonoBehaviour
         if (x != 0.0f || y != 0.0f)
         {
             LookAtTarget(new Vector2(x, y));
-            Vector2 forward = new Vector2(transform.forward.x, transform.forward.z);
+            Vector2 forward = new Vector2(transform.forward.x, transform.forward.y);
             enController.Move(forward * Time.deltaTime * moveSpeed);
             enAnim.PlayAnimation("run");
         }

@@ -59,6 +59,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ArrivalAsksNoMoreThanItsSpeedWhereBrakingStarts()
+        {
+            var arrive = Steer<SteeringForArrival>(6.9f);
+            Run("frames 1");
+            Assert.Equal(arrive.speed, arrive.expectForce.magnitude, 2);
+        }
+
+        [Fact]
+        public void EntityMotorMovesInThePlaneOfItsInput()
+        {
+            var go = new GameObject("mover", typeof(Animator), typeof(CharacterController));
+            go.AddComponent(typeof(Enemy).Assembly.GetType("EnemyAnimation"));
+            Component motor = go.AddComponent(typeof(Enemy).Assembly.GetType("EntityMotor"));
+            Run("frames 1");
+            motor.GetType().GetMethod("Move").Invoke(motor, new object[] { 0f, 1f });
+            Assert.True(go.transform.position.y > 0);
+            Assert.Equal(0, go.transform.position.x, 3);
+            Assert.True(go.GetComponent<Animator>().GetBool("run"));
+        }
+
+        [Fact]
         public void RadarFindsTaggedNeighboursInRange()
         {
             At("near", 3, 4).tag = At("edge", 0, 9.9f).tag = At("far", 12, 0).tag = "neighbor";

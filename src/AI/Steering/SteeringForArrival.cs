@@ -18,7 +18,7 @@ namespace AI.Steering
                 return Vector3.zero;
             }
             //2在我们的制动距离范围之间，开始制动
-            if (distance < slowdownDistance)
+            if (distance < slowdownDistance - arrivalDistance)
             {
                 // E.g. speed 15, slowdownDistance 5, arrivalDistance 2, distance 1.5: 1.5 / 3 * 15
                 // = 7.5.
