@@ -83,6 +83,11 @@ public abstract class BossData : EntityStatus
     /// 技能2冷却时间
     /// </summary>
     public float AngryCool;
+    /// <summary>
+    /// 正在进行的冷却协程，再次调用时先停止
+    /// </summary>
+    private Coroutine angryCoolingCoroutine;
+    private Coroutine sCoolingCoroutine;
 
     public Transform target;
     Transform PlayerFootPoint;
@@ -179,9 +184,11 @@ public abstract class BossData : EntityStatus
         // Seconds count down in whole steps, so 2.5 runs three ticks and ends near 0 before being
         // clamped.
         AngryCool = coolTime;
-        // Each call starts another countdown, and both coroutines decrement the same field, so a
-        // call while one is running drains it about twice as fast.
-        StartCoroutine(BeAngryCooling());
+        if (angryCoolingCoroutine != null)
+        {
+            StopCoroutine(angryCoolingCoroutine);
+        }
+        angryCoolingCoroutine = StartCoroutine(BeAngryCooling());
     }
 
     /// <summary>
@@ -203,7 +210,11 @@ public abstract class BossData : EntityStatus
     public void SkillColling(float coolTime)
     {
         SCooling = coolTime;
-        StartCoroutine(BeSCooling());
+        if (sCoolingCoroutine != null)
+        {
+            StopCoroutine(sCoolingCoroutine);
+        }
+        sCoolingCoroutine = StartCoroutine(BeSCooling());
     }
 
     /// <summary>

@@ -56,6 +56,7 @@ public class Enemy : EntityStatus
     public bool isAngry;
     private float cooling=0;
     private float SCooling=0;
+    private Coroutine sCoolingCoroutine;
     public float AngryCool=0;
 
     public bool isEndAttack;
@@ -76,7 +77,11 @@ public class Enemy : EntityStatus
     public void SkillColling(float coolTime)
     {
         SCooling = coolTime;
-        StartCoroutine(BeSCooling());
+        if (sCoolingCoroutine != null)
+        {
+            StopCoroutine(sCoolingCoroutine);
+        }
+        sCoolingCoroutine = StartCoroutine(BeSCooling());
     }
     IEnumerator BeAngryCooling()
     {
