@@ -56,6 +56,7 @@ public class Enemy : EntityStatus
     public bool isAngry;
     private float cooling=0;
     private float SCooling=0;
+    private Coroutine sCoolingCoroutine;
     public float AngryCool=0;
 
     public bool isEndAttack;
@@ -76,7 +77,11 @@ public class Enemy : EntityStatus
     public void SkillColling(float coolTime)
     {
         SCooling = coolTime;
-        StartCoroutine(BeSCooling());
+        if (sCoolingCoroutine != null)
+        {
+            StopCoroutine(sCoolingCoroutine);
+        }
+        sCoolingCoroutine = StartCoroutine(BeSCooling());
     }
     IEnumerator BeAngryCooling()
     {
@@ -311,13 +316,13 @@ public class Enemy : EntityStatus
     }
     private void SkillDistanceInit(List<float> skillDistance)
     {
-        if (skillDistance.Count > 0)
-        {
-            skillOneDistance = skillDistance[0];
-        }
         if (skillDistance.Count > 1)
         {
-            skillTwoDistance = skillDistance[1];
+            skillOneDistance = skillDistance[1];
+        }
+        if (skillDistance.Count > 2)
+        {
+            skillTwoDistance = skillDistance[2];
         }
         if (skillDistance.Count > 2)
         {

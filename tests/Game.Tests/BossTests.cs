@@ -63,6 +63,7 @@ namespace Game.Tests
 
             Run("seconds 4");
             Assert.Equal(BossStateID.Idle, State(boss));
+            Assert.True(boss.thisAnim.GetBool("idle"));
             Assert.True(boss.IsVertigo);
             Until(() => p.Aggressor != null && p.Aggressor.name == "FireBall(Clone)", 15);
             Assert.Equal("FireBall(Clone)", p.Aggressor.name);
@@ -191,6 +192,29 @@ namespace Game.Tests
             Run("frames 2");
             Assert.Equal(BossStateID.Pursuit, State(boss));
             Assert.False(boss.thisAnim.GetBool("happy"));
+
+            // With no target the chase triggers do not fire.
+            fsm.targetTF = null;
+            Assert.False(new SawTargetBossTrigger().HandleTrigger(fsm));
+            boss.isAngry = true;
+            Assert.False(new WorwolfPursuitBossTrigger().HandleTrigger(fsm));
+        }
+
+        [Fact]
+        public void FireBallFliesPastATargetDestroyedOnItsWayToThePlayer()
+        {
+            NewGame();
+            GameObject enemy = Object.Instantiate(ResourceManager.Load<GameObject>("Enemy-1-1"));
+            enemy.transform.position = new Vector3(-1, 0);
+            SkillData skill = Play.Scenes.NewSkillData();
+            skill.skillAttackTargetTags = new[] { "Player", "Enemy" };
+            skill.skillAttackDistance = 2;
+            skill.skillDamage = 10;
+            Object.Instantiate(ResourceManager.Load<GameObject>("FireBall")).GetComponent<BossBulletSkillDeployer>().Init(Vector2.zero, new Vector2(-2, 0), skill);
+            Run("frames 1");
+            Object.Destroy(enemy);
+            Until(() => ThePlayer.Aggressor != null, 3);
+            Assert.Equal("FireBall(Clone)", ThePlayer.Aggressor.name);
         }
     }
 }

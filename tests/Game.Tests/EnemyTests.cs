@@ -14,10 +14,10 @@ namespace Game.Tests
     public class EnemyTests : SceneTest
     {
         /// <summary>A copy of the enemy prefab at that point, as LevelManager makes one.</summary>
-        static Enemy Spawn(float x, float y)
+        static Enemy Spawn(float x, float y, int scroll = 2)
         {
-            // Its random scroll is the shield, which the enemy casts on itself (skills: SkillTests).
-            ItemManager.Instance.ScrollList.RemoveAll(id => id != 2);
+            // Its random scroll is by default the shield, which the enemy casts on itself (skills: SkillTests).
+            ItemManager.Instance.ScrollList.RemoveAll(id => id != scroll);
             GameObject go = Object.Instantiate(ResourceManager.Load<GameObject>("Enemy-1-1"));
             go.transform.position = new Vector3(x, y, 0);
             return go.GetComponent<Enemy>();
@@ -185,6 +185,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EnemyStartsIdleAndCastsItsRaceSkillAsSkillTwoBeyondItsScrollsReach()
+        {
+            NewGame();
+            // Out of sight, within hatred; its scroll 冰斩 reaches as far as its attack only.
+            Enemy e = Spawn(1.3f, 0, 4);
+            Run("frames 2");
+            Assert.Equal(StateID.Idle, State(e));
+            Assert.True(e.animator.GetBool("idle"));
+            var states = new HashSet<StateID>();
+            Until(() =>
+            {
+                states.Add(State(e));
+                return GameObject.Find("重击(Clone)") != null;
+            }, 2);
+            Assert.Contains(StateID.SkillTwo, states);
+            Assert.False(e.animator.GetBool("idle"));
+            Assert.Equal(e.transform.position, GameObject.Find("重击(Clone)").transform.position);
+        }
+
+        [Fact]
         public void ReasonTakesTheFirstTriggerThatFires()
         {
             NewGame();
@@ -199,6 +219,9 @@ namespace Game.Tests
             e.HP = 0;
             pursuit.Reason(e.GetComponent<BaseFSM>());
             Assert.Equal(StateID.Tetanic, State(e));
+            // With no target, SawTarget does not fire.
+            e.GetComponent<BaseFSM>().targetTF = null;
+            Assert.False(new SawTargetTrigger().HandleTrigger(e.GetComponent<BaseFSM>()));
         }
 
         [Fact]
