@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 30-32 and 35: framework pieces that the game scene does not use, on objects of their own.</summary>
+    /// <summary>Framework pieces that the game scene does not use, on objects of their own.</summary>
     public class LibraryTests : SceneTest
     {
         class TestVehicle : LocomotionController { }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 33-34: the movers that read keys themselves, and the effect scripts; none is in the game scene.</summary>
+    /// <summary>The movers that read keys themselves, and the effect scripts; none is in the game scene.</summary>
     public class MoverTests : SceneTest
     {
         /// <summary>A SpriteRenderer on the child at path below parent, made along the way.</summary>

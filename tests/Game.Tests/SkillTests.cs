@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 12, 13, 14 and 24: skills cast from the skill bar, their deployers and impacts, and buffs.</summary>
+    /// <summary>Skills cast from the skill bar, their deployers and impacts, and buffs.</summary>
     public class SkillTests : SceneTest
     {
         static BuffManager Buffs => ThePlayer.GetComponent<BuffManager>();
