@@ -164,15 +164,15 @@ public class Enemy : EntityStatus
         nums.Add(skillTwoDistance);
         nums.Add(skillThrDistance);
         nums.Add(skillFourDistance);
-        float miniNum = nums[0];//最大值默认为第一个数字
+        float maxNum = nums[0];//最大值默认为第一个数字
         foreach (var num in nums)
         {
-            if (num > miniNum)
+            if (num > maxNum)
             {
-                miniNum = num;
+                maxNum = num;
             }
         }
-        return miniNum;
+        return maxNum;
     }
 
     /// <summary>
