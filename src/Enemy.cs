@@ -379,7 +379,7 @@ public class Enemy : EntityStatus
             isMove = 0; //这一句代码确保的是只要移动开关为零则必然无法移动
         }
         // Axis dead zone: offsets under 0.01 on an axis count as 0 on that axis.
-        float s = .01f;
+        float deadZone = .01f;
         
         float trueMoveSpeed = moveSpeed == 0 ? runSpeed : moveSpeed;
         if (position == Vector3.zero)
@@ -413,26 +413,26 @@ public class Enemy : EntityStatus
         float positionY = position.y;
         float footX = footPoint.position.x;
         float footY = footPoint.position.y;
-        float maxPositiveValueX;
+        float directionX;
 
         //判断纵坐标以及水平坐标是否大于或小于某个值。如果大于一个值，则认为它是一个确定性的值；如果小于则认为它是一个负值；如果都不算则认为它不会移动。
-        if (positionX > footX + s)
-            maxPositiveValueX = isMove;
-        else if (positionX < footX - s)
-            maxPositiveValueX = -isMove;
+        if (positionX > footX + deadZone)
+            directionX = isMove;
+        else if (positionX < footX - deadZone)
+            directionX = -isMove;
         else
-            maxPositiveValueX = 0;
-        float maxPositiveValueY;
-        if (positionY > footY + s)
-            maxPositiveValueY = isMove;
-        else if (positionY < footY - s)
-            maxPositiveValueY = -isMove;
+            directionX = 0;
+        float directionY;
+        if (positionY > footY + deadZone)
+            directionY = isMove;
+        else if (positionY < footY - deadZone)
+            directionY = -isMove;
         else
-            maxPositiveValueY = 0;
+            directionY = 0;
         //最后计算一个方向,比如说,我们的位置大于了一个determine，那么我们会让这个方向变为1，那么当这个方向最后乘以速度结果就向正方向移动了
         LookAtPlayer();
         // Each axis is used on its own, so diagonal motion is faster by √2.
-        rigidBody.velocity = new Vector2(maxPositiveValueX * trueMoveSpeed, maxPositiveValueY * trueMoveSpeed);
+        rigidBody.velocity = new Vector2(directionX * trueMoveSpeed, directionY * trueMoveSpeed);
     }
 
     protected  void LookAtPlayer()
