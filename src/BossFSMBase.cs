@@ -64,13 +64,13 @@ public class BossFSMBase : MonoBehaviour
             foreach (var trans in item.Value) {
                 //不同的trans对应不同的状态;
                 //创建触发条件;
-                BossTriggerID stateType = (BossTriggerID)Enum.Parse(typeof(BossTriggerID), trans.Key);
+                BossTriggerID triggerID = (BossTriggerID)Enum.Parse(typeof(BossTriggerID), trans.Key);
                 //创建状态转换;
                 BossStateID stateID = (BossStateID)Enum.Parse(typeof(BossStateID), trans.Value);
 
                 //对于每个状态，里面包括许多转换;
                 //每个转换，是一个触发条件和状态的配对;
-                state.AddMap(stateType, stateID);
+                state.AddMap(triggerID, stateID);
             }
         }
     }
