@@ -70,8 +70,8 @@ namespace AI.FSM
         {
             //初始化状态的集合
             states = new List<FSMState>();
-            var aIConfigurationReader = AIConfigurationReaderFactory.GetMap(fileName);
-            foreach (var state in aIConfigurationReader)
+            var configMap = AIConfigurationReaderFactory.GetMap(fileName);
+            foreach (var state in configMap)
             {
                 // The section key plus "State" must be the name of a class in AI.FSM within this
                 // assembly.
