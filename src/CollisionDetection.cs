@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CollisionDetection : MonoBehaviour
 {
-    private GameObject game;
+    private GameObject box;
 
     public GameObject player;
 
@@ -31,7 +31,7 @@ public class CollisionDetection : MonoBehaviour
         {
             Collision = collision;
             HaveBox = true;
-            game = collision.gameObject;
+            box = collision.gameObject;
         }
         if (collision.tag.Equals("传送点"))
         {
@@ -50,12 +50,12 @@ public class CollisionDetection : MonoBehaviour
         {
             Collision = null;
             HaveBox = false;
-            game = null;
+            box = null;
         }
     }
 
     public GameObject GetBox()
     {
-        return game;
+        return box;
     }
 }
