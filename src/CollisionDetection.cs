@@ -36,9 +36,7 @@ public class CollisionDetection : MonoBehaviour
         if (collision.tag.Equals("传送点"))
         {
             Collision = collision;
-            Vector2 Po = collision.gameObject.GetComponent<ChangePosition>().vector2;
-
-            player.transform.position = Po;
+            player.transform.position = collision.gameObject.GetComponent<ChangePosition>().vector2;
         }
 
     }
