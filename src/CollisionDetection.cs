@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CollisionDetection : MonoBehaviour
 {
-    private GameObject game;
+    private GameObject box;
 
     public GameObject player;
 
@@ -31,14 +31,12 @@ public class CollisionDetection : MonoBehaviour
         {
             Collision = collision;
             HaveBox = true;
-            game = collision.gameObject;
+            box = collision.gameObject;
         }
         if (collision.tag.Equals("传送点"))
         {
             Collision = collision;
-            Vector2 Po = collision.gameObject.GetComponent<ChangePosition>().vector2;
-
-            player.transform.position = Po;
+            player.transform.position = collision.gameObject.GetComponent<ChangePosition>().vector2;
         }
 
     }
@@ -50,12 +48,12 @@ public class CollisionDetection : MonoBehaviour
         {
             Collision = null;
             HaveBox = false;
-            game = null;
+            box = null;
         }
     }
 
     public GameObject GetBox()
     {
-        return game;
+        return box;
     }
 }
