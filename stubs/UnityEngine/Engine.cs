@@ -224,7 +224,6 @@ namespace UnityEngine
         internal static void Step()
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = 0.02f;
             Time.realtimeSinceStartup += 0.02f;
             float dt = 0.02f * Time.timeScale;
             Time.time += dt;

@@ -35,7 +35,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         internal bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        internal bool InScene => !asset && !destroyed;
 
         internal void SetActiveQuiet(bool value) => active = value;
         public void SetActive(bool value)

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: box and circle colliders (axis-aligned, rotation ignored), tilemap
 // colliders solid cell by cell, Rigidbody2D moved by its velocity each physics step but never into a solid
 // collider, trigger messages (OnTriggerEnter2D/Stay2D/Exit2D) to both sides, OverlapCircleAll and Raycast.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Tilemaps;
@@ -18,7 +17,6 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        internal static int NameToLayer(string name) => Array.IndexOf(names, name);
     }
 
     public struct RaycastHit2D
