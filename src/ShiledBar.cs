@@ -47,7 +47,7 @@ public class ShiledBar : MonoBehaviour
         if ((int)lazyShield > (int)nowShield) {
             // The step grows with the gap: 40 toward 20 moves by 2, 40 toward 10 by 4. A target of
             // 0 gives an infinite step, which the clamp turns into 0.
-            lazyShield -= lazyShield / (float)nowShield;
+            lazyShield -= lazyShield / nowShield;
             if (lazyShield < 0) {
                 lazyShield = 0;
             }
@@ -56,7 +56,7 @@ public class ShiledBar : MonoBehaviour
         }
         else if ((int)lazyShield < (int)nowShield) {
             // 10 toward 20 moves by 2; from 0 the step is infinite and is clamped to realShield.
-            lazyShield += (float)nowShield / lazyShield;
+            lazyShield += nowShield / lazyShield;
             if(lazyShield > PlayerStatus.realShield) {
                 lazyShield = PlayerStatus.realShield;
             }
