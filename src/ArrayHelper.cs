@@ -130,8 +130,6 @@ public static class ArrayHelper
     {
         // Returns the first match, or default when none matches, which looks the same as a
         // default-valued match.
-        T finder = default;
-
         for (int i = 0; i < array.Length; ++i)
         {
             if (handler(array[i]))
@@ -140,7 +138,7 @@ public static class ArrayHelper
             }
         }
 
-        return finder;
+        return default;
     }
 
     /// <summary>
