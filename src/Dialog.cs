@@ -51,10 +51,8 @@ public class Dialog : MonoBehaviour
                 {
                     DialogTXTListDic.Add(mjdiNum, new List<string>());
                 }
-                string dic = "DialogTXT/" + theNameOfSpeaker + "/" + thisFileShortName;
-                string textPath = ConfigurationReader.GetConfigFile(dic);
                 //将这个文件添加到这个字典里
-                DialogTXTListDic[mjdiNum].Add(textPath);
+                DialogTXTListDic[mjdiNum].Add(ConfigurationReader.GetConfigFile("DialogTXT/" + theNameOfSpeaker + "/" + thisFileShortName));
             }
         }
     }
