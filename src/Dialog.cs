@@ -45,14 +45,14 @@ public class Dialog : MonoBehaviour
 
                 // Files are named '<stage>_<rest>'; the part before the first underscore is the
                 // group key, and a name without an underscore throws.
-                string mjdiNum = thisFileShortName.Substring(0, thisFileShortName.IndexOf("_"));
+                string stageNum = thisFileShortName.Substring(0, thisFileShortName.IndexOf("_"));
                 //检查列表是否包含这个键，如果没包含，就添加一个新键值和序列表
-                if (!DialogTXTListDic.ContainsKey(mjdiNum))
+                if (!DialogTXTListDic.ContainsKey(stageNum))
                 {
-                    DialogTXTListDic.Add(mjdiNum, new List<string>());
+                    DialogTXTListDic.Add(stageNum, new List<string>());
                 }
                 //将这个文件添加到这个字典里
-                DialogTXTListDic[mjdiNum].Add(ConfigurationReader.GetConfigFile("DialogTXT/" + theNameOfSpeaker + "/" + thisFileShortName));
+                DialogTXTListDic[stageNum].Add(ConfigurationReader.GetConfigFile("DialogTXT/" + theNameOfSpeaker + "/" + thisFileShortName));
             }
         }
     }
