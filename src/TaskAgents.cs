@@ -67,8 +67,7 @@ public class TaskAgents : MonoSingleton<TaskAgents>
             //¹ÜÀíÕß×ÖµäÖÐÃ»ÓÐÕâ¸ö¶«Î÷¾Í´´½¨¶«Î÷Ìí¼Ó½øÈ¥
             if (!MonoSingleton<TaskManager>.instance.agentsDictionary.ContainsKey(tasks))
             {
-                Task agent = new Task(tasks);
-                MonoSingleton<TaskManager>.instance.agentsDictionary.Add(tasks, agent);
+                MonoSingleton<TaskManager>.instance.agentsDictionary.Add(tasks, new Task(tasks));
             }
             //Ìí¼ÓÄÚÈÝÐÅÏ¢ÃèÊö
             AddItem(this,new TaskEventArgs()
