@@ -499,17 +499,15 @@ public class PlayerInputController : MonoBehaviour
                         Weizhi = pickedItem.slot.GetComponent<SkillSlot>().Weizhi;
                         外置技能栏 = pickedItem.slot.GetComponent<SkillSlot>().外置技能栏;
                         默认技能栏外貌 = pickedItem.slot.GetComponent<SkillSlot>().默认技能栏外貌;
-                        string text = $"{Weizhi}";
                         // Mirrors the skill into the external bar slot named after the slot's
                         // position, at unit scale.
-                        Transform a =TransformHelper.FindChild(外置技能栏, text);
+                        Transform a =TransformHelper.FindChild(外置技能栏, $"{Weizhi}");
                         if(默认技能栏外貌 == null)
                         {
                             默认技能栏外貌 = a.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite;
                         }
                         a.GetChild(0).GetComponent<ItemUI>().SetItem(pickedItemUi.Item, pickedItemUi.num);
-                        Vector3 scale = new Vector3(1, 1, 1);
-                        a.GetChild(0).GetComponent<RectTransform>().localScale = scale;
+                        a.GetChild(0).GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                         break;
                     case 4:
                         pickedItem.slot.GetComponent<SlotForWep>().StoreItem(
