@@ -382,8 +382,7 @@ public class RandomMap : MonoBehaviour
                     n = UnityEngine.Random.Range(1, Caoroomnums.Count);
                 } while (Caoroomnums[n] != 1);
                 Caoroomnums[n] = 0;
-                string pathc = string.Format("{0}", n);
-                room = Rooms.transform.GetChild(2).Find(pathc).gameObject;
+                room = Rooms.transform.GetChild(2).Find(string.Format("{0}", n)).gameObject;
                 room.SetActive(true);
                 room.transform.position = new Vector2((roomX / 5) * 1.6f, (roomY / 5) * 1.6f);
                 for (int i = roomX - halfx; i < roomX + halfx + 1; i++)
@@ -403,8 +402,7 @@ public class RandomMap : MonoBehaviour
                     ns = Random.Range(caoroomnum+1, sharoomnum+1);
                 } while (Sharoomnums.Contains(ns));
                 Sharoomnums.Add(ns);
-                string paths = $"room/Grid{ns}";
-                room = GameObject.Find(paths);
+                room = GameObject.Find($"room/Grid{ns}");
                 room.SetActive(true);
                 room.transform.position = new Vector2(roomX,roomY);
                 for (int i = roomX - halfx; i < roomX + halfx; i++)
