@@ -736,11 +736,11 @@ public class ceshi : MonoBehaviour
 {
     private Skill.IAttackSelector selector;
     private Skill.SkillData skill;
-    Sprite a;
-    Sprite b;
-    Sprite b0;
-    SpriteRenderer c;
-    SpriteRenderer d;
+    Sprite helmetSprite;
+    Sprite armourSprite;
+    Sprite bodySprite;
+    SpriteRenderer helmetRenderer;
+    SpriteRenderer armourRenderer;
     string nowWeapon;
     string notWeapon;
     void Start()
@@ -751,13 +751,13 @@ public class ceshi : MonoBehaviour
         skill.attackType = Skill.SkillAttackType.Bullet;
         nowWeapon = weapon + "l";
         notWeapon = weapon + "r";
-        d = transform.Find("body/Eorselet").gameObject.GetComponent<SpriteRenderer>();
-        c = transform.Find("hand/Helmet").gameObject.GetComponent<SpriteRenderer>();
-        a = UnityEngine.Resources.Load<Sprite>("Img/盔-03");
-        Debug.Log(a);
-        b = UnityEngine.Resources.Load<Sprite>("Img/身-02");
-        b0 = UnityEngine.Resources.Load<Sprite>("Img/体");
-        Debug.Log(b);
+        armourRenderer = transform.Find("body/Eorselet").gameObject.GetComponent<SpriteRenderer>();
+        helmetRenderer = transform.Find("hand/Helmet").gameObject.GetComponent<SpriteRenderer>();
+        helmetSprite = UnityEngine.Resources.Load<Sprite>("Img/盔-03");
+        Debug.Log(helmetSprite);
+        armourSprite = UnityEngine.Resources.Load<Sprite>("Img/身-02");
+        bodySprite = UnityEngine.Resources.Load<Sprite>("Img/体");
+        Debug.Log(armourSprite);
     }
 
     // Update is called once per frame
@@ -773,21 +773,21 @@ public class ceshi : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            if (c.sprite == a)
+            if (helmetRenderer.sprite == helmetSprite)
             {
-                c.sprite = null;
+                helmetRenderer.sprite = null;
             }
             else
             {
-                c.sprite = a;
+                helmetRenderer.sprite = helmetSprite;
             }
-            if (d.sprite == b)
+            if (armourRenderer.sprite == armourSprite)
             {
-                d.sprite = null;
+                armourRenderer.sprite = null;
             }
             else
             {
-                d.sprite = b;
+                armourRenderer.sprite = armourSprite;
             }
         }
         if (x > 0)
