@@ -11,9 +11,6 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        /// <summary>Layer names by number, as the project's settings name them (play fills them).</summary>
-        internal static readonly string[] names = new string[32];
-        static LayerMask() { names[0] = "Default"; names[2] = "Ignore Raycast"; names[5] = "UI"; }
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
