@@ -20,9 +20,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public class Rigidbody2D : Component
@@ -178,7 +175,7 @@ namespace UnityEngine
             {
                 Vector2 p = origin + direction * Mathf.Min(d, max);
                 foreach (Collider2D c in candidates)
-                    if (Contains(c, p)) return new RaycastHit2D { collider = c, point = p, distance = Mathf.Min(d, max) };
+                    if (Contains(c, p)) return new RaycastHit2D { collider = c, point = p };
             }
             return new RaycastHit2D();
         }

@@ -96,7 +96,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; } = 0.02f;
-        internal static float fixedDeltaTime { get; set; } = 0.02f;
+        internal static float fixedDeltaTime { get; } = 0.02f;
         public static float timeScale { get; set; } = 1;
         public static float realtimeSinceStartup { get; internal set; }
         internal static int frameCount { get; set; }
@@ -180,12 +180,11 @@ namespace UnityEngine
     {
         public string text { get; }
         public bool isDone => true;
-        public string error { get; }
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (File.Exists(path)) text = File.ReadAllText(path);
-            else { text = ""; error = "Cannot open " + url; }
+            else text = "";
         }
     }
 }
