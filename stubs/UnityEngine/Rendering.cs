@@ -51,8 +51,6 @@ namespace UnityEngine
             new Sprite { name = texture.name, size = new Vector2(rect.width, rect.height) / 100 };
     }
 
-    public class Shader : Object { }
-
     /// <summary>Keeps shader property values by name.</summary>
     public class Material : Object
     {
