@@ -35,7 +35,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => active;
         internal bool activeInHierarchy => !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        internal bool InScene => !asset && !destroyed;
 
         internal void SetActiveQuiet(bool value) => active = value;
         public void SetActive(bool value)
@@ -126,7 +125,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public virtual Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: box and circle colliders (axis-aligned, rotation ignored), tilemap
 // colliders solid cell by cell, Rigidbody2D moved by its velocity each physics step but never into a solid
 // collider, trigger messages (OnTriggerEnter2D/Stay2D/Exit2D) to both sides, OverlapCircleAll and Raycast.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Tilemaps;
@@ -12,22 +11,15 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        /// <summary>Layer names by number, as the project's settings name them (play fills them).</summary>
-        internal static readonly string[] names = new string[32];
-        static LayerMask() { names[0] = "Default"; names[2] = "Ignore Raycast"; names[5] = "UI"; }
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        internal static int NameToLayer(string name) => Array.IndexOf(names, name);
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public class Rigidbody2D : Component
@@ -183,7 +175,7 @@ namespace UnityEngine
             {
                 Vector2 p = origin + direction * Mathf.Min(d, max);
                 foreach (Collider2D c in candidates)
-                    if (Contains(c, p)) return new RaycastHit2D { collider = c, point = p, distance = Mathf.Min(d, max) };
+                    if (Contains(c, p)) return new RaycastHit2D { collider = c, point = p };
             }
             return new RaycastHit2D();
         }
