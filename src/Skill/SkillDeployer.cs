@@ -118,7 +118,7 @@ namespace Skill
         }
 
 
-        public void CalculateTargets(bool asd)
+        public void CalculateTargets(bool useSelector)
         {
             // The bool only tells this overload apart from the contact-based CalculateTargets.
             skillData.skillAttackTarget = selector.SelectTarget(skillData,transform);
