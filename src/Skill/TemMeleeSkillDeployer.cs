@@ -5,14 +5,14 @@ namespace Skill
 {
     public class TemMeleeSkillDeployer : SkillDeployer
     {
-        private int i = 1;
+        private int deployCount = 1;
 
         /// <summary>
         /// BeDamage performs the same two steps without the log line.
         /// </summary>
         public override void DeploySkill()
         {
-            Debug.Log(i++);
+            Debug.Log(deployCount++);
             //攻击式判定
             CalculateTargets();
             ImpactTargets();
