@@ -51,8 +51,8 @@ namespace Skill
                     constDamage = MonoSingleton< EventManager >.instance.ReleaseSuitEvent(SuitEventType.AttackEvent, Attacker, enemy.transform, constDamage,"").Item1;
                     // Int Random.Range excludes the max, so the spread is -3 to +3. A base of 10
                     // deals 7 to 13.
-                    var b = enemy.OnDamage(constDamage + Random.Range(-3, 4), Attacker, Attribute,攻击权重).Item2;
-                    if (b)
+                    var isKill = enemy.OnDamage(constDamage + Random.Range(-3, 4), Attacker, Attribute,攻击权重).Item2;
+                    if (isKill)
                     {
                    
                         //击杀判定
@@ -110,8 +110,8 @@ namespace Skill
             // direct points from the mouse to Attacker, so local x faces away from the mouse. A
             // mouse right of Attacker gives 180 degrees.
             Vector2 direct = Attacker.position - Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            float a3 = Mathf.Atan2(direct.y, direct.x) * Mathf.Rad2Deg;
-            transform.rotation = Quaternion.Euler(0f, 0f, a3);
+            float angle = Mathf.Atan2(direct.y, direct.x) * Mathf.Rad2Deg;
+            transform.rotation = Quaternion.Euler(0f, 0f, angle);
         }
 
         public void BeDamage()
