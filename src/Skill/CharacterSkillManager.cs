@@ -12,7 +12,7 @@ namespace Skill
         /// Holds the last prefab name loaded for each skill slot. Start fills 10 empty entries, so
         /// skills must hold no more than 10 entries, and PrepareSkill must run after Start.
         /// </summary>
-        private List<string> bfPrefab = new List<string>();
+        private List<string> loadedPrefabNames = new List<string>();
 
         public Vector3 SelecterPosition = Vector3.zero;
 
@@ -23,12 +23,12 @@ namespace Skill
             {
                 // A skill is reloaded only when its prefab name differs from the last one loaded
                 // for that slot. Init with a new prefab name forces a reload on the next prepare.
-                if (!skills[i].skillPrefabName.Equals(bfPrefab[i]))
+                if (!skills[i].skillPrefabName.Equals(loadedPrefabNames[i]))
                 {
                     if (skills[i].skillID == id)
                     {
                         InitSkill(skills[i]);
-                        bfPrefab[i] = skills[i].skillPrefabName;
+                        loadedPrefabNames[i] = skills[i].skillPrefabName;
                     }
                 }
             }
@@ -82,7 +82,7 @@ namespace Skill
         {
             for (int i = 0; i < 10; i++)
             {
-                bfPrefab.Add(string.Empty);
+                loadedPrefabNames.Add(string.Empty);
             }
         }
 
