@@ -102,7 +102,7 @@ public class SkillSlot : EqumentSlot
                             默认技能栏外貌 = t.transform.GetChild(0).GetComponent<Image>().sprite;
                         }
                         t.transform.GetChild(0).GetComponent<ItemUI>().SetItemUI(origenitem);
-                        t.transform.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                        t.transform.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                         ItemManager.Instance.RemoveItem();                           
                     }
                     else
@@ -118,7 +118,7 @@ public class SkillSlot : EqumentSlot
                             默认技能栏外貌 = temp.transform.GetChild(0).GetComponent<Image>().sprite;
                         }
                         temp.GetChild(0).GetComponent<ItemUI>().SetItem(origenitem.Item, origenitem.num);
-                        temp.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                        temp.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                         // clear() runs after a swap, so item no longer matches the slot's
                         // contents.
                         clear();
@@ -146,7 +146,7 @@ public class SkillSlot : EqumentSlot
                         默认技能栏外貌 = child.transform.GetChild(0).GetComponent<Image>().sprite;
                     }
                     child.GetChild(0).GetComponent<ItemUI>().SetItem(temp.Item, temp.num);
-                    child.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                    child.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                 }
 
             }
@@ -166,7 +166,7 @@ public class SkillSlot : EqumentSlot
 
                 child.GetChild(0).GetComponent<ItemUI>().SetItem(temp.Item,0);
                 child.GetChild(0).GetComponent<Image>().sprite = 默认技能栏外貌;
-                child.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                child.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                 clear();
                 
             }
@@ -175,7 +175,7 @@ public class SkillSlot : EqumentSlot
     /// <summary>
     /// Resets the cell's scale after each update so it stays at 1.
     /// </summary>
-    Vector3 LSC = new Vector3(1,1,1);
+    Vector3 cellScale = new Vector3(1,1,1);
     public override void StoreItem(Item item)
     {
         //判断有无物品，无则生成，有则加一
@@ -232,7 +232,7 @@ public class SkillSlot : EqumentSlot
                     child.GetChild(0).GetComponent<Image>().sprite = 默认技能栏外貌;
                     this.clear();
                 }
-                child.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                child.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                
 
             }
