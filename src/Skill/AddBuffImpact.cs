@@ -25,9 +25,9 @@ namespace Skill {
             // instance.
             foreach (GameObject enemy in deployer.SkillData.skillAttackTarget)
             {
-                Transform child = enemy.transform;
+                Transform target = enemy.transform;
                 //添加不同持续状态
-                child.GetComponent<BuffManager>().AddBuff((BaseBuff)Activator.CreateInstance(type, new object[] { BCT }), child);
+                target.GetComponent<BuffManager>().AddBuff((BaseBuff)Activator.CreateInstance(type, new object[] { BCT }), target);
             }
         }
 
@@ -64,8 +64,8 @@ namespace Skill {
         public void Execute(SkillDeployer deployer)
         {
             // The one-shot variants buff the skill owner, not the targets, once per Execute.
-            Transform child = deployer.SkillData.skillOwner.transform;
-            child.GetComponent<BuffManager>().AddBuff(new BurnBuff(BuffContinuousType.Common), child);
+            Transform owner = deployer.SkillData.skillOwner.transform;
+            owner.GetComponent<BuffManager>().AddBuff(new BurnBuff(BuffContinuousType.Common), owner);
         }
     }
 
@@ -91,8 +91,8 @@ namespace Skill {
     {
         public void Execute(SkillDeployer deployer)
         {
-            Transform child = deployer.SkillData.skillOwner.transform;
-            child.GetComponent<BuffManager>().AddBuff(new FrozenBuff(BuffContinuousType.Common), child);
+            Transform owner = deployer.SkillData.skillOwner.transform;
+            owner.GetComponent<BuffManager>().AddBuff(new FrozenBuff(BuffContinuousType.Common), owner);
         }
     }
 
@@ -115,8 +115,8 @@ namespace Skill {
     {
         public void Execute(SkillDeployer deployer)
         {
-            Transform child = deployer.SkillData.skillOwner.transform;
-            child.GetComponent<BuffManager>().AddBuff(new LightningBuff(BuffContinuousType.Common), child);
+            Transform owner = deployer.SkillData.skillOwner.transform;
+            owner.GetComponent<BuffManager>().AddBuff(new LightningBuff(BuffContinuousType.Common), owner);
         }
     }
 
@@ -139,8 +139,8 @@ namespace Skill {
     {
         public void Execute(SkillDeployer deployer)
         {
-            Transform child = deployer.SkillData.skillOwner.transform;
-            child.GetComponent<BuffManager>().AddBuff(new RetardBuff(BuffContinuousType.Common), child);
+            Transform owner = deployer.SkillData.skillOwner.transform;
+            owner.GetComponent<BuffManager>().AddBuff(new RetardBuff(BuffContinuousType.Common), owner);
         }
     }
 
@@ -163,8 +163,8 @@ namespace Skill {
     {
         public void Execute(SkillDeployer deployer)
         {
-            Transform child = deployer.SkillData.skillOwner.transform;
-            child.GetComponent<BuffManager>().AddBuff(new VertigoBuff(BuffContinuousType.Common), child);
+            Transform owner = deployer.SkillData.skillOwner.transform;
+            owner.GetComponent<BuffManager>().AddBuff(new VertigoBuff(BuffContinuousType.Common), owner);
         }
     }
 

@@ -9,9 +9,9 @@ namespace Skill {
 
         public void Execute(SkillDeployer deployer)
         {
-            GameObject child = deployer.SkillData.skillOwner;
+            GameObject owner = deployer.SkillData.skillOwner;
             // skillDamage, truncated to int, goes to the owner's shield, not to any target.
-            child.GetComponent<EntityStatus>().Shield += (int)deployer.SkillData.skillDamage;
+            owner.GetComponent<EntityStatus>().Shield += (int)deployer.SkillData.skillDamage;
         }
     }
 }
