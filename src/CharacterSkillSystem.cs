@@ -162,8 +162,8 @@ public class CharacterSkillSystem : MonoBehaviour
             // child, meaning not already shown.
             if(transform.Find("SkillSelector") != null)
             {
-                SelecterShow go = transform.Find("SkillSelector").transform.gameObject.GetComponent<SelecterShow>();
-                go.Init(skillData.skillLevel, targetPosition);
+                SelecterShow marker = transform.Find("SkillSelector").transform.gameObject.GetComponent<SelecterShow>();
+                marker.Init(skillData.skillLevel, targetPosition);
             }
         }
         else
