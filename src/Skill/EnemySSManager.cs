@@ -22,9 +22,9 @@ namespace Skill
 
         public void BeganSummon()
         {
-            GameObject th = Instantiate(ResourceManager.Load<GameObject>("TemSkillSummoner"));
-            th.transform.position = thisPoint;
-            th.GetComponent<SkillSummoner>().InitSummoner(skillData, targetPoint);
+            GameObject summoner = Instantiate(ResourceManager.Load<GameObject>("TemSkillSummoner"));
+            summoner.transform.position = thisPoint;
+            summoner.GetComponent<SkillSummoner>().InitSummoner(skillData, targetPoint);
         }
         public void DestroyManager()
         {
