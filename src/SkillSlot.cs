@@ -111,8 +111,7 @@ public class SkillSlot : EqumentSlot
                         // cell shows the item now in the slot.
                         ItemManager.Instance.PickedItem.change(origenitem);
                         //交换栏中图标
-                        string s = string.Format("{0}", Weizhi);
-                        Transform temp = TransformHelper.FindChild(外置技能栏,s);
+                        Transform temp = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
                         if (默认技能栏外貌 == null)
                         {
                             默认技能栏外貌 = temp.transform.GetChild(0).GetComponent<Image>().sprite;
@@ -139,8 +138,7 @@ public class SkillSlot : EqumentSlot
                     ItemUI temp = transform.GetChild(1).GetComponent<ItemUI>();
 
                     //更新外置技能栏
-                    string t = string.Format("{0}", Weizhi);
-                    Transform child = TransformHelper.FindChild(外置技能栏,t);
+                    Transform child = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
                     if (默认技能栏外貌 == null)
                     {
                         默认技能栏外貌 = child.transform.GetChild(0).GetComponent<Image>().sprite;
@@ -160,9 +158,8 @@ public class SkillSlot : EqumentSlot
                 ItemManager.Instance.PickedUpItem(temp.Item, temp.num,this.gameObject,3);
                 //清除外置技能栏
                 Destroy(transform.GetChild(1).gameObject);
-                string s = string.Format("{0}", Weizhi);
 
-                Transform child = TransformHelper.FindChild(外置技能栏,s);
+                Transform child = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
 
                 child.GetChild(0).GetComponent<ItemUI>().SetItem(temp.Item,0);
                 child.GetChild(0).GetComponent<Image>().sprite = 默认技能栏外貌;
@@ -223,8 +220,7 @@ public class SkillSlot : EqumentSlot
                 // Each use consumes one scroll; at 0 the item and the outer icon are cleared.
                 temp.num--;
                 temp.SetItemUI(temp);
-                string s = string.Format("{0}", Weizhi);
-                Transform child = TransformHelper.FindChild(外置技能栏,s);
+                Transform child = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
                 child.GetChild(0).GetComponent<ItemUI>().SetItemUI(temp);
                 if (temp.num <= 0)
                 {
