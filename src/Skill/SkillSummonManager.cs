@@ -35,8 +35,7 @@ namespace Skill
         public void BeganSummon(SkillData skillData, Vector3 thisPoint, Vector3 targetPoint)
         {
             //实例化一个临时技能召唤
-            var tSkill = ResourceManager.Load<GameObject>("TemSkillSummoner");
-            var g = Instantiate(tSkill);
+            var g = Instantiate(ResourceManager.Load<GameObject>("TemSkillSummoner"));
             g.transform.position = thisPoint + new Vector3(0, 0.265f, 0);
                                                                            //设置临时召唤师的目标位置
             g.GetComponent<SkillSummoner>().InitSummoner(skillData, targetPoint);
@@ -62,8 +61,7 @@ namespace Skill
                 targetPoint = PlayerTransform.position;
                 targetPoint.z = 0;
             }
-            var tSkill = ResourceManager.Load<GameObject>("TemSkillSummoner");
-            GameObject g = Instantiate(tSkill);
+            GameObject g = Instantiate(ResourceManager.Load<GameObject>("TemSkillSummoner"));
             g.transform.position = targetPoint;       
             //设置贝儿发出攻击坐标为贝儿目前的位置
             targetPoint = PlayerTransform.position;
