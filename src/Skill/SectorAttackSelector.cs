@@ -18,8 +18,7 @@ namespace Skill
             {
                 // Searches the whole scene for active objects with each tag, then filters them by
                 // range.
-                var temp = GameObject.FindGameObjectsWithTag(skillData.skillAttackTargetTags[i]);
-                allTargetsInMyTags.AddRange(temp);
+                allTargetsInMyTags.AddRange(GameObject.FindGameObjectsWithTag(skillData.skillAttackTargetTags[i]));
             }
 
             // 这个方法找到的物体，筛选出范围内的
