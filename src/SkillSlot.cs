@@ -102,7 +102,7 @@ public class SkillSlot : EqumentSlot
                             默认技能栏外貌 = t.transform.GetChild(0).GetComponent<Image>().sprite;
                         }
                         t.transform.GetChild(0).GetComponent<ItemUI>().SetItemUI(origenitem);
-                        t.transform.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                        t.transform.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                         ItemManager.Instance.RemoveItem();                           
                     }
                     else
@@ -111,14 +111,13 @@ public class SkillSlot : EqumentSlot
                         // cell shows the item now in the slot.
                         ItemManager.Instance.PickedItem.change(origenitem);
                         //交换栏中图标
-                        string s = string.Format("{0}", Weizhi);
-                        Transform temp = TransformHelper.FindChild(外置技能栏,s);
+                        Transform temp = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
                         if (默认技能栏外貌 == null)
                         {
                             默认技能栏外貌 = temp.transform.GetChild(0).GetComponent<Image>().sprite;
                         }
                         temp.GetChild(0).GetComponent<ItemUI>().SetItem(origenitem.Item, origenitem.num);
-                        temp.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                        temp.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                         // clear() runs after a swap, so item no longer matches the slot's
                         // contents.
                         clear();
@@ -139,14 +138,13 @@ public class SkillSlot : EqumentSlot
                     ItemUI temp = transform.GetChild(1).GetComponent<ItemUI>();
 
                     //更新外置技能栏
-                    string t = string.Format("{0}", Weizhi);
-                    Transform child = TransformHelper.FindChild(外置技能栏,t);
+                    Transform child = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
                     if (默认技能栏外貌 == null)
                     {
                         默认技能栏外貌 = child.transform.GetChild(0).GetComponent<Image>().sprite;
                     }
                     child.GetChild(0).GetComponent<ItemUI>().SetItem(temp.Item, temp.num);
-                    child.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                    child.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                 }
 
             }
@@ -160,13 +158,12 @@ public class SkillSlot : EqumentSlot
                 ItemManager.Instance.PickedUpItem(temp.Item, temp.num,this.gameObject,3);
                 //清除外置技能栏
                 Destroy(transform.GetChild(1).gameObject);
-                string s = string.Format("{0}", Weizhi);
 
-                Transform child = TransformHelper.FindChild(外置技能栏,s);
+                Transform child = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
 
                 child.GetChild(0).GetComponent<ItemUI>().SetItem(temp.Item,0);
                 child.GetChild(0).GetComponent<Image>().sprite = 默认技能栏外貌;
-                child.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                child.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                 clear();
                 
             }
@@ -175,13 +172,13 @@ public class SkillSlot : EqumentSlot
     /// <summary>
     /// Resets the cell's scale after each update so it stays at 1.
     /// </summary>
-    Vector3 LSC = new Vector3(1,1,1);
+    Vector3 cellScale = new Vector3(1,1,1);
     public override void StoreItem(Item item)
     {
         //判断有无物品，无则生成，有则加一
         if (transform.childCount == 1)
         {
-            GameObject itemTemp = Instantiate(ItemPrefab) as GameObject;
+            GameObject itemTemp = Instantiate(ItemPrefab);
             itemTemp.transform.SetParent(this.transform);
             itemTemp.transform.localPosition = new Vector3(0, 0, 0);
             itemTemp.GetComponent<ItemUI>().SetItem(item, 1);
@@ -223,8 +220,7 @@ public class SkillSlot : EqumentSlot
                 // Each use consumes one scroll; at 0 the item and the outer icon are cleared.
                 temp.num--;
                 temp.SetItemUI(temp);
-                string s = string.Format("{0}", Weizhi);
-                Transform child = TransformHelper.FindChild(外置技能栏,s);
+                Transform child = TransformHelper.FindChild(外置技能栏,string.Format("{0}", Weizhi));
                 child.GetChild(0).GetComponent<ItemUI>().SetItemUI(temp);
                 if (temp.num <= 0)
                 {
@@ -232,7 +228,7 @@ public class SkillSlot : EqumentSlot
                     child.GetChild(0).GetComponent<Image>().sprite = 默认技能栏外貌;
                     this.clear();
                 }
-                child.GetChild(0).GetComponent<RectTransform>().localScale = LSC;
+                child.GetChild(0).GetComponent<RectTransform>().localScale = cellScale;
                
 
             }
