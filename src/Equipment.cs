@@ -148,8 +148,7 @@ public class Equipment : Item
         dic.Clear();
         // Returns the text, the value in a and the type. Example: type 8 with a roll of 73 gives
         // value 73, type 8.
-        ct d = new ct(citiaoneirong1, a, Citiao1);
-        return d;
+        return new ct(citiaoneirong1, a, Citiao1);
     }
 
     public override ct getcitiao2()
@@ -204,8 +203,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        ct c = new ct(citiaoneirong2, b, Citiao2);
-        return c;
+        return new ct(citiaoneirong2, b, Citiao2);
     }
 
     /// <summary>
@@ -263,8 +261,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        ct c1 = new ct(citiaoneirong3, c, Citiao3);
-        return c1;
+        return new ct(citiaoneirong3, c, Citiao3);
     }
 
     public override ct getcitiao4()
@@ -319,8 +316,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        ct c2 = new ct(citiaoneirong4, d, Citiao4);
-        return c2;
+        return new ct(citiaoneirong4, d, Citiao4);
     }
 
     public override ct getcitiao5()
@@ -376,8 +372,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        ct c3 = new ct(citiaoneirong5, e, Citiao5);
-        return c3;
+        return new ct(citiaoneirong5, e, Citiao5);
     }
 
 }
