@@ -19,7 +19,7 @@ public class Equipment : Item
 
     private Dictionary<string, int> dictionary = new Dictionary<string, int>();
     private Dictionary<List<int>, string> dic = new Dictionary<List<int>, string>();
-    public int a, b, c, d, e;
+    public int citiaoshuzhi1, citiaoshuzhi2, citiaoshuzhi3, citiaoshuzhi4, citiaoshuzhi5;
 
     private string citiaoneirong1,citiaoneirong2, citiaoneirong3, citiaoneirong4, citiaoneirong5;
     public int Attack { get; set; }
@@ -101,37 +101,37 @@ public class Equipment : Item
         Citiao1 = Random.Range(1, 10); //随机词条
         switch (Citiao1)   //根据词条的类型，决定词条的范围
         {
-            case 1:a= Random.Range(15, 51);
-                zidian.Zd(a);
+            case 1:citiaoshuzhi1= Random.Range(15, 51);
+                zidian.Zd(citiaoshuzhi1);
                 break;
-            case 2:a = Random.Range(15, 51);//在固定区间随机
-                zidian.Zd(a);
+            case 2:citiaoshuzhi1 = Random.Range(15, 51);//在固定区间随机
+                zidian.Zd(citiaoshuzhi1);
                 break;
-            case 3:a=Random.Range(15, 26);
-                zidian.Zd(a);
+            case 3:citiaoshuzhi1=Random.Range(15, 26);
+                zidian.Zd(citiaoshuzhi1);
                 break;
-            case 4:a=Random.Range(30, 51);
-                zidian.Zd(a);
+            case 4:citiaoshuzhi1=Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi1);
                 break;
             case 5:
-                a = Random.Range(30, 51);
-                zidian.Zd(a);
+                citiaoshuzhi1 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi1);
                 break;
             case 6:
-                a = Random.Range(30, 51);
-                zidian.Zd(a);
+                citiaoshuzhi1 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi1);
                 break;
             case 7:
-                a = Random.Range(30, 51);
-                zidian.Zd(a);
+                citiaoshuzhi1 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi1);
                 break;
             case 8:
-                a = Random.Range(50, 101);
-                zidian.Zd(a);
+                citiaoshuzhi1 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi1);
                 break;
             case 9:
-                a = Random.Range(50, 101);
-                zidian.Zd(a);
+                citiaoshuzhi1 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi1);
                 break;
         }
 
@@ -146,53 +146,53 @@ public class Equipment : Item
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
         dic.Clear();
-        // Returns the text, the value in a and the type. Example: type 8 with a roll of 73 gives
+        // Returns the text, the value in citiaoshuzhi1 and the type. Example: type 8 with a roll of 73 gives
         // value 73, type 8.
-        return new ct(citiaoneirong1, a, Citiao1);
+        return new ct(citiaoneirong1, citiaoshuzhi1, Citiao1);
     }
 
     public override ct getcitiao2()
     {
         // Uncommon and better get a second line. A common item gets an empty ct of type 0, and
-        // Citiao2 and b keep their old values.
+        // Citiao2 and citiaoshuzhi2 keep their old values.
         if (quality == ItemQuality.common) { return new ct("", 0, 0); }
         Citiao2 = Random.Range(1, 10); //随机词条
         switch (Citiao2)    //根据词条的类型，决定词条的范围
         {
-            case 1: b = Random.Range(15, 51);
-                zidian.Zd(b);
+            case 1: citiaoshuzhi2 = Random.Range(15, 51);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 2:
-                b = Random.Range(15, 51);//在固定区间随机
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(15, 51);//在固定区间随机
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 3:
-                b = Random.Range(15, 26);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(15, 26);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 4:
-                b = Random.Range(30, 51);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 5:
-                b = Random.Range(30, 51);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 6:
-                b = Random.Range(30, 51);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 7:
-                b = Random.Range(30, 51);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 8:
-                b = Random.Range(50, 101);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi2);
                 break;
             case 9:
-                b = Random.Range(50, 101);
-                zidian.Zd(b);
+                citiaoshuzhi2 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi2);
                 break;
         }
 
@@ -203,11 +203,11 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        return new ct(citiaoneirong2, b, Citiao2);
+        return new ct(citiaoneirong2, citiaoshuzhi2, Citiao2);
     }
 
     /// <summary>
-    /// Same roll as the first line. The value is stored in c, the type in Citiao3.
+    /// Same roll as the first line. The value is stored in citiaoshuzhi3, the type in Citiao3.
     /// </summary>
     public override ct getcitiao3()
     {
@@ -217,40 +217,40 @@ public class Equipment : Item
         Citiao3 = Random.Range(1, 10); //随机词条
         switch (Citiao3)    //根据词条的类型，决定词条的范围
         {
-            case 1: c = Random.Range(15, 51);
-                zidian.Zd(c);
+            case 1: citiaoshuzhi3 = Random.Range(15, 51);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 2:
-                c = Random.Range(15, 51);//在固定区间随机
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(15, 51);//在固定区间随机
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 3:
-                c = Random.Range(15, 26);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(15, 26);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 4:
-                c = Random.Range(30, 51);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 5:
-                c = Random.Range(30, 51);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 6:
-                c = Random.Range(30, 51);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 7:
-                c = Random.Range(30, 51);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 8:
-                c = Random.Range(50, 101);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi3);
                 break;
             case 9:
-                c = Random.Range(50, 101);
-                zidian.Zd(c);
+                citiaoshuzhi3 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi3);
                 break;
         }
 
@@ -261,7 +261,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        return new ct(citiaoneirong3, c, Citiao3);
+        return new ct(citiaoneirong3, citiaoshuzhi3, Citiao3);
     }
 
     public override ct getcitiao4()
@@ -272,40 +272,40 @@ public class Equipment : Item
         Citiao4 = Random.Range(1, 10); //随机词条
         switch (Citiao4)    //根据词条的类型，决定词条的范围
         {
-            case 1: d = Random.Range(15, 51);
-                zidian.Zd(d);
+            case 1: citiaoshuzhi4 = Random.Range(15, 51);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 2:
-                d = Random.Range(15, 51);//在固定区间随机
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(15, 51);//在固定区间随机
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 3:
-                d = Random.Range(15, 26);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(15, 26);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 4:
-                d = Random.Range(30, 51);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 5:
-                d = Random.Range(30, 51);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 6:
-                d = Random.Range(30, 51);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 7:
-                d = Random.Range(30, 51);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 8:
-                d = Random.Range(50, 101);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi4);
                 break;
             case 9:
-                d = Random.Range(50, 101);
-                zidian.Zd(d);
+                citiaoshuzhi4 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi4);
                 break;
         }
 
@@ -316,7 +316,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        return new ct(citiaoneirong4, d, Citiao4);
+        return new ct(citiaoneirong4, citiaoshuzhi4, Citiao4);
     }
 
     public override ct getcitiao5()
@@ -328,40 +328,40 @@ public class Equipment : Item
         Citiao5 = Random.Range(1, 10); //随机词条
         switch (Citiao5)    //根据词条的类型，决定词条的范围
         {
-            case 1: e = Random.Range(15, 51);
-                zidian.Zd(e);
+            case 1: citiaoshuzhi5 = Random.Range(15, 51);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 2:
-                e = Random.Range(15, 51);//在固定区间随机
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(15, 51);//在固定区间随机
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 3:
-                e = Random.Range(15, 26);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(15, 26);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 4:
-                e = Random.Range(30, 51);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 5:
-                e = Random.Range(30, 51);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 6:
-                e = Random.Range(30, 51);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 7:
-                e = Random.Range(30, 51);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(30, 51);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 8:
-                e = Random.Range(50, 101);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi5);
                 break;
             case 9:
-                e = Random.Range(50, 101);
-                zidian.Zd(e);
+                citiaoshuzhi5 = Random.Range(50, 101);
+                zidian.Zd(citiaoshuzhi5);
                 break;
         }
 
@@ -372,7 +372,7 @@ public class Equipment : Item
         }
         zidian.CommonDictionary.Clear();
         dictionary.Clear();
-        return new ct(citiaoneirong5, e, Citiao5);
+        return new ct(citiaoneirong5, citiaoshuzhi5, Citiao5);
     }
 
 }
