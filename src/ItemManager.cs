@@ -163,20 +163,20 @@ public class ItemManager : MonoBehaviour
             {
                 case Item.ItemType.Scroll:
                     string attackType = item["attackType"].str;
-                    float skillAttackDistance = (float)item["skillAttackDistance"].f;
-                    float skillAttackAngle = (float)item["skillAttackAngle"].f;
-                    float skillDamage = (float)item["skillDamage"].f;
-                    float skillDurationTime = (float)item["skillDurationTime"].f;
-                    float skillDamageInterval = (float)item["skillDamageInterval"].f;
+                    float skillAttackDistance = item["skillAttackDistance"].f;
+                    float skillAttackAngle = item["skillAttackAngle"].f;
+                    float skillDamage = item["skillDamage"].f;
+                    float skillDurationTime = item["skillDurationTime"].f;
+                    float skillDamageInterval = item["skillDamageInterval"].f;
                     string skillPrefabName = item["skillPrefabName"].str;
                     string skillAnimationName = item["skillAnimationName"].str;
                     Skill.SkillAttackType skillAttackType = (Skill.SkillAttackType)Enum.Parse(typeof(Skill.SkillAttackType), attackType);
                     string damageMode = item["damageMode"].str;
-                    float aimPoint = (float)item["aimPoint"].f;
+                    float aimPoint = item["aimPoint"].f;
                     int summonCount = (int)item["summonCount"].n;
                     int summonNum = (int)item["summonNum"].n;
                     int SummonType = (int)item["SummonType"].n;
-                    float summonInterval = (float)item["summonInterval"].f;
+                    float summonInterval = item["summonInterval"].f;
                     string Attribute = item["Attribute"].str;
 
                     newItem = new Scroll(id, name, itemtype, reality, description, image, skillAttackDistance, skillAttackAngle, skillDamage, skillDurationTime, skillDamageInterval, skillPrefabName, skillAnimationName, skillAttackType, damageMode, aimPoint, summonCount, SummonType, summonInterval, summonNum,Attribute);
@@ -190,11 +190,11 @@ public class ItemManager : MonoBehaviour
                     int defensive = (int)item["defensive"].n;
                     int shield = (int)item["shield"].n;
                     int hp = (int)item["hp"].n;
-                    float fire = (float)item["fire"].f;
-                    float ice = (float)item["ice"].f;
-                    float electricity = (float)item["electricity"].f;
-                    float light = (float)item["light"].f;
-                    float wind = (float)item["wind"].f;
+                    float fire = item["fire"].f;
+                    float ice = item["ice"].f;
+                    float electricity = item["electricity"].f;
+                    float light = item["light"].f;
+                    float wind = item["wind"].f;
                     int citiao1 = (int)item["citiao1"].n;
                     int citiao2 = (int)item["citiao2"].n;
                     int citiao3 = (int)item["citiao3"].n;
