@@ -291,7 +291,7 @@ public class ItemManager : MonoBehaviour
     }
 
     //拿起物品
-    public void PickedUpItem(Item item, int amount, GameObject game, int type)
+    public void PickedUpItem(Item item, int amount, GameObject slot, int type)
     {
 
         // Stores the source object and type on the PickedItem component, so the held item keeps
@@ -299,7 +299,7 @@ public class ItemManager : MonoBehaviour
         pickedItem.SetItem(item, amount);
         pickedItem.Show();
         PickedItem pickedItem2 = this.PickedItem.transform.GetComponent<PickedItem>();
-        pickedItem2.slot = game;
+        pickedItem2.slot = slot;
         pickedItem2.type = type;
         isPickedItem = true;
         toolTip.Hide();
