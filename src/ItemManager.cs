@@ -319,7 +319,7 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public void tz(wupin wupin)
     {
-        List<Transform> child3 = new List<Transform>();
+        List<Transform> equippedItems = new List<Transform>();
         List<wupin> wList = new List<wupin>();
         if (wupin.tzid == 0)
         {
@@ -332,19 +332,19 @@ public class ItemManager : MonoBehaviour
             GameObject equip1 = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备");
             if (equip1.transform.GetChild(i).childCount > 0)
             {
-                child3.Add(equip1.transform.GetChild(i).GetChild(0));
+                equippedItems.Add(equip1.transform.GetChild(i).GetChild(0));
             }
         }
         GameObject equip = GameObject.Find("Canvas/KnaspickPanal/Charater/装备");
         if (equip.transform.GetChild(0).childCount > 0)
         {
-            child3.Add(equip.transform.GetChild(0).GetChild(0));
+            equippedItems.Add(equip.transform.GetChild(0).GetChild(0));
 
         }
         // With no other gear equipped, nothing is updated and the incoming tznow stays as it was.
-        if (child3.Count > 0)
+        if (equippedItems.Count > 0)
         {
-            foreach (var item in child3)
+            foreach (var item in equippedItems)
             {
                 var wupinN = (wupin)item.GetComponent<ItemUI>().Item;
                 if (wupin.tzid == wupinN.tzid)
@@ -359,7 +359,7 @@ public class ItemManager : MonoBehaviour
                 item.tznow = wList.Count;
             }
             // SetItem refreshes each equipped UI after its tznow changes.
-            foreach (var item in child3)
+            foreach (var item in equippedItems)
             {
                 var wupinN = item.GetComponent<ItemUI>();
                 wupinN.SetItem(wupinN.Item);
@@ -371,7 +371,7 @@ public class ItemManager : MonoBehaviour
             }
 
         }
-        child3.Clear();
+        equippedItems.Clear();
         wList.Clear();
     }
     /// <summary>
@@ -381,7 +381,7 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public void tzoff(wupin wupin)
     {
-        List<Transform> child3 = new List<Transform>();
+        List<Transform> equippedItems = new List<Transform>();
         List<wupin> wList = new List<wupin>();
         if (wupin.tzid == 0)
         {
@@ -392,19 +392,19 @@ public class ItemManager : MonoBehaviour
             GameObject equip1 = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备");
             if (equip1.transform.GetChild(i).childCount > 0)
             {
-                child3.Add(equip1.transform.GetChild(i).GetChild(0));
+                equippedItems.Add(equip1.transform.GetChild(i).GetChild(0));
             }
         }
         GameObject equip = GameObject.Find("Canvas/KnaspickPanal/Charater/装备");
         if (equip.transform.GetChild(0).childCount > 0)
         {
-            child3.Add(equip.transform.GetChild(0).GetChild(0));
+            equippedItems.Add(equip.transform.GetChild(0).GetChild(0));
 
         }
-        if (child3.Count > 0)
+        if (equippedItems.Count > 0)
         {
-            Debug.Log(child3.Count>0);
-            foreach (var item in child3)
+            Debug.Log(equippedItems.Count>0);
+            foreach (var item in equippedItems)
             {
 
                 var wupinN = (wupin)item.GetComponent<ItemUI>().Item;
@@ -430,14 +430,14 @@ public class ItemManager : MonoBehaviour
             }
             // The removed piece counts only itself.
             wupin.tznow = 1;
-            foreach (var item in child3)
+            foreach (var item in equippedItems)
             {
                 var wupinN = item.GetComponent<ItemUI>();
                 wupinN.SetItem(wupinN.Item);
 
             }
         }
-        child3.Clear();
+        equippedItems.Clear();
         wList.Clear();
     }
 }
