@@ -13,7 +13,7 @@ public class ItemUI : MonoBehaviour
     /// <summary>
     /// Z rotation of -90 applied to weapon icons.
     /// </summary>
-    private Vector3 size = new Vector3(0, 0, -90);
+    private Vector3 weaponRotation = new Vector3(0, 0, -90);
     public Item Item { get; set; }
     public int num { get; set; }
     private Image image
@@ -58,18 +58,18 @@ public class ItemUI : MonoBehaviour
         this.num = num;
         if (item is wupin)
         {
-            wupin scroll = (wupin)item;
-            if (scroll.t == 0)
+            wupin wupin = (wupin)item;
+            if (wupin.t == 0)
             {
                 //设置的物品对应的图出片
                 image.sprite = Resources.Load<Sprite>(item.Image);
             }
-            if (scroll.t == 1)
+            if (wupin.t == 1)
             { 
                 Sprite[] sprites = Resources.LoadAll<Sprite>(item.Image);
                 image.sprite = sprites[0];
             }
-            if (scroll.t == 2)
+            if (wupin.t == 2)
             {
                 Sprite[] sprites = Resources.LoadAll<Sprite>(item.Image);
                 image.sprite = sprites[1];
@@ -82,24 +82,24 @@ public class ItemUI : MonoBehaviour
         }
         if (item is Equipment)
         {
-            Equipment scroll = (Equipment)item;
-            if (scroll.t == 0)
+            Equipment equipment = (Equipment)item;
+            if (equipment.t == 0)
             {
                 //设置的物品对应的图出片
                 image.sprite = Resources.Load<Sprite>(item.Image);
                 
-                if(scroll.EquipType == Equipment.EquipmentType.weapon) 
+                if(equipment.EquipType == Equipment.EquipmentType.weapon) 
                 {
                     image.transform.localScale = new Vector2(0.945f, 0.945f);
-                    this.gameObject.GetComponent<RectTransform>().localEulerAngles = size;
+                    this.gameObject.GetComponent<RectTransform>().localEulerAngles = weaponRotation;
                 }
             }
-            if (scroll.t == 1)
+            if (equipment.t == 1)
             {
                 Sprite[] sprites = Resources.LoadAll<Sprite>(item.Image);
                 image.sprite = sprites[0];
             }
-            if (scroll.t == 2)
+            if (equipment.t == 2)
             {
                 Sprite[] sprites = Resources.LoadAll<Sprite>(item.Image);
                 image.sprite = sprites[1];
