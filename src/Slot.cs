@@ -16,7 +16,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
         //判断有无物品，无则生成，有则加一
         if (transform.childCount == 1)
         {
-            GameObject itemTemp = Instantiate(ItemPrefab) as GameObject;
+            GameObject itemTemp = Instantiate(ItemPrefab);
             itemTemp.transform.SetParent(this.transform);
             itemTemp.transform.localPosition = new Vector3(0, 0, 0);
             itemTemp.GetComponent<ItemUI>().SetItem(item, 1);
