@@ -87,8 +87,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                             return;
                         }
                         itemManager.tz((wupin)itemChild.Item);
-                        Item add = itemChild.Item;
-                        item1 = (wupin)CharaterPanal.Instence.puton(add);
+                        item1 = (wupin)CharaterPanal.Instence.puton(itemChild.Item);
                         DestroyImmediate(itemChild.gameObject);
                         // A non-null return is the item taken off; its bonuses are subtracted
                         // first.
