@@ -65,7 +65,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
         }
         wupin item1 = null;
         Inventory inventory = new Inventory();
-        Player g = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+        Player player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
         List<int> list = new List<int>();
         if (eventData.button == PointerEventData.InputButton.Right)
         {
@@ -94,14 +94,14 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                         if (item1 != null)
                         {
                             list = inventory.Ct(item1);
-                            new EqumentSlot().ChangeAttributes(g, list, item1, (a, b) => { return (a - b); }, false);
+                            new EqumentSlot().ChangeAttributes(player, list, item1, (a, b) => { return (a - b); }, false);
                             itemManager.tzoff(item1);
                         }
                         // itemChild was destroyed above, but its Item reference is still readable
                         // within this frame.
                         item1 = (wupin)itemChild.Item;
                         list = inventory.Ct(item1);
-                        new EqumentSlot().ChangeAttributes(g, list, item1, (a, b) => { return a + b; }, false);
+                        new EqumentSlot().ChangeAttributes(player, list, item1, (a, b) => { return a + b; }, false);
                         ItemManager.Instance.HideToolTip();
                     }
                 }
