@@ -67,7 +67,7 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 
         Inventory tempin = new Inventory();
         Player Player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
-        List<int> num = new List<int>();
+        List<int> ct = new List<int>();
 
         if (eventData.button == PointerEventData.InputButton.Right)
         {
@@ -90,16 +90,16 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
                         // before the new weapon's are added.
                         if (tempwep != null)
                         {
-                            num = tempin.Ct(tempwep);
+                            ct = tempin.Ct(tempwep);
 
-                            new EqumentSlot().ChangeAttributes(Player, num, tempwep, (a, b) => a - b, false);
+                            new EqumentSlot().ChangeAttributes(Player, ct, tempwep, (a, b) => a - b, false);
                             itemManager.tzoff(tempwep);
                         }
 
                         tempwep = (wupin)_itemUI.Item;
-                        num = tempin.Ct(tempwep);
+                        ct = tempin.Ct(tempwep);
 
-                        new EqumentSlot().ChangeAttributes(Player, num, tempwep, (a, b) => a + b, false);
+                        new EqumentSlot().ChangeAttributes(Player, ct, tempwep, (a, b) => a + b, false);
                         ItemManager.Instance.HideToolTip();
                     }
                 }
@@ -136,12 +136,12 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
             else
             {
                 //½Ó¼þ·ÀÖ¹È«²¿¶ª½øÒ»¸ö²ÛÄÚ
-                GameObject g = GameObject.Find("Canvas/PickedItem");
-                if (g == null)
+                GameObject pickedItem = GameObject.Find("Canvas/PickedItem");
+                if (pickedItem == null)
                 {
                     return;
                 }
-                Equipment equipt = g.GetComponent<ItemUI>().Item as Equipment;
+                Equipment equipt = pickedItem.GetComponent<ItemUI>().Item as Equipment;
                 //Ð¯´øÎïÆ·²»Îª¿Õ ²¢ÇÒÈ«²¿´æ´¢»òÙ
                 if (ItemManager.Instance.IsPickedItem )
                 {
@@ -168,15 +168,15 @@ public class SlotForWep : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
     {
 
         ItemUI _itemUI = transform.GetChild(1).GetComponent<ItemUI>();
-        int t = getnum();
+        int amount = getnum();
         // Clamp to the stack. Asking 10 from a stack of 4 picks up 4, and the emptied ItemUI is
         // destroyed.
-        if (t > _itemUI.num)
-            t = _itemUI.num;
-        if (t < 0)
+        if (amount > _itemUI.num)
+            amount = _itemUI.num;
+        if (amount < 0)
             return;
-        ItemManager.Instance.PickedUpItem(_itemUI.Item, t, this.gameObject, 4);
-        _itemUI.num -= t;
+        ItemManager.Instance.PickedUpItem(_itemUI.Item, amount, this.gameObject, 4);
+        _itemUI.num -= amount;
         _itemUI.SetItemUI(_itemUI) ;
         if (_itemUI.num == 0)
         {
