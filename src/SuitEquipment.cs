@@ -499,8 +499,7 @@ public class SuitEquipment : MonoSingleton<SuitEquipment>
             {
                 if (EquipmentEvent.ContainsKey(c))
                 {
-                    var v = EquipmentEvent[c];
-                    EventManager.instance.SubscribeToSuitEvent(v, c);
+                    EventManager.instance.SubscribeToSuitEvent(EquipmentEvent[c], c);
                 }
             }
         }
@@ -522,8 +521,7 @@ public class SuitEquipment : MonoSingleton<SuitEquipment>
             {
                 if (EquipmentEvent.ContainsKey(c))
                 {
-                    var v = EquipmentEvent[c];
-                    EventManager.instance.UnsubscribeToSuitEvent(v, c);
+                    EventManager.instance.UnsubscribeToSuitEvent(EquipmentEvent[c], c);
                 }
             }
         }
