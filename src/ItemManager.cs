@@ -163,20 +163,20 @@ public class ItemManager : MonoBehaviour
             {
                 case Item.ItemType.Scroll:
                     string attackType = item["attackType"].str;
-                    float skillAttackDistance = (float)item["skillAttackDistance"].f;
-                    float skillAttackAngle = (float)item["skillAttackAngle"].f;
-                    float skillDamage = (float)item["skillDamage"].f;
-                    float skillDurationTime = (float)item["skillDurationTime"].f;
-                    float skillDamageInterval = (float)item["skillDamageInterval"].f;
+                    float skillAttackDistance = item["skillAttackDistance"].f;
+                    float skillAttackAngle = item["skillAttackAngle"].f;
+                    float skillDamage = item["skillDamage"].f;
+                    float skillDurationTime = item["skillDurationTime"].f;
+                    float skillDamageInterval = item["skillDamageInterval"].f;
                     string skillPrefabName = item["skillPrefabName"].str;
                     string skillAnimationName = item["skillAnimationName"].str;
                     Skill.SkillAttackType skillAttackType = (Skill.SkillAttackType)Enum.Parse(typeof(Skill.SkillAttackType), attackType);
                     string damageMode = item["damageMode"].str;
-                    float aimPoint = (float)item["aimPoint"].f;
+                    float aimPoint = item["aimPoint"].f;
                     int summonCount = (int)item["summonCount"].n;
                     int summonNum = (int)item["summonNum"].n;
                     int SummonType = (int)item["SummonType"].n;
-                    float summonInterval = (float)item["summonInterval"].f;
+                    float summonInterval = item["summonInterval"].f;
                     string Attribute = item["Attribute"].str;
 
                     newItem = new Scroll(id, name, itemtype, reality, description, image, skillAttackDistance, skillAttackAngle, skillDamage, skillDurationTime, skillDamageInterval, skillPrefabName, skillAnimationName, skillAttackType, damageMode, aimPoint, summonCount, SummonType, summonInterval, summonNum,Attribute);
@@ -190,11 +190,11 @@ public class ItemManager : MonoBehaviour
                     int defensive = (int)item["defensive"].n;
                     int shield = (int)item["shield"].n;
                     int hp = (int)item["hp"].n;
-                    float fire = (float)item["fire"].f;
-                    float ice = (float)item["ice"].f;
-                    float electricity = (float)item["electricity"].f;
-                    float light = (float)item["light"].f;
-                    float wind = (float)item["wind"].f;
+                    float fire = item["fire"].f;
+                    float ice = item["ice"].f;
+                    float electricity = item["electricity"].f;
+                    float light = item["light"].f;
+                    float wind = item["wind"].f;
                     int citiao1 = (int)item["citiao1"].n;
                     int citiao2 = (int)item["citiao2"].n;
                     int citiao3 = (int)item["citiao3"].n;
@@ -291,7 +291,7 @@ public class ItemManager : MonoBehaviour
     }
 
     //拿起物品
-    public void PickedUpItem(Item item, int amount, GameObject game, int type)
+    public void PickedUpItem(Item item, int amount, GameObject slot, int type)
     {
 
         // Stores the source object and type on the PickedItem component, so the held item keeps
@@ -299,7 +299,7 @@ public class ItemManager : MonoBehaviour
         pickedItem.SetItem(item, amount);
         pickedItem.Show();
         PickedItem pickedItem2 = this.PickedItem.transform.GetComponent<PickedItem>();
-        pickedItem2.slot = game;
+        pickedItem2.slot = slot;
         pickedItem2.type = type;
         isPickedItem = true;
         toolTip.Hide();
@@ -319,7 +319,7 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public void tz(wupin wupin)
     {
-        List<Transform> child3 = new List<Transform>();
+        List<Transform> equippedItems = new List<Transform>();
         List<wupin> wList = new List<wupin>();
         if (wupin.tzid == 0)
         {
@@ -332,19 +332,19 @@ public class ItemManager : MonoBehaviour
             GameObject equip1 = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备");
             if (equip1.transform.GetChild(i).childCount > 0)
             {
-                child3.Add(equip1.transform.GetChild(i).GetChild(0));
+                equippedItems.Add(equip1.transform.GetChild(i).GetChild(0));
             }
         }
         GameObject equip = GameObject.Find("Canvas/KnaspickPanal/Charater/装备");
         if (equip.transform.GetChild(0).childCount > 0)
         {
-            child3.Add(equip.transform.GetChild(0).GetChild(0));
+            equippedItems.Add(equip.transform.GetChild(0).GetChild(0));
 
         }
         // With no other gear equipped, nothing is updated and the incoming tznow stays as it was.
-        if (child3.Count > 0)
+        if (equippedItems.Count > 0)
         {
-            foreach (var item in child3)
+            foreach (var item in equippedItems)
             {
                 var wupinN = (wupin)item.GetComponent<ItemUI>().Item;
                 if (wupin.tzid == wupinN.tzid)
@@ -359,7 +359,7 @@ public class ItemManager : MonoBehaviour
                 item.tznow = wList.Count;
             }
             // SetItem refreshes each equipped UI after its tznow changes.
-            foreach (var item in child3)
+            foreach (var item in equippedItems)
             {
                 var wupinN = item.GetComponent<ItemUI>();
                 wupinN.SetItem(wupinN.Item);
@@ -371,7 +371,7 @@ public class ItemManager : MonoBehaviour
             }
 
         }
-        child3.Clear();
+        equippedItems.Clear();
         wList.Clear();
     }
     /// <summary>
@@ -381,7 +381,7 @@ public class ItemManager : MonoBehaviour
     /// </summary>
     public void tzoff(wupin wupin)
     {
-        List<Transform> child3 = new List<Transform>();
+        List<Transform> equippedItems = new List<Transform>();
         List<wupin> wList = new List<wupin>();
         if (wupin.tzid == 0)
         {
@@ -392,19 +392,19 @@ public class ItemManager : MonoBehaviour
             GameObject equip1 = GameObject.Find("Canvas/KnaspickPanal/Charater/装备/其余装备");
             if (equip1.transform.GetChild(i).childCount > 0)
             {
-                child3.Add(equip1.transform.GetChild(i).GetChild(0));
+                equippedItems.Add(equip1.transform.GetChild(i).GetChild(0));
             }
         }
         GameObject equip = GameObject.Find("Canvas/KnaspickPanal/Charater/装备");
         if (equip.transform.GetChild(0).childCount > 0)
         {
-            child3.Add(equip.transform.GetChild(0).GetChild(0));
+            equippedItems.Add(equip.transform.GetChild(0).GetChild(0));
 
         }
-        if (child3.Count > 0)
+        if (equippedItems.Count > 0)
         {
-            Debug.Log(child3.Count>0);
-            foreach (var item in child3)
+            Debug.Log(equippedItems.Count>0);
+            foreach (var item in equippedItems)
             {
 
                 var wupinN = (wupin)item.GetComponent<ItemUI>().Item;
@@ -430,14 +430,14 @@ public class ItemManager : MonoBehaviour
             }
             // The removed piece counts only itself.
             wupin.tznow = 1;
-            foreach (var item in child3)
+            foreach (var item in equippedItems)
             {
                 var wupinN = item.GetComponent<ItemUI>();
                 wupinN.SetItem(wupinN.Item);
 
             }
         }
-        child3.Clear();
+        equippedItems.Clear();
         wList.Clear();
     }
 }

@@ -16,7 +16,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
         //判断有无物品，无则生成，有则加一
         if (transform.childCount == 1)
         {
-            GameObject itemTemp = Instantiate(ItemPrefab) as GameObject;
+            GameObject itemTemp = Instantiate(ItemPrefab);
             itemTemp.transform.SetParent(this.transform);
             itemTemp.transform.localPosition = new Vector3(0, 0, 0);
             itemTemp.GetComponent<ItemUI>().SetItem(item, 1);
@@ -65,7 +65,7 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
         }
         wupin item1 = null;
         Inventory inventory = new Inventory();
-        Player g = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+        Player player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
         List<int> list = new List<int>();
         if (eventData.button == PointerEventData.InputButton.Right)
         {
@@ -87,22 +87,21 @@ public class Slot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                             return;
                         }
                         itemManager.tz((wupin)itemChild.Item);
-                        Item add = itemChild.Item;
-                        item1 = (wupin)CharaterPanal.Instence.puton(add);
+                        item1 = (wupin)CharaterPanal.Instence.puton(itemChild.Item);
                         DestroyImmediate(itemChild.gameObject);
                         // A non-null return is the item taken off; its bonuses are subtracted
                         // first.
                         if (item1 != null)
                         {
                             list = inventory.Ct(item1);
-                            new EqumentSlot().ChangeAttributes(g, list, item1, (a, b) => { return (a - b); }, false);
+                            new EqumentSlot().ChangeAttributes(player, list, item1, (a, b) => { return (a - b); }, false);
                             itemManager.tzoff(item1);
                         }
                         // itemChild was destroyed above, but its Item reference is still readable
                         // within this frame.
                         item1 = (wupin)itemChild.Item;
                         list = inventory.Ct(item1);
-                        new EqumentSlot().ChangeAttributes(g, list, item1, (a, b) => { return a + b; }, false);
+                        new EqumentSlot().ChangeAttributes(player, list, item1, (a, b) => { return a + b; }, false);
                         ItemManager.Instance.HideToolTip();
                     }
                 }
