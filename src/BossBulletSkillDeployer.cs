@@ -64,7 +64,7 @@ public class BossBulletSkillDeployer : MonoBehaviour
         if (!isDamaging) {
             
             transform.GetComponent<Rigidbody2D>().velocity = (dirLength - transform.position).normalized * BulletSpeed;
-            transform.transform.eulerAngles = new Vector3(0, 0, m_fireAngle);
+            transform.eulerAngles = new Vector3(0, 0, m_fireAngle);
             // BulletHP is the range: at 2, the bullet is destroyed 2 units from where it was
             // fired.
             if (Vector3.Distance(transform.position, ownerPoint) >= BulletHP) {

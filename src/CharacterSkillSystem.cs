@@ -162,7 +162,7 @@ public class CharacterSkillSystem : MonoBehaviour
             // child, meaning not already shown.
             if(transform.Find("SkillSelector") != null)
             {
-                SelecterShow marker = transform.Find("SkillSelector").transform.gameObject.GetComponent<SelecterShow>();
+                SelecterShow marker = transform.Find("SkillSelector").gameObject.GetComponent<SelecterShow>();
                 marker.Init(skillData.skillLevel, targetPosition);
             }
         }

@@ -507,10 +507,10 @@ public class Enemy : EntityStatus
             GameObject go = Instantiate(ResourceManager.Load<GameObject>("Item"));//全身衣服的物体
             // Subtracting -0.1 places the scroll above the enemy. Equipment is placed 0.1 below,
             // so the two drops do not overlap.
-            go.gameObject.GetComponent<RectTransform>().position = transform.position - new Vector3(0, -0.1f, 0);
+            go.GetComponent<RectTransform>().position = transform.position - new Vector3(0, -0.1f, 0);
             go.transform.parent = GameObject.Find("ItemCanvas").transform;
             go.GetComponent<ItemUI>().SetItem(SkillScroll[0]);
-            go.gameObject.GetComponent<RectTransform>().localScale = scale;
+            go.GetComponent<RectTransform>().localScale = scale;
             go.GetComponent<ItemUI>().num = UnityEngine.Random.Range(2, 9);
         }
 
@@ -522,10 +522,10 @@ public class Enemy : EntityStatus
                 int randomIndex = UnityEngine.Random.Range(0, Equipements.Count);
                 Equipment equipment = (Equipment)Equipements[randomIndex];
                 GameObject go = Instantiate(ResourceManager.Load<GameObject>("Item"));
-                go.gameObject.GetComponent<RectTransform>().position = transform.position - new Vector3(0, 0.1f, 0);
+                go.GetComponent<RectTransform>().position = transform.position - new Vector3(0, 0.1f, 0);
                 go.transform.parent = GameObject.Find("ItemCanvas").transform;
                 go.GetComponent<ItemUI>().SetItem(equipment);
-                go.gameObject.GetComponent<RectTransform>().localScale = equipment.EquipType == Equipment.EquipmentType.weapon ? scale2 : scale1;
+                go.GetComponent<RectTransform>().localScale = equipment.EquipType == Equipment.EquipmentType.weapon ? scale2 : scale1;
             }    
         }
     }

@@ -154,13 +154,13 @@ public class WerwolfBoss : BossData
     {
         GameObject itemObject;//需要掉落的物品对象
         itemObject = Instantiate(ResourceManager.Load<GameObject>("Item"));
-        itemObject.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0.2f, 0.2f);
+        itemObject.GetComponent<RectTransform>().sizeDelta = new Vector2(0.2f, 0.2f);
 
 
-        itemObject.gameObject.GetComponent<RectTransform>().position = transform.position;
+        itemObject.GetComponent<RectTransform>().position = transform.position;
 
-        itemObject.gameObject.GetComponent<RectTransform>().position = transform.position;
-        itemObject.gameObject.GetComponent<RectTransform>().localPosition = transform.position;
+        itemObject.GetComponent<RectTransform>().position = transform.position;
+        itemObject.GetComponent<RectTransform>().localPosition = transform.position;
         itemObject.transform.position = transform.position;
 
 

@@ -60,7 +60,7 @@ namespace Skill
                 // The velocity is re-aimed every step, so the bullet closes on the end point and
                 // is pooled within 0.1 units of it.
                 transform.GetComponent<Rigidbody2D>().velocity = (m_targetPosition - transform.position).normalized * BulletSpeed;
-                transform.transform.eulerAngles = new Vector3(0, 0, m_fireAngle);
+                transform.eulerAngles = new Vector3(0, 0, m_fireAngle);
                 if (Vector3.Distance(transform.position, m_targetPosition) <= 0.1)
                 {
                     DestroyBullet();
