@@ -93,12 +93,12 @@ public class PlayerInputController : MonoBehaviour
         {
             moveType = 1;
         }
-        GameObject a=GameObject.Instantiate(ResourceManager.Load<GameObject>("move"));
-        a.transform.position = transform.Find("Move").position;
-        a.GetComponent<playerMove>().SetMoveType(moveType);
-        if (a.transform.position.x > transform.position.x)
+        GameObject moveEffect=GameObject.Instantiate(ResourceManager.Load<GameObject>("move"));
+        moveEffect.transform.position = transform.Find("Move").position;
+        moveEffect.GetComponent<playerMove>().SetMoveType(moveType);
+        if (moveEffect.transform.position.x > transform.position.x)
         {
-            a.GetComponent<SpriteRenderer>().flipX = true;
+            moveEffect.GetComponent<SpriteRenderer>().flipX = true;
         }
 
     }
@@ -501,13 +501,13 @@ public class PlayerInputController : MonoBehaviour
                         默认技能栏外貌 = pickedItem.slot.GetComponent<SkillSlot>().默认技能栏外貌;
                         // Mirrors the skill into the external bar slot named after the slot's
                         // position, at unit scale.
-                        Transform a =TransformHelper.FindChild(外置技能栏, $"{Weizhi}");
+                        Transform cell =TransformHelper.FindChild(外置技能栏, $"{Weizhi}");
                         if(默认技能栏外貌 == null)
                         {
-                            默认技能栏外貌 = a.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite;
+                            默认技能栏外貌 = cell.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().sprite;
                         }
-                        a.GetChild(0).GetComponent<ItemUI>().SetItem(pickedItemUi.Item, pickedItemUi.num);
-                        a.GetChild(0).GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                        cell.GetChild(0).GetComponent<ItemUI>().SetItem(pickedItemUi.Item, pickedItemUi.num);
+                        cell.GetChild(0).GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
                         break;
                     case 4:
                         pickedItem.slot.GetComponent<SlotForWep>().StoreItem(
@@ -549,9 +549,9 @@ public class PlayerInputController : MonoBehaviour
                 }
                 else
                 {
-                    GameObject a = transform.Find("Selector").GetComponent<SelecterMovement>().gameObject;
-                    a.GetComponent<SelecterMovement>().Init(this, this.GetComponent<CharacterSkillSystem>(), index);
-                    a.SetActive(true);
+                    GameObject selector = transform.Find("Selector").GetComponent<SelecterMovement>().gameObject;
+                    selector.GetComponent<SelecterMovement>().Init(this, this.GetComponent<CharacterSkillSystem>(), index);
+                    selector.SetActive(true);
                 }
             }
 
@@ -661,13 +661,13 @@ public class PlayerInputController : MonoBehaviour
     /// </summary>
     private void justAttack(string name, int damage, Transform obj = null)
     {
-        GameObject a = GameObject.Instantiate(ResourceManager.Load<GameObject>(name));
-        a.transform.position = obj.position;
-        if (this.transform.position.x < a.transform.position.x)
+        GameObject attack = GameObject.Instantiate(ResourceManager.Load<GameObject>(name));
+        attack.transform.position = obj.position;
+        if (this.transform.position.x < attack.transform.position.x)
         {
-            a.GetComponent<SpriteRenderer>().flipX = true;
+            attack.GetComponent<SpriteRenderer>().flipX = true;
         }
-        a.SetActive(true);
+        attack.SetActive(true);
     }
 
     public void 太刀刺(int damage)
