@@ -203,19 +203,19 @@ public class SkillSlot : EqumentSlot
         // An inactive slot sends nothing and returns -1.
         if (gameObject.activeSelf)
         {
-            ItemUI i = GetComponentInChildren<ItemUI>();
+            ItemUI itemUI = GetComponentInChildren<ItemUI>();
             // The direct cast throws if the slot holds an item that is not a Scroll.
-            Scroll t = (Scroll)(i == null ? null : i.Item);
+            Scroll scroll = (Scroll)(itemUI == null ? null : itemUI.Item);
             for (int a = 0; a < transform.parent.childCount; a++)
             {
                 if (transform.parent.GetChild(a) == this.transform)
                     ID = a;
             }
-            if (t != null)
+            if (scroll != null)
             {
                 // Remote and Scope skills may also hit "Player"; every other type hits only Enemy,
                 // Boss and Elite.
-                skillManager.Init(ID, t.skillAnimationName, t.skillAttackAngle, t.skillAttackDistance, t.skillDamage, t.skillDamageInterval, t.skillDurationTime, t.skillPrefabName, t.attackType, t.damageMode, t.attackType == Skill.SkillAttackType.Remote || t.attackType == Skill.SkillAttackType.Scope ? new String[] { "Player", "Enemy", "Boss", "Elite" } : new String[] { "Enemy", "Boss", "Elite" }, t.aimPoint, t.summonCount, t.summonNum, t.SummonType, t.summonInterval, t.Attribute);
+                skillManager.Init(ID, scroll.skillAnimationName, scroll.skillAttackAngle, scroll.skillAttackDistance, scroll.skillDamage, scroll.skillDamageInterval, scroll.skillDurationTime, scroll.skillPrefabName, scroll.attackType, scroll.damageMode, scroll.attackType == Skill.SkillAttackType.Remote || scroll.attackType == Skill.SkillAttackType.Scope ? new String[] { "Player", "Enemy", "Boss", "Elite" } : new String[] { "Enemy", "Boss", "Elite" }, scroll.aimPoint, scroll.summonCount, scroll.summonNum, scroll.SummonType, scroll.summonInterval, scroll.Attribute);
                 ItemUI temp = this.GetComponentInChildren<ItemUI>();
                 // Each use consumes one scroll; at 0 the item and the outer icon are cleared.
                 temp.num--;
