@@ -76,12 +76,12 @@ public class 召唤之蝙蝠 : MonoBehaviour
             {
                 targetTran = target.transform;
             }
-            CheatTarget(targetTran);
+            ChaseTarget(targetTran);
             return;
         }
         if(IsFollow)
         {
-            CheatTarget(Summoner);
+            ChaseTarget(Summoner);
         }
     }
 
@@ -89,7 +89,7 @@ public class 召唤之蝙蝠 : MonoBehaviour
     /// Moves on each axis separately at full speed, so diagonal travel is faster than straight
     /// travel.
     /// </summary>
-    private void CheatTarget(Transform targ)
+    private void ChaseTarget(Transform targ)
     {
         float X = ThisTrans.position.x;
         float Y = ThisTrans.position.y;
@@ -121,11 +121,11 @@ public class 召唤之蝙蝠 : MonoBehaviour
         {
             y = 0;
         }
-        LookAtPlayer(targ);
+        LookAtTarget(targ);
         RB.velocity = new Vector2(x * Speed, y * Speed);
     }
 
-    private void LookAtPlayer(Transform targ)
+    private void LookAtTarget(Transform targ)
     {
         if (targ.position.x >= ThisTrans.position.x)
         {
