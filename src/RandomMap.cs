@@ -490,8 +490,8 @@ public class RandomMap : MonoBehaviour
 
             if (_mapPoint.ContainsKey(point + left) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + left, lwall);
                     FList.Add(point + left);
@@ -499,8 +499,8 @@ public class RandomMap : MonoBehaviour
             }
             if (_mapPoint.ContainsKey(point + right) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + right, fwall);
                     FList.Add(point + right);
@@ -508,74 +508,74 @@ public class RandomMap : MonoBehaviour
             }
             if (_mapPoint.ContainsKey(point + up) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + up, swall);
                     FList.Add(point + up);
-                    var test1 = new Vector3Int(point.x, point.y + 1, point.z);
-                    tilemap.SetTile(test1 + up, swall_0);
-                    FList.Add(test1 + up);
+                    var nextRow = new Vector3Int(point.x, point.y + 1, point.z);
+                    tilemap.SetTile(nextRow + up, swall_0);
+                    FList.Add(nextRow + up);
                 }
             }
             if (_mapPoint.ContainsKey(point + down) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + down, xwall);
                     FList.Add(point + down);
-                    var test1 = new Vector3Int(point.x, point.y - 1, point.z);
-                    tilemap.SetTile(test1 + down, xwall_0);
-                    FList.Add(test1 + down);
+                    var nextRow = new Vector3Int(point.x, point.y - 1, point.z);
+                    tilemap.SetTile(nextRow + down, xwall_0);
+                    FList.Add(nextRow + down);
                 }
             }
             if ((_mapPoint.ContainsKey(point + left) || _mapPoint.ContainsKey(point + up)) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + upLeft, zswall);
                     FList.Add(point + upLeft);
-                    var test1 = new Vector3Int(point.x, point.y + 1, point.z);
-                    tilemap.SetTile(test1 + upLeft, zswall_0);
-                    FList.Add(test1 + upLeft);
+                    var nextRow = new Vector3Int(point.x, point.y + 1, point.z);
+                    tilemap.SetTile(nextRow + upLeft, zswall_0);
+                    FList.Add(nextRow + upLeft);
                 }
             }
             if ((_mapPoint.ContainsKey(point + right) || _mapPoint.ContainsKey(point + up)) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + upRight, yswall);
                     FList.Add(point + upRight);
-                    var test1 = new Vector3Int(point.x, point.y + 1, point.z);
-                    tilemap.SetTile(test1 + upRight, yswall_0);
-                    FList.Add(test1 + upRight);
+                    var nextRow = new Vector3Int(point.x, point.y + 1, point.z);
+                    tilemap.SetTile(nextRow + upRight, yswall_0);
+                    FList.Add(nextRow + upRight);
                 }
             }
             if ((_mapPoint.ContainsKey(point + left) || _mapPoint.ContainsKey(point + down)) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + downLeft, zxwall);
                     FList.Add(point + downLeft);
-                    var test1 = new Vector3Int(point.x, point.y - 1, point.z);
-                    tilemap.SetTile(test1 + downLeft, zxwall_0);
-                    FList.Add(test1 + downLeft);
+                    var nextRow = new Vector3Int(point.x, point.y - 1, point.z);
+                    tilemap.SetTile(nextRow + downLeft, zxwall_0);
+                    FList.Add(nextRow + downLeft);
                 }
             }
             if ((_mapPoint.ContainsKey(point + right) || _mapPoint.ContainsKey(point + down)) != true)
             {
-                _mapPoint.TryGetValue(point, out int test);
-                if (test != 2)
+                _mapPoint.TryGetValue(point, out int cellKind);
+                if (cellKind != 2)
                 {
                     tilemap.SetTile(point + downRight, yxwall);
                     FList.Add(point + downRight);
-                    var test1 = new Vector3Int(point.x, point.y - 1, point.z);
-                    tilemap.SetTile(test1 + downRight, yxwall_0);
-                    FList.Add(test1 + downRight);
+                    var nextRow = new Vector3Int(point.x, point.y - 1, point.z);
+                    tilemap.SetTile(nextRow + downRight, yxwall_0);
+                    FList.Add(nextRow + downRight);
                 }
             }
         }
